@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Arrow that holds a label reference.
+/// </summary>
+public class GuidingArrow : MonoBehaviour {
+    public UILabel label;
+}
