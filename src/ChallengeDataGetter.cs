@@ -2,7 +2,6 @@ using UnityEngine;
 
 using Newtonsoft.Json.Linq;
 
-using MU3.Data;
 
 /// <summary>
 /// Singleton cache of challenge opponents and of the server time after which a refresh is allowed.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MU3.Data;
 using Newtonsoft.Json.Linq;
 
 public class ClubHubGetter

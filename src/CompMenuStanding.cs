@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MiniJSON;
 
 /// <summary>
 /// League table that marks champion, promotion, relegation and cup places; a place is marked only

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartLocalization;
 
 /// <summary>
 /// One reward slot in the daily login grid: an icon, an amount and a claimed overlay.

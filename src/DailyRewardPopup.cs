@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Daily login reward picker. The highlight jumps randomly over unclaimed slots until Stop is

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SmartLocalization;
 
 /// <summary>
 /// Daily salary notice showing the club, today's date, the salary amount and the player's name.

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MU3.Data;
-using MU3.Global;
 using Newtonsoft.Json.Linq;
 
 public class FameLeaderboardGetter

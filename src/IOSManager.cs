@@ -1,5 +1,4 @@
 using UnityEngine;
-using SkillGame.API;
 /**
  * Platform Specific Manager
  * */

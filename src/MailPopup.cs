@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Fantasista.Mail;
 
 /// <summary>
 /// Mail inbox popup that pages its rows through a fixed pool of item objects, so the row count

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fantasista.Mail;
 
 public class MailPopupItemMail : MonoBehaviour {
 	

@@ -1,4 +1,3 @@
-using SubSystems.Popup;
 using UnityEngine;
 
 /// <summary>

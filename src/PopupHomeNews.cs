@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Queue of home news popups shown one at a time. Config news comes first, then player news ordered

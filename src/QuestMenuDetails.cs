@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using BaseUserSelf;
+using static BaseUserSelf;
 
 /// <summary>
 /// Detail view of one quest: task list with progress, energy cost, rewards, and the shortcut or

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using BaseUserSelf;
+using static BaseUserSelf;
 using Object = UnityEngine.Object;
 
 /// <summary>
