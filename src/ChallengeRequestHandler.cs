@@ -62,7 +62,7 @@ public class ChallengeRequestHandler {
 		QuestChecker.Apply();
 
 		//track tutorial quest step
-		UserPersistence.GetInstance().tutorial.setIntroGoalsDone((int)TutorialPersistence.TUTORIAL_FRIENDLIES.PVP);
+		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(8);
 
 		//Track Analytics
 		GameEvent evt = new GameEvent("challengePVP").AddParam("itemName", (string)result["challengecode"]).AddParam("win", win);

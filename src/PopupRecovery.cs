@@ -119,7 +119,7 @@ public class PopupRecovery : MonoBehaviour
 	
 	private static int CostRefillEnergy( int amountRefill )
 	{
-		SystemConfigEnergy energyConfig = SystemConfig.GetInstance ().config.confEnergy;
+		BaseSystemConfig.ConfigEnergy energyConfig = SystemConfig.GetInstance ().config.confEnergy;
 		// Cost is the amount multiplied by the configured price per unit; a negative result is
 		// clamped to 0.
 		int price = amountRefill * energyConfig.costRefill;
@@ -132,7 +132,7 @@ public class PopupRecovery : MonoBehaviour
 
 	private static int CostRefillCondition( int amountRefill )
 	{
-		SystemConfigCondition conditionConfig = SystemConfig.GetInstance ().config.confCondition;
+		BaseSystemConfig.ConfigEnergy conditionConfig = SystemConfig.GetInstance ().config.confCondition;
 		int price = amountRefill * conditionConfig.costRefill;
 		
 		if(price < 0)
@@ -143,7 +143,7 @@ public class PopupRecovery : MonoBehaviour
 	
 	private static int CostRefillInjury( int amountRefill )
 	{
-		SystemConfigInjury injuryConfig = SystemConfig.GetInstance ().config.confInjury;
+		BaseSystemConfig.ConfigInjury injuryConfig = SystemConfig.GetInstance ().config.confInjury;
 		int price = amountRefill * injuryConfig.costRefill;
 		
 		if(price < 0)

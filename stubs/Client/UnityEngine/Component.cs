@@ -13,6 +13,7 @@ public class Component : Object {
     public GameObject gameObject { get { return owner; } }
     public Transform transform { get { return owner.transform; } }
     public Animation animation { get { return owner.GetComponent<Animation>(); } }
+    public Rigidbody rigidbody { get { return owner.GetComponent<Rigidbody>(); } }
 
     public override string name {
         get { return owner.name; }

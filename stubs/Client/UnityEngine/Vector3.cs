@@ -23,6 +23,7 @@ public struct Vector3 {
 
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     public static float SqrMagnitude(Vector3 v) { return v.x * v.x + v.y * v.y + v.z * v.z; }
+    public float sqrMagnitude { get { return SqrMagnitude(this); } }
 
     public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
     public override int GetHashCode() { return HashCode.Combine(x, y, z); }

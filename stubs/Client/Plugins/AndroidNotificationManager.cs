@@ -1,0 +1,39 @@
+// Stand-in for the Android plug-in's local notifications: scheduling and cancelling keep the list of pending ones.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LocalNotificationTemplate {
+    public int id { get; private set; }
+    public string title { get; private set; }
+    public string message { get; private set; }
+    public DateTime fireDate { get; private set; }
+
+    public LocalNotificationTemplate(int id, string title, string message, DateTime fireDate) {
+        this.id = id;
+        this.title = title;
+        this.message = message;
+        this.fireDate = fireDate;
+    }
+}
+
+public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
+    private readonly List<LocalNotificationTemplate> notifications = new List<LocalNotificationTemplate>();
+    private int lastId;
+
+    /// <summary>The notifications scheduled and not cancelled.</summary>
+    public List<LocalNotificationTemplate> LocalNotifications {
+        get { return notifications; }
+    }
+
+    public int ScheduleLocalNotification(string title, string message, int seconds) {
+        lastId++;
+        notifications.Add(new LocalNotificationTemplate(lastId, title, message, DateTime.Now.AddSeconds(seconds)));
+        Debug.Log("AndroidNotificationManager: notification " + lastId + " in " + seconds + " s: " + message);
+        return lastId;
+    }
+
+    public void CancelAllLocalNotifications() {
+        notifications.Clear();
+    }
+}
