@@ -182,6 +182,26 @@ public class ActionRequest {
             throw new Exception("Invalid State while Cancel Side Loading: " + this.state.ToString());
         }
     }
+
+    /// <summary>
+    /// Drops only the side requests of this callback; an in-flight one replies to a no-op.
+    /// </summary>
+    public void cancelSideLoading(RequestCallback callback)
+    {
+        for (int i = this.sideNextCallback.Count - 1; i >= 0; i--)
+        {
+            if (this.sideNextCallback[i] == callback)
+            {
+                this.sideNextData.RemoveAt(i);
+                this.sideNextCallback.RemoveAt(i);
+            }
+        }
+
+        if ((this.state == STATE_SIDE || this.state == STATE_FRONT_SIDE) && this.currentCallback == callback)
+        {
+            this.currentCallback = new RequestCallback(this.blankCallback);
+        }
+    }
     #endregion
 
     #region PRIVATE FUNCTION
@@ -402,7 +422,7 @@ public class ActionRequest {
 
                 if (data.ret_type != string.Empty)
                 {
-                    callback(data.ret_type, data.ret_data);
+                    this.currentCallback(data.ret_type, data.ret_data);
                 }
 
                 if (!isReset) this.nextConnection();

@@ -31,7 +31,7 @@ public class ButtonHotlink : MonoBehaviour
     /// Set replaces any earlier click handlers before the optional extra one is added. The lock is
     /// cleared first.
     /// </summary>
-    public void showDirect(string text, EventDelegate.Callback onClick, EventDelegate.Callback addedCallback)
+    public void showDirect(string text, EventDelegate.Callback onClick, EventDelegate.Callback addedCallback = null)
     {
         directButton.gameObject.SetActive(true);
         directLock.forceLock(false);

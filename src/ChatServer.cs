@@ -214,7 +214,7 @@ public class ChatServer
 			mEndPoint = new IPEndPoint (iPAddress, 9350);
 			mSockConnectArgs.RemoteEndPoint = mEndPoint;
 			mSockConnectArgs.UserToken = mSocket;
-			mSocket.ConnectAsync (mSockConnectArgs);
+			if (!mSocket.ConnectAsync (mSockConnectArgs)) onServerConnected (mSocket, mSockConnectArgs);
 		}
 		catch(Exception e)
 		{
@@ -292,13 +292,13 @@ public class ChatServer
 			state.workSocket = mSocket;
 			mSockReceiveArgs.UserToken = state;
 			mSockReceiveArgs.SetBuffer(state.buffer, 0, StateObject.BufferSize);
-			mSocket.ReceiveAsync (mSockReceiveArgs);
+			if (!mSocket.ReceiveAsync (mSockReceiveArgs)) onReceiveServerMessage (mSocket, mSockReceiveArgs);
 		}
 	}
 
 	private void onReceiveServerMessage(object s, SocketAsyncEventArgs e)
 	{
-		if (e.SocketError == SocketError.Success)
+		if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
 		{
 			StateObject state = (StateObject)e.UserToken;
 			int bytesRead = e.BytesTransferred;
@@ -321,7 +321,7 @@ public class ChatServer
 			{
 					mSockReceiveArgs.UserToken = state;
 					mSockReceiveArgs.SetBuffer(state.buffer, 0, StateObject.BufferSize);
-					mSocket.ReceiveAsync (mSockReceiveArgs);
+					if (!mSocket.ReceiveAsync (mSockReceiveArgs)) onReceiveServerMessage (mSocket, mSockReceiveArgs);
 			}
 			else
 			{
@@ -371,7 +371,7 @@ public class ChatServer
 		{
 			mSockSendArgs.UserToken = mSocket;
 			mSockSendArgs.SetBuffer(sendData, 0, sendData.Length);
-			mSocket.SendAsync(mSockSendArgs);
+			if (!mSocket.SendAsync(mSockSendArgs)) onSendServerMessage (mSocket, mSockSendArgs);
 		}
 	}
 

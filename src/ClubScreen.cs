@@ -6,6 +6,7 @@ using UnityEngine;
 public class ClubScreen : ContractScreen {
 	public const int SUBMENU_NONE = -1;
 	public const int SUBMENU_FIXTURE = 0;
+	public const int SUBMENU_JERSEY = 1;
 	/// <summary>
 	/// Set by other screens to open a submenu on arrival; read once in Start and then cleared.
 	/// </summary>

@@ -39,7 +39,7 @@ public class FriendListItem : MonoBehaviour
 		if (friendData.lastLogin > 0)
 		{
 			long diff = UtilTime.GetCurrentTimestamp() - friendData.lastLogin;
-			string lastLogin = UtilTime.GetFormattedTimeLeft(diff, UtilTime.TimeFormat.TIMELEFT);
+			string lastLogin = UtilTime.GetFormattedTimeLeft((int)diff, UtilTime.TimeFormat.TIMELEFT);
 			lastLoginLabel.text = string.Format(LAST_LOGIN_FORMAT, lastLogin);
 		}
 		else

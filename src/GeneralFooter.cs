@@ -197,7 +197,7 @@ public class GeneralFooter : MonoBehaviour {
         }
     }
     
-    public void showActionLocalize(string actionNameUp, string actionNameDown) {
+    public void showActionLocalize(string actionNameUp, string actionNameDown = null) {
         if (string.IsNullOrEmpty(actionNameDown)) {
             showAction(Localization.Get(actionNameUp), string.Empty);
         } else {

@@ -73,7 +73,7 @@ public class GeneralPopupConfirmation : MonoBehaviour {
 	/// <summary>
 	/// Activating one layout deactivates the other, so only one set of buttons is ever visible.
 	/// </summary>
-	public void activateLayoutAcceptCancel(string _title, string _info, EventDelegate.Callback _onAccept, EventDelegate.Callback _onCancel) {
+	public void activateLayoutAcceptCancel(string _title, string _info, EventDelegate.Callback _onAccept, EventDelegate.Callback _onCancel = null) {
 		containerAccept.SetActive(false);
 		containerAcceptCancel.SetActive(true);
 

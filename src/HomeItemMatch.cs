@@ -392,22 +392,22 @@ public class HomeItemMatch : MonoBehaviour
         string pattern = string.Empty;
         switch (currPhase)
         {
-            case (int)HomeScreen.MatchPhase.NEXT_MATCH:
+            case UtilCompetition.PHASE_NEXTMATCH:
                 pattern = "0201 Match Desc - Next Match";
                 isUpdateFill = false;
                 break;
-            case (int)HomeScreen.MatchPhase.PREPARATION:
+            case UtilCompetition.PHASE_PREPARATION:
                 pattern = "0201 Match Desc - Preparation";
                 break;
-            case (int)HomeScreen.MatchPhase.BUS_LEAVE:
+            case UtilCompetition.PHASE_WAIT:
                 pattern = "0201 Match Desc - Bus Leave";
                 break;
-            case (int)HomeScreen.MatchPhase.KICK_OFF_PREPARING:
+            case UtilCompetition.PHASE_PREPARING:
                 isUpdateDesc = false;
                 isUpdateFill = false;
                 break;
-            case (int)HomeScreen.MatchPhase.KICK_OFF_PLAYING:
-            case (int)HomeScreen.MatchPhase.POSTPONED:
+            case UtilCompetition.PHASE_LIVE:
+            case UtilCompetition.PHASE_POSTPONED:
                 isUpdateDesc = false;
                 break;
             default:
@@ -553,7 +553,7 @@ public class HomeItemMatch : MonoBehaviour
 				}
 				else
 				{
-					ClubScreen.SubmenuNext = (int)ClubScreen.Submenu.JERSEY;
+					ClubScreen.SubmenuNext = ClubScreen.SUBMENU_JERSEY;
 					ChangeScene.Go("1101 Club Screen");
 				}
                 break;

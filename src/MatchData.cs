@@ -189,13 +189,13 @@ public class MatchData
 	}
 
 	/// <summary>
-	/// The 11 starters stand in slots 0-10, the bench off the pitch.
+	/// Slot i holds lineup member i: the 11 starters on the pitch, the bench (11 on) off it.
 	/// </summary>
 	private static int[] startingSlots(int count)
 	{
 		int[] slots = new int[count];
 		for (int i = 0; i < count; i++) {
-			slots[i] = (i < 11) ? i : -1;
+			slots[i] = i;
 		}
 		return slots;
 	}

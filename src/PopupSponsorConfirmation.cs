@@ -23,7 +23,7 @@ public class PopupSponsorConfirmation : MonoBehaviour
 	/// </summary>
 	public void showLayout(string info1, string info2, int cost, string _textureLogo, 
 		string _backgroundCard, List<int> _overlayColor, int fame, 
-		EventDelegate.Callback _onAccept, EventDelegate.Callback _onCancel)
+		EventDelegate.Callback _onAccept, EventDelegate.Callback _onCancel = null)
 	{
 		infoLabel1.text = info1;
 		infoLabel2.text = info2;

@@ -18,8 +18,8 @@ public class PremiumMenuShopSpecial : MonoBehaviour
 	/// </summary>
 	public void refresh()
 	{
-		products[0].setData((int) PremiumSpecialShopItem.ITEM_POS.STARTERPACK);
-		products[1].setData((int) PremiumSpecialShopItem.ITEM_POS.LIMITEDPACK);
+		products[0].setData(PremiumSpecialShopItem.STARTER_PACKAGE_TYPE);
+		products[1].setData(PremiumSpecialShopItem.LIMITED_PACKAGE_TYPE);
 
 		adjustNotificationSpecialOffers();
 		screen.refresh();

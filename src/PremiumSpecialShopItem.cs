@@ -16,8 +16,8 @@ public class PremiumSpecialShopItem : MonoBehaviour {
 	/// These type values pick the layout in setData, onBuyClicked and Update, so they must match
 	/// the values the parent passes in.
 	/// </summary>
-	private const int STARTER_PACKAGE_TYPE = 0;
-	private const int LIMITED_PACKAGE_TYPE = 1;
+	public const int STARTER_PACKAGE_TYPE = 0;
+	public const int LIMITED_PACKAGE_TYPE = 1;
 
 	#region UCS fields
 	public UITexture picture;

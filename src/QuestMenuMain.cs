@@ -137,7 +137,7 @@ public class QuestMenuMain : MonoBehaviour
 			
 			// show cutscene first then other
 			string cutsceneFile = s_quest.getSystemQuestDataById(questId).sceneStart;
-			screen.showCutscene(cutsceneFile);
+			screen.showCutscene(cutsceneFile, null);
 		}
 	}
 }

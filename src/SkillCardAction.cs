@@ -317,7 +317,7 @@ public class SkillCardAction
 		BaseSystemConfig.ConfigSkillCard cardConfig = systemConfig.confSkillCards;
 		
 		// Required variables
-		float baseChance = cardConfig.evolve.basePercent[card.rank + 1];
+		float baseChance = (float)cardConfig.evolve.basePercent[card.rank + 1];
 		float finalChance = baseChance + getMaterialRate(materials);
 		
 		return finalChance;

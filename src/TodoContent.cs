@@ -9,6 +9,7 @@ public class TodoContent : MonoBehaviour
 	public const int COLOR_GREEN = 1;
 	public const int COLOR_GRAY = 2;
 	public const int COLOR_BLUE = 3;
+	public const int COLOR_RED = 4;
 
 	public UISprite sprBase;
 	public UISprite sprTitleHighlight;

@@ -49,20 +49,20 @@ public class TodoQuestGeneral : TodoType
 		if (percent == 1f)
 		{
 			status = Localization.Get("0000 ToDo - Quest End");
-			status_color = (int) TodoContent.STATUS_COLOR.HIJAU;
+			status_color = TodoContent.COLOR_GREEN;
 		}
 		else
 		{
 			string percentString = UtilTextFormat.FormatNumber((long)Mathf.Floor(100f * percent));
 			status = string.Format(Localization.Get("0000 ToDo - Quest Start"), percentString);
-			status_color = (int) TodoContent.STATUS_COLOR.MERAH;
+			status_color = TodoContent.COLOR_RED;
 		}
 
 		completed = percent == 1f;
 
 		// initialize
 		TodoContent todo = GetComponent<TodoContent>();
-		TodoContent.State initial_state = (!completed) ? TodoContent.State.Active : TodoContent.State.Completed;
+		TodoContent.State initial_state = (!completed) ? TodoContent.State.Ongoing : TodoContent.State.Success;
 		todo.setContent(
 			icon,
 			userSelf.currCityName,

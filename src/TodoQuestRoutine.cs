@@ -27,7 +27,7 @@ public class TodoQuestRoutine : TodoType
 		this.category = routineData.category;
 		completed = progressData.claimed;
 
-		TodoContent.State initial_state = (!completed) ? TodoContent.State.Active : TodoContent.State.Completed;
+		TodoContent.State initial_state = (!completed) ? TodoContent.State.Ongoing : TodoContent.State.Success;
 		todo.setContent(
 			icon, title, subtitle, routineData.texName,
 			progressData.current, progressData.target,

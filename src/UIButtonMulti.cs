@@ -28,7 +28,7 @@ public class UIButtonMulti : MonoBehaviour
         isInit = true;
     }
 
-    public void UpdateColor(bool shouldBeEnabled, bool immediate)
+    public void UpdateColor(bool shouldBeEnabled, bool immediate = false)
     {
         if (!isInit)
             Awake();

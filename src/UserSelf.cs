@@ -112,7 +112,7 @@ public class UserSelf : BaseUserSelf {
 			return 0;
 		} else {
 			int baseExp = systemConfig.confCharExp.expBase [targetLevel];
-			float modification = BaseUserSelf.getExpMod(generation);
+			float modification = (float)getExpMod(generation);
 
 			int totalNeeded = Mathf.CeilToInt (modification * baseExp);
 

@@ -59,6 +59,7 @@ public class Animation : Behaviour {
 public class AudioClip : Object {}
 
 public class AudioSource : Behaviour {
+    public AudioClip clip;
     public bool loop;
     public float volume = 1f;
 
