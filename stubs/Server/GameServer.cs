@@ -197,10 +197,15 @@ public static class GameServer {
         }
     }
 
-    /// <summary>Replaces each token string value of the tree by its value.</summary>
+    /// <summary>Replaces each token string value of the tree by its value, and "$user_id" property
+    /// names by the user id.</summary>
     private static void Fill(JToken root, string userId, string sessKey) {
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         IEnumerable<JToken> tokens = (root is JContainer container) ? container.DescendantsAndSelf() : new[] { root };
+        foreach (JProperty named in tokens.OfType<JProperty>().Where(p => p.Name == "$user_id").ToList()) {
+            named.Replace(new JProperty(userId ?? "", named.Value));
+        }
+        tokens = (root is JContainer refreshed) ? refreshed.DescendantsAndSelf() : new[] { root };
         foreach (JValue value in tokens.OfType<JValue>().ToList()) {
             if (value.Type != JTokenType.String) continue;
             string text = (string)value.Value;
