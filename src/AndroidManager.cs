@@ -51,10 +51,10 @@ public class AndroidManager : PlatformManager
 	public override void auth(MonoBehaviour context, EventDelegate.Callback onSuccessCallback, EventDelegate.Callback onFailedCallback)
 	{
 		Debug.Log("Android Auth");
+		onSuccess = onSuccessCallback;
+		onFailed = onFailedCallback;
 		if(!GooglePlayConnection.CheckState())
 		{
-			onSuccess = onSuccessCallback;
-			onFailed = onFailedCallback;
 			GooglePlayConnection.ActionConnectionResultReceived += onAuthConnect;
 			GooglePlayConnection.Instance.Connect();
 		}

@@ -19,6 +19,11 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection> {
         return connected;
     }
 
+    // The connection goes with the service's object, as the signed-in player does.
+    void OnDestroy() {
+        connected = false;
+    }
+
     public void Connect() {
         AnswerLater(delegate {
             connected = true;

@@ -176,7 +176,7 @@ public static class EngineHost {
         if (obj.isDestroyed) return;
         if (obj is GameObject go) {
             foreach (Transform child in go.transform.Children.ToList()) DestroyNow(child.gameObject);
-            foreach (Component c in go.components.ToList()) DestroyNow(c);
+            foreach (Component c in go.components.ToList()) if (!(c is Transform)) DestroyNow(c);
             go.transform.SetParentLocal(null);
             go.isDestroyed = true;
             objects.Remove(go);

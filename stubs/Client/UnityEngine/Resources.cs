@@ -10,6 +10,8 @@ namespace UnityEngine {
 public class TextAsset : Object {
     private readonly byte[] data;
 
+    public TextAsset(string text) : this(string.Empty, Encoding.UTF8.GetBytes(text)) {}
+
     internal TextAsset(string name, byte[] data) {
         this.name = name;
         this.data = data;
