@@ -71,6 +71,15 @@ public abstract class GameTest : IDisposable {
         UICamera.Click(Scenes.Loading.labelStart.gameObject);
     }
 
+    /// <summary>Logs in through the title as a returning user; done when the user's data is in
+    /// UserSelf and the next scene is loaded.</summary>
+    protected void LogIn() {
+        ServeStartup(LimitInfo(0));
+        UserPersistence.SetUserIDAndGUID("USR1000001", "0123456789abcdef");
+        StartAndTap();
+        RunUntil(() => UserSelf.GetInstance().nameFirst != null && Application.loadedLevelName == "0106 Downloading Screen");
+    }
+
     protected static void RunUntil(Func<bool> done, int maxFrames = 5000) {
         Assert.True(EngineHost.RunUntil(done, maxFrames), "not done within " + maxFrames + " frames");
     }

@@ -122,20 +122,37 @@ public class Object {
         }
     }
 
+    // Lists, arrays and serializable classes are copied as the engine serializes them, so a copy
+    // never shares them with its original; delegates bound to a copied object are bound to its copy.
     private static object Remap(object value, Dictionary<Object, Object> map) {
         if (value is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
-        if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType())) {
+        if (value is Delegate d && d.Target is Object target && map.TryGetValue(target, out Object bound)) {
+            return Delegate.CreateDelegate(d.GetType(), bound, d.Method);
+        }
+        if (value is Array array) {
             var result = (Array)array.Clone();
             for (int i = 0; i < result.Length; i++) result.SetValue(Remap(result.GetValue(i), map), i);
             return result;
         }
-        if (value is IList list && value.GetType().IsGenericType
-                && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0])) {
+        if (value is IList list && value.GetType().IsGenericType) {
             var result = (IList)Activator.CreateInstance(value.GetType());
             foreach (object item in list) result.Add(Remap(item, map));
             return result;
         }
+        if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && !(value is string)) {
+            object result = MemberwiseCloneOf(value);
+            foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
+                f.SetValue(result, Remap(f.GetValue(value), map));
+            }
+            return result;
+        }
         return value;
+    }
+
+    private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
+    private static object MemberwiseCloneOf(object value) {
+        return memberwiseClone.Invoke(value, null);
     }
 }
 
