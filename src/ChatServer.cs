@@ -25,8 +25,7 @@ public class ChatServer
 		public Socket workSocket = null;
 		public const int BufferSize = 1024;
 		public byte[] buffer = new byte[BufferSize];
-		public StringBuilder sb = new StringBuilder();
-		public int length = 0;
+		public List<byte> received = new List<byte>();
 	}
 
 	public class MessageData
@@ -301,45 +300,21 @@ public class ChatServer
 		if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
 		{
 			StateObject state = (StateObject)e.UserToken;
-			int bytesRead = e.BytesTransferred;
-
-			if (bytesRead > 0)
+			// A frame is two length bytes (length % 255, length / 255) and that many bytes of UTF-8.
+			// Frames are cut from the bytes kept across reads, so several frames in one read and
+			// one frame split over reads both come out whole.
+			state.received.AddRange(new ArraySegment<byte>(state.buffer, 0, e.BytesTransferred));
+			while(state.received.Count >= 2)
 			{
-				if(state.sb.Length == 0)
-				{
-					//Get Length
-					state.length = state.buffer[0]+state.buffer[1]*255;
-
-					state.sb.Append(Encoding.UTF8.GetString(state.buffer, 2, bytesRead-2));
-				}
-				else
-				{
-					state.sb.Append(Encoding.UTF8.GetString(state.buffer, 0, bytesRead));
-				}
+				int length = state.received[0] + state.received[1] * 255;
+				if(state.received.Count < 2 + length) break;
+				onGetData(Encoding.UTF8.GetString(state.received.GetRange(2, length).ToArray()));
+				state.received.RemoveRange(0, 2 + length);
 			}
-			if(bytesRead == StateObject.BufferSize)
+
+			if(isServerConnected())
 			{
-					mSockReceiveArgs.UserToken = state;
-					mSockReceiveArgs.SetBuffer(state.buffer, 0, StateObject.BufferSize);
-					if (!mSocket.ReceiveAsync (mSockReceiveArgs)) onReceiveServerMessage (mSocket, mSockReceiveArgs);
-			}
-			else
-			{
-				while(state.sb.Length > 1)
-				{
-					onGetData(state.sb.ToString(0,state.length));
-					state.sb.Remove(0,state.length);
-
-					if(state.sb.Length > 1)
-					{
-						byte[] byte_lens = Encoding.UTF8.GetBytes(state.sb.ToString(0,2));
-						state.length = byte_lens[0]+byte_lens[1]*255;
-
-						state.sb.Remove(0,2);
-					}
-				}
-
-				receiveServerMessage ();
+				if (!mSocket.ReceiveAsync (mSockReceiveArgs)) onReceiveServerMessage (mSocket, mSockReceiveArgs);
 			}
 		}
 		else

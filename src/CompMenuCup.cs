@@ -367,14 +367,14 @@ public class CompMenuCup : MonoBehaviour
                     standColumn.infoSprite.gameObject.SetActive(false);
                     standColumn.markerBlock.SetActive(false);
                 }
-                // A higher rank number than last time shows the up arrow, and a lower one the down
-                // arrow.
-                if (club.Value.rank > club.Value.lastRank)
+                // A lower rank number than last time (a better place) shows the up arrow, and a
+                // higher one the down arrow.
+                if (club.Value.rank < club.Value.lastRank)
                 {
                     standColumn.standingSprite.spriteName = "standing_icon_arrow_up_01";
                     standColumn.standingSprite.gameObject.SetActive(true);
                 }
-                else if (club.Value.rank < club.Value.lastRank)
+                else if (club.Value.rank > club.Value.lastRank)
                 {
                     standColumn.standingSprite.spriteName = "standing_icon_arrow_down_01";
                     standColumn.standingSprite.gameObject.SetActive(true);

@@ -431,6 +431,7 @@ public class LoadingScreen : MonoBehaviour {
             systemSponsor.syncSystemSponsorDataWithJSON(startupContent["sponsors"]);
             systemMatchNPC.syncNPCDataWithJSON(startupContent["matchnpcdata"]);
             systemMatchNPC.syncNPCClubWithJSON(startupContent["matchnpcclub"]);
+            SystemShopEquipments.GetInstance().syncSystemShopWithJSON(startupContent["shopequipments"]);
 
             // Local UTC offset rounded to whole hours, at 36e9 ticks (100 ns each) per hour. For
             // example +7 h gives 7, stored as 25200 seconds. Math.Round rounds halves to even, so

@@ -74,8 +74,9 @@ public class MainLoader : MonoBehaviour {
 	}
 
 	void Update() {
-		// On a day change every running coroutine is stopped and the relogin popup is shown.
-		if(UtilTime.IsDiffDay()) {
+		// On a day change every running coroutine is stopped and the relogin popup is shown, unless
+		// a relogin is already under way (the old day is kept until the splash resets it).
+		if(UtilTime.IsDiffDay() && !SplashScreen.FlagRelogin) {
 			StopAllCoroutines();
 			ShowReloginPopup(Localization.Get("0000 Relogin - Title"), Localization.Get("0000 Relogin - Info"));
 		}

@@ -425,9 +425,10 @@ public class MatchField {
 		var memberIndex = sData[1];
 		var memberSubsIndex = sData[2];
 		if (teamIndex == 0) {
-			// The outgoing entry becomes -1 and the incoming entry points at the slot it now
-			// fills.
-			data.memberIndexHome[memberIndex] = -1;
+			// The outgoing entry (the lineup member now in the slot) becomes -1 and the incoming
+			// entry points at the slot it now fills.
+			var memberOutIdx = UtilGeneral.GetArrayIndex<int>(data.memberIndexHome, memberIndex);
+			data.memberIndexHome[memberOutIdx] = -1;
 			data.memberIndexHome[memberSubsIndex] = memberIndex;
 			MatchButtonsView matchButtonsView = kancingHome[memberIndex].GetComponent<MatchButtonsView>();
 			matchButtonsView.labelNumber.text = UtilTextFormat.FormatNumber(data.shirtNumberHome[memberSubsIndex]);
@@ -435,20 +436,21 @@ public class MatchField {
 			matchButtonsView.iconSubsOut.SetActive(false);
 			// If the user leaves, the highlight is hidden; if the user comes on, it moves to the
 			// reused token.
-			if (data.isActivePlayer(teamIndex, sData[1])) {
+			if (data.isActivePlayer(teamIndex, memberOutIdx)) {
 				highlightObject.gameObject.SetActive(false);
 			}
 			if (data.isActivePlayer(teamIndex, sData[2])) {
 				setHighlight(matchButtonsView.transform);
 			}
 		} else {
-			data.memberIndexAway[memberIndex] = -1;
+			var memberOutIdx = UtilGeneral.GetArrayIndex<int>(data.memberIndexAway, memberIndex);
+			data.memberIndexAway[memberOutIdx] = -1;
 			data.memberIndexAway[memberSubsIndex] = memberIndex;
 			MatchButtonsView matchButtonsView = kancingAway[memberIndex].GetComponent<MatchButtonsView>();
 			matchButtonsView.labelNumber.text = UtilTextFormat.FormatNumber(data.shirtNumberAway[memberSubsIndex]);
 			matchButtonsView.iconSubsIn.SetActive(false);
 			matchButtonsView.iconSubsOut.SetActive(false);
-			if (data.isActivePlayer(teamIndex, sData[1])) {
+			if (data.isActivePlayer(teamIndex, memberOutIdx)) {
 				highlightObject.gameObject.SetActive(false);
 			}
 			if (data.isActivePlayer(teamIndex, sData[2])) {

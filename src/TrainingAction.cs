@@ -57,6 +57,12 @@ public class TrainingAction {
         BaseSystemConfig.TrainingWorkload trainload = trainingConf.workload[trainingLoad];
         BaseSystemConfig.TrainingWeather trainweather = trainingConf.weather[user.training.trainWeather];
 
+        // A time training only extends a running one; without one nothing is paid or changed.
+        if (traintype.type.Equals("time") && user.getTrainingData(now).trainExpire == 0) {
+            returnJSON["error"] = "$traintype";
+            return returnJSON;
+        }
+
         /* TRAIN TYPE : cost validation/assignment */
         bool isPremium = traintype.premium;
         if(isPremium){      // premium : cost gold
@@ -146,11 +152,6 @@ public class TrainingAction {
             /* if training process yield zero result, no gains nor losses, just the cost */
         } else if (traintype.type.Equals("time")) {
             /* if it's a "time" type of training, provide an extended training time */
-            if (userTrainData.trainExpire == 0) {
-                returnJSON["error"] = "$traintype";
-                return returnJSON;
-            }
-
             trainTime += traintype.value;
         }
 

@@ -63,8 +63,11 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
     /// <summary>Set only by a test's own call: while true, a purchase answers paid. Nothing in the game sets it.</summary>
     public static bool TestPaid;
 
-    private readonly List<string> skus = new List<string>();
-    private readonly List<GooglePurchaseTemplate> owned = new List<GooglePurchaseTemplate>();
+    // The store's state is the device's, not the game object's: it outlives the object, as the game's
+    // billing set-up (done once a process) expects.
+    private static readonly List<string> skus = new List<string>();
+    private static readonly List<GooglePurchaseTemplate> owned = new List<GooglePurchaseTemplate>();
+    private static readonly BillingInventory inventory = new BillingInventory();
     private readonly System.Random orderNumbers = new System.Random();
 
     public static event Action<BillingResult> ActionBillingSetupFinished;
@@ -76,7 +79,9 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
         get { return Instance; }
     }
 
-    public BillingInventory Inventory { get; private set; } = new BillingInventory();
+    public BillingInventory Inventory {
+        get { return inventory; }
+    }
 
     public void AddProduct(string sku) {
         if (!skus.Contains(sku)) skus.Add(sku);

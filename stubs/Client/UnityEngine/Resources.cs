@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's assets: Resources.Load reads text assets from the Resources folder
-// copied beside the build; prefabs, textures, sounds and asset bundles have no data here and load as null.
+// copied beside the build, and prefabs the host has built; textures, sounds and asset bundles have no data
+// here and load as null.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -31,7 +33,12 @@ public static class Resources {
         return Load(path, typeof(Object));
     }
 
+    /// <summary>The prefab assets, by path, as the host (the start or a test) builds them: the engine's
+    /// prefabs are not written here. A destroyed one loads as null.</summary>
+    public static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
+
     public static Object Load(string path, Type systemTypeInstance) {
+        if (Prefabs.TryGetValue(path, out GameObject prefab) && prefab && systemTypeInstance.IsInstanceOfType(prefab)) return prefab;
         if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
         string folder = Path.Combine(Root, Path.GetDirectoryName(path) ?? "");
         if (!Directory.Exists(folder)) return null;
