@@ -12,6 +12,10 @@ public class ChallengeMenuMatchData : MonoBehaviour
 	/// Index of the end sequence in animationSequence.
 	/// </summary>
 	private const int SEQUENCE_END = 7;
+	/// <summary>
+	/// Seconds a stamina bar takes to move to its new value.
+	/// </summary>
+	private const float HP_DURATION = 0.5f;
 
 	// Stage sequences, by the index ChallengeMenuMatch plays them with.
 	public USSequencer[] animationSequence;
@@ -39,10 +43,6 @@ public class ChallengeMenuMatchData : MonoBehaviour
 
 	public UISprite playerHPBar;
 	public UISprite opponentHPBar;
-	/// <summary>
-	/// Seconds a stamina bar takes to move to its new value.
-	/// </summary>
-	public float hpDuration = 0.5f;
 
 	public void setOnFinished(USSequencer.PlaybackDelegate onFinished)
 	{
@@ -92,9 +92,9 @@ public class ChallengeMenuMatchData : MonoBehaviour
 	private IEnumerator animateHP(UISprite bar, float fromRate, float toRate)
 	{
 		float elapsed = 0f;
-		while (elapsed < hpDuration)
+		while (elapsed < HP_DURATION)
 		{
-			bar.fillAmount = fromRate + (toRate - fromRate) * (elapsed / hpDuration);
+			bar.fillAmount = fromRate + (toRate - fromRate) * (elapsed / HP_DURATION);
 			yield return null;
 			elapsed += Time.deltaTime;
 		}

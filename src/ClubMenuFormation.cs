@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The club's probable formation and line-up for its next match, laid out on the pitch.
-/// Each refresh first brings the club hub data up to date.
+/// Each time it is shown it first brings the club hub data up to date.
 /// </summary>
 public class ClubMenuFormation : MonoBehaviour
 {
@@ -13,26 +13,8 @@ public class ClubMenuFormation : MonoBehaviour
 	/// </summary>
 	public List<ClubItemJersey> jerseyList;
 
-	private UserSelf user;
-	private bool isInit;
-
-	void Awake()
-	{
-		user = UserSelf.GetInstance();
-		isInit = true;
-	}
-
 	void OnEnable()
 	{
-		refresh();
-	}
-
-	public void refresh()
-	{
-		if (!isInit)
-		{
-			return;
-		}
 		ClubHubGetter.GetInstance().updateClubData(onSyncClub);
 	}
 
@@ -42,7 +24,7 @@ public class ClubMenuFormation : MonoBehaviour
 	/// </summary>
 	private void onSyncClub()
 	{
-		BaseClubData clubData = user.clubData;
+		BaseClubData clubData = UserSelf.GetInstance().clubData;
 		BaseFormationProbable probable = ClubHubGetter.GetInstance().getClubProbable();
 
 		formationLabel.text = probable.formation;

@@ -20,7 +20,6 @@ public class EquipmentMenuMain : MonoBehaviour
 	/// </summary>
 	public List<EquipmentDetailMedium> itemList;
 	public UIToggle sellToggle;
-	public UILabel sellAmountLabel;
 	public UIButton detailButton;
 	public UIButton fuseButton;
 	public UIButton repairButton;
@@ -127,8 +126,6 @@ public class EquipmentMenuMain : MonoBehaviour
 		{
 			setButton(fuseButton, hasSelected && selected.numUsedSlot < selected.numSlots);
 		}
-
-		sellAmountLabel.text = UtilTextFormat.FormatNumber(action.getSellPrice(sellList));
 
 		SubMenuItem menuData = GetComponent<SubMenuItem>();
 		bool actionEnabled;

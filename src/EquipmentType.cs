@@ -4,6 +4,4 @@
 public static class EquipmentType
 {
 	public const int USER = EquipmentDetailBase.EQUIPMENT_USER;
-	public const int EQUIPPED = EquipmentDetailBase.EQUIPMENT_EQUIPPED;
-	public const int SYSTEM = EquipmentDetailBase.EQUIPMENT_SYSTEM;
 }

@@ -64,14 +64,6 @@ public class FriendScreen : MonoBehaviour
 		guideStep = tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_DO_FRIENDLY_MATCH) ? 0 : -1;
 	}
 
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
-		}
-	}
-
 	void Start()
 	{
 		submenuManager = SubMenuManager.GetInstance();

@@ -54,6 +54,7 @@ public class MatchController : MonoBehaviour {
 	public static bool IsNewMatch;
 	public static bool IsUserMatch;
 	public static bool IsClaimRewards;
+	// Set by IntroMatchController's set-up only; nothing reads them.
 	public static int SetUpTime;
 	public static BaseUserSelf.FriendMatchQueue PrevQueueData;
 	public static string PlayerClubId;
@@ -64,8 +65,6 @@ public class MatchController : MonoBehaviour {
 		IsNewMatch = false;
 		IsUserMatch = false;
 		IsClaimRewards = false;
-		SetUpTime = 0;
-		PrevQueueData = null;
 		PlayerClubId = string.Empty;
 		PlayerUserId = string.Empty;
 	}
@@ -78,8 +77,6 @@ public class MatchController : MonoBehaviour {
 		IsNewMatch = isNew;
 		IsUserMatch = true;
 		IsClaimRewards = isNew;
-		SetUpTime = UtilTime.GetCurrentTimestamp();
-		PrevQueueData = isNew ? UserSelf.GetInstance().userFriends.matchQueue : null;
 
 		PlayerClubId = string.Empty;
 		PlayerUserId = userId;
@@ -94,8 +91,6 @@ public class MatchController : MonoBehaviour {
 		IsNewMatch = !isEnded;
 		IsUserMatch = false;
 		IsClaimRewards = false;
-		SetUpTime = UtilTime.GetCurrentTimestamp();
-		PrevQueueData = null;
 
 		PlayerClubId = clubId;
 		PlayerUserId = userId;
@@ -312,6 +307,7 @@ public class MatchController : MonoBehaviour {
 			scene.prepareCutscene();
 		} catch (Exception e) {
 			UtilError.LogMatch(UtilError.ERROR_MATCH_PREPARE, e);
+			statistic = null;
 			showError(STATE_ERROR_DATA);
 			state = STATE_ERROR;
 			return;

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Pre-match screen for the club's next fixture: both clubs, the competition and the time left to
-/// kick-off. The fixture is handed on by SetMatch before the scene loads, and the preview is
-/// checked with club.getprematchdata through MatchPreviewGetter.
+/// Pre-match screen for the club's next fixture: both clubs and the competition. The fixture is
+/// handed on by SetMatch before the scene loads, and the preview is checked with
+/// club.getprematchdata through MatchPreviewGetter.
 /// </summary>
 public class PreviewScreen : MonoBehaviour
 {
@@ -14,11 +14,8 @@ public class PreviewScreen : MonoBehaviour
 	public UILabel labelClubHome;
 	public UILabel labelClubAway;
 	public UITextureSwitcher logoComp;
-	public UILabel labelTime;
 	public GameObject blockContent;
 	public GameObject blockLoading;
-
-	private int lastTick;
 
 	public static void SetMatch(BaseCompetitionData.ClubFixturesData match)
 	{
@@ -43,16 +40,6 @@ public class PreviewScreen : MonoBehaviour
 		blockContent.SetActive(false);
 		blockLoading.SetActive(true);
 		MatchPreviewGetter.GetInstance().getMatchPreview(MatchData.matchID, onPreviewLoaded);
-	}
-
-	void Update()
-	{
-		int now = UtilTime.GetCurrentTimestamp();
-		if (lastTick != now)
-		{
-			lastTick = now;
-			labelTime.text = UtilTime.GetFormattedTimeLeft(Mathf.Max(0, MatchData.timestamp - now), UtilTime.TimeFormat.HOURMINUTESECONDS);
-		}
 	}
 
 	/// <summary>

@@ -8,6 +8,10 @@ using System.Collections.Generic;
 /// </summary>
 public class SkillCardInventory : MonoBehaviour
 {
+	private const int COLUMN_COUNT = 4;
+	private const int ITEM_WIDTH = 130;
+	private const int ITEM_HEIGHT = 170;
+
 	public enum SelectType
 	{
 		SINGLE_ONLY,
@@ -22,9 +26,6 @@ public class SkillCardInventory : MonoBehaviour
 	/// Tile pool; more tiles are cloned from the first, so one must be set in the scene.
 	/// </summary>
 	public List<SkillCardDetailMedium> itemList;
-	public int columnCount = 4;
-	public int itemWidth = 130;
-	public int itemHeight = 170;
 
 	/// <summary>
 	/// Run by the add-slot tile of the full inventory.
@@ -103,7 +104,7 @@ public class SkillCardInventory : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sizes the pool and lays the tiles out in rows of columnCount. The full inventory has a tile
+	/// Sizes the pool and lays the tiles out in rows of COLUMN_COUNT. The full inventory has a tile
 	/// for each card or free slot, whichever is more, and one add-slot tile after them.
 	/// </summary>
 	public void adjustCardList()
@@ -122,7 +123,7 @@ public class SkillCardInventory : MonoBehaviour
 		for (int i = 0; i < itemList.Count; i++)
 		{
 			itemList[i].gameObject.SetActive(i < count);
-			itemList[i].transform.localPosition = new Vector3((i % columnCount) * itemWidth, (i / columnCount) * -itemHeight, 0f);
+			itemList[i].transform.localPosition = new Vector3((i % COLUMN_COUNT) * ITEM_WIDTH, (i / COLUMN_COUNT) * -ITEM_HEIGHT, 0f);
 		}
 	}
 
@@ -183,7 +184,7 @@ public class SkillCardInventory : MonoBehaviour
 		}
 
 		scrollView.ResetPosition();
-		scrollView.MoveRelative(new Vector3(0f, (index / columnCount) * itemHeight, 0f));
+		scrollView.MoveRelative(new Vector3(0f, (index / COLUMN_COUNT) * ITEM_HEIGHT, 0f));
 		scrollView.RestrictWithinBounds(true);
 	}
 

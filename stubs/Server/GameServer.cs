@@ -56,14 +56,6 @@ public static class GameServer {
         }
     }
 
-    public static void Stop() {
-        lock (sync) {
-            if (listener == null) return;
-            listener.Close();
-            listener = null;
-        }
-    }
-
     private static async Task Listen(HttpListener current) {
         while (true) {
             HttpListenerContext context;
@@ -166,12 +158,13 @@ public static class GameServer {
         ReplyFromFile(context, "actions/" + actType + ".json", actType, userId, sessKey);
     }
 
-    /// <summary>{"error", "ret_type", "ret_data"} from a {"error", "ret_data"} data file; a missing file succeeds with empty ret_data.</summary>
+    /// <summary>{"error", "ret_type", "ret_data"} from a {"error", "ret_data"} data file; a request with no file is not found.</summary>
     private static void ReplyFromFile(HttpListenerContext context, string file, string actType, string userId, string sessKey) {
         JObject data = ReadJson(file) as JObject;
         if (data == null) {
-            Console.WriteLine("[server] no data file " + file + ", answering an empty success");
-            data = new JObject();
+            Console.WriteLine("[server] no data file " + file);
+            Reply(context, 404, "text/plain", Encoding.UTF8.GetBytes("no data file " + file));
+            return;
         }
         JToken retData = data["ret_data"] ?? new JObject();
         Fill(retData, userId, sessKey);

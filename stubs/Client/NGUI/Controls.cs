@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input and controls: UICamera sends the touch messages (OnPress, OnClick, OnDrag...)
+// Stand-in for NGUI's input and controls: UICamera sends the touch messages of a tap (OnPress, OnClick)
 // that a host or a test asks for, and the controls run their EventDelegate lists when clicked or changed.
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,7 +8,6 @@ public class UICamera : MonoBehaviour {
         public Vector2 pos;
         public Vector2 totalDelta;
         public GameObject pressed;
-        internal bool dragStarted;
     }
 
     public static Camera currentCamera;
@@ -29,45 +28,15 @@ public class UICamera : MonoBehaviour {
         }
     }
 
-    /// <summary>Host input: a touch goes down on the object at the screen position.</summary>
-    public static void Press(GameObject go, Vector2 pos) {
+    /// <summary>Host input: a tap on the object, which gets OnPress(true), OnPress(false) and OnClick.</summary>
+    public static void Click(GameObject go) {
         if (!Touchable(go)) return;
-        currentTouch = new MouseOrTouch { pos = pos, pressed = go };
+        currentTouch = new MouseOrTouch { pos = Vector2.zero, pressed = go };
         FindCamera();
         Notify(go, "OnPress", true);
-    }
-
-    /// <summary>Host input: the pressed touch moves by the delta.</summary>
-    public static void Drag(Vector2 delta) {
-        if (currentTouch == null || currentTouch.pressed == null) return;
-        GameObject go = currentTouch.pressed;
-        if (!currentTouch.dragStarted) {
-            currentTouch.dragStarted = true;
-            Notify(go, "OnDragStart", null);
-        }
-        currentTouch.pos += delta;
-        currentTouch.totalDelta += delta;
-        Notify(go, "OnDrag", delta);
-    }
-
-    /// <summary>Host input: the touch lifts over <paramref name="surface"/>; without a drag over the
-    /// pressed object, that is a click.</summary>
-    public static void Release(GameObject surface) {
-        if (currentTouch == null || currentTouch.pressed == null) return;
-        GameObject go = currentTouch.pressed;
-        if (currentTouch.dragStarted) {
-            Notify(surface, "OnDrop", go);
-            Notify(go, "OnDragEnd", surface);
-        }
         Notify(go, "OnPress", false);
-        if (!currentTouch.dragStarted && surface == go) Notify(go, "OnClick", null);
+        Notify(go, "OnClick", null);
         currentTouch = null;
-    }
-
-    /// <summary>Host input: a tap on the object.</summary>
-    public static void Click(GameObject go) {
-        Press(go, Vector2.zero);
-        Release(go);
     }
 
     // A disabled collider takes no touches, as in the engine.
@@ -128,10 +97,6 @@ public class UIButton : MonoBehaviour {
 
     /// <summary>The sprite name shown in the normal state.</summary>
     public string normalSprite {
-        get {
-            UISprite sprite = TargetWidget() as UISprite;
-            return sprite != null ? sprite.spriteName : null;
-        }
         set {
             UISprite sprite = TargetWidget() as UISprite;
             if (sprite != null) sprite.spriteName = value;
@@ -286,23 +251,6 @@ public class UIInput : MonoBehaviour {
             else if (selection == this) selection = null;
         }
     }
-
-    /// <summary>Host input: types the characters at the end, each passed through onValidate
-    /// (a zero character is dropped) and the character limit.</summary>
-    public void Insert(string typed) {
-        string result = text;
-        foreach (char c in typed) {
-            if (characterLimit > 0 && result.Length >= characterLimit) break;
-            char ch = onValidate != null ? onValidate(result, result.Length, c) : c;
-            if (ch != 0) result += ch;
-        }
-        value = result;
-    }
-
-    /// <summary>Host input: the keyboard's return key.</summary>
-    public void Submit() {
-        EventDelegate.Execute(onSubmit);
-    }
 }
 
 public class UIProgressBar : MonoBehaviour {
@@ -344,28 +292,13 @@ public class UIPlaySound : MonoBehaviour {
     }
 }
 
-/// <summary>Dragged by UICamera's touch: StartDragging on the drag's start, OnDragDropRelease
-/// with the surface under the touch where it ends.</summary>
+/// <summary>Base of the game's draggable items: StartDragging starts the drag with OnDragDropStart.</summary>
 public class UIDragDropItem : MonoBehaviour {
-    private bool dragging;
-
     public virtual void StartDragging() {
         OnDragDropStart();
     }
 
-    protected virtual void OnDragDropStart() {
-        dragging = true;
-    }
+    protected virtual void OnDragDropStart() {}
 
-    protected virtual void OnDragDropRelease(GameObject surface) {
-        dragging = false;
-    }
-
-    void OnDragStart() {
-        if (enabled) StartDragging();
-    }
-
-    void OnDragEnd(GameObject surface) {
-        if (dragging) OnDragDropRelease(surface);
-    }
+    protected virtual void OnDragDropRelease(GameObject surface) {}
 }

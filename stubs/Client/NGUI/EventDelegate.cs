@@ -60,17 +60,8 @@ public class EventDelegate {
         return del;
     }
 
-    public static void Add(List<EventDelegate> list, EventDelegate del) {
-        if (list == null || del == null || list.Contains(del)) return;
-        list.Add(del);
-    }
-
     public static bool Remove(List<EventDelegate> list, Callback callback) {
         if (list == null) return false;
         return list.RemoveAll(d => d != null && d.callback == callback) > 0;
-    }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate del) {
-        return list != null && list.Remove(del);
     }
 }

@@ -6,9 +6,6 @@ using UnityEngine;
 /// <summary>Lays its active children out in cells of the same size, left to right and top to
 /// bottom (maxPerLine cells on a line, 0 for one line).</summary>
 public class UIGrid : MonoBehaviour {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -22,9 +19,7 @@ public class UIGrid : MonoBehaviour {
             int along = maxPerLine > 0 ? i % maxPerLine : i;
             int across = maxPerLine > 0 ? i / maxPerLine : 0;
             float z = child.localPosition.z;
-            child.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(along * cellWidth, -across * cellHeight, z)
-                : new Vector3(across * cellWidth, -along * cellHeight, z);
+            child.localPosition = new Vector3(along * cellWidth, -across * cellHeight, z);
             i++;
         }
     }
@@ -99,9 +94,9 @@ internal struct Bounds2D {
 }
 
 /// <summary>Scrolls its panel: moving the panel one way and its clip offset the other keeps the
-/// clip region in place while the content moves. A drag sent by UICamera moves it too.</summary>
+/// clip region in place while the content moves.</summary>
 public class UIScrollView : MonoBehaviour {
-    public enum Movement { Horizontal, Vertical, Unrestricted }
+    public enum Movement { Horizontal, Vertical }
 
     public enum DragEffect { None, MomentumAndSpring }
 
@@ -172,20 +167,6 @@ public class UIScrollView : MonoBehaviour {
     public void UpdateScrollbars(bool recalculateBounds) {}
     public void UpdatePosition() {}
 
-    void OnDragStart() {
-        if (onDragStarted != null) onDragStarted();
-    }
-
-    void OnDrag(Vector2 delta) {
-        MoveRelative(new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f));
-    }
-
-    void OnDragEnd() {
-        if (dragEffect == DragEffect.MomentumAndSpring) RestrictWithinBounds(true);
-        if (onDragFinished != null) onDragFinished();
-        if (onStoppedMoving != null) onStoppedMoving();
-    }
-
     private void RecordStart() {
         if (startKnown) return;
         startKnown = true;
@@ -201,14 +182,10 @@ public class UICenterOnChild : MonoBehaviour {
     public float springStrength = 8f;
     public OnCenterCallback onCenter;
 
-    private GameObject centered;
-
-    public GameObject centeredObject { get { return centered; } }
-
     public void CenterOn(Transform target) {
         UIScrollView scrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
         UIPanel p = scrollView != null ? scrollView.panel : null;
-        centered = target != null ? target.gameObject : null;
+        GameObject centered = target != null ? target.gameObject : null;
         if (target != null && p != null) {
             Vector3[] corners = p.worldCorners;
             Transform panelTrans = p.transform;

@@ -4,15 +4,12 @@ using System.Reflection;
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour {
-    /// <summary>One side's anchor: the target and the offset from the target's side.</summary>
+    /// <summary>One side's anchor. Nothing is laid out, so only the offset in pixels, which the
+    /// code sets and changes, is kept.</summary>
     public class AnchorPoint {
-        public Transform target;
-        public float relative;
         public int absolute;
 
         public void Set(Transform target, float relative, float absolute) {
-            this.target = target;
-            this.relative = relative;
             this.absolute = Mathf.FloorToInt(absolute + 0.5f);
         }
     }
@@ -27,7 +24,7 @@ public abstract class UIRect : MonoBehaviour {
     public GameObject cachedGameObject { get { return gameObject; } }
     public Transform cachedTransform { get { return transform; } }
 
-    // Nothing is laid out on a screen, so the anchors are kept as set and nothing is recomputed.
+    // Nothing is laid out on a screen, so nothing is recomputed.
     public void ResetAnchors() {}
     public void UpdateAnchors() {}
 }

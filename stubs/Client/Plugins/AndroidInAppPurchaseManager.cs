@@ -91,11 +91,11 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
         AnswerLater(delegate { ActionBillingSetupFinished?.Invoke(new BillingResult(true)); });
     }
 
-    /// <summary>The stand-in store has no price list: every product is listed free, in the game's market currency.</summary>
+    /// <summary>The stand-in store has no price list: every product is listed, with no price.</summary>
     public void RetrieveProducDetails() {
         AnswerLater(delegate {
             foreach (string sku in skus) {
-                Inventory.products[sku] = new GoogleProductTemplate(0f, "IDR", "Rp 0");
+                Inventory.products[sku] = new GoogleProductTemplate(0f, string.Empty, string.Empty);
             }
             Inventory.Purchases.Clear();
             Inventory.Purchases.AddRange(owned);

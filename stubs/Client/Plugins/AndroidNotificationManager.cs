@@ -4,14 +4,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class LocalNotificationTemplate {
-    public int id { get; private set; }
-    public string title { get; private set; }
     public string message { get; private set; }
     public DateTime fireDate { get; private set; }
 
-    public LocalNotificationTemplate(int id, string title, string message, DateTime fireDate) {
-        this.id = id;
-        this.title = title;
+    public LocalNotificationTemplate(string message, DateTime fireDate) {
         this.message = message;
         this.fireDate = fireDate;
     }
@@ -28,7 +24,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 
     public int ScheduleLocalNotification(string title, string message, int seconds) {
         lastId++;
-        notifications.Add(new LocalNotificationTemplate(lastId, title, message, DateTime.Now.AddSeconds(seconds)));
+        notifications.Add(new LocalNotificationTemplate(message, DateTime.Now.AddSeconds(seconds)));
         Debug.Log("AndroidNotificationManager: notification " + lastId + " in " + seconds + " s: " + message);
         return lastId;
     }

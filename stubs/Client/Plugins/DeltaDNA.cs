@@ -30,11 +30,6 @@ namespace DeltaDNA {
             get { return instance; }
         }
 
-        /// <summary>The events recorded so far, in order.</summary>
-        public IReadOnlyList<GameEvent> RecordedEvents {
-            get { return recorded; }
-        }
-
         public void RecordEvent(GameEvent gameEvent) {
             recorded.Add(gameEvent);
             Debug.Log("DDNA: " + gameEvent.Name + " " + string.Join(", ", gameEvent.Parameters));

@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -53,11 +52,6 @@ public class MonoBehaviour : Behaviour {
         coroutines.Add(co);
         co.Step();
         return co;
-    }
-
-    public Coroutine StartCoroutine(string methodName) {
-        MethodInfo m = EngineHost.FindMethod(GetType(), methodName);
-        return StartCoroutine((IEnumerator)m.Invoke(this, null));
     }
 
     public void StopCoroutine(IEnumerator routine) {

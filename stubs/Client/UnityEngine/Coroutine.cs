@@ -20,7 +20,6 @@ public sealed class WaitForEndOfFrame : YieldInstruction {}
 
 public class AsyncOperation : YieldInstruction, IEngineWait {
     public bool isDone { get; internal set; }
-    public float progress { get { return isDone ? 1f : 0f; } }
     bool IEngineWait.IsDone { get { return isDone; } }
 }
 

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine {
 
-public enum FontStyle { Normal, Bold }
+public enum FontStyle { Bold = 1 }
 
 public enum ScaleMode { StretchToFill }
 

@@ -1,5 +1,8 @@
-// Stand-in for the Unity engine's Input, Screen and SystemInfo: no key or button is ever pressed,
-// and the screen and device are those of a common Android phone.
+// Stand-in for the Unity engine's Input, Screen and SystemInfo: no key or button is ever pressed, the
+// screen is a common Android phone's, and SystemInfo tells of the machine the game runs on.
+using System;
+using System.Runtime.InteropServices;
+
 namespace UnityEngine {
 
 public enum KeyCode {
@@ -29,11 +32,12 @@ public static class Screen {
 }
 
 public static class SystemInfo {
-    public static string deviceModel { get { return "samsung SM-G930F"; } }
-    public static string deviceName { get { return "Galaxy S7"; } }
-    public static string operatingSystem { get { return "Android OS 7.0 / API-24 (NRD90M/G930FXXU1DQJ8)"; } }
+    /// <summary>"n/a", as the engine answers where the model is not known.</summary>
+    public static string deviceModel { get { return "n/a"; } }
+    public static string deviceName { get { return Environment.MachineName; } }
+    public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
     /// <summary>In megabytes.</summary>
-    public static int systemMemorySize { get { return 3662; } }
+    public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
 }
 
 }

@@ -14,7 +14,6 @@ public struct Vector2 {
     public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 
     public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-    public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 }
 
 public struct Vector4 {
@@ -41,9 +40,9 @@ public struct Color32 {
 }
 
 public struct Rect {
-    public float x, y, width, height;
+    public float y, width, height;
 
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+    public Rect(float x, float y, float width, float height) { this.y = y; this.width = width; this.height = height; }
 }
 
 public static class Mathf {
@@ -88,15 +87,8 @@ public static class Random {
     }
 }
 
-public struct Ray {
-    public Vector3 origin, direction;
-
-    public Ray(Vector3 origin, Vector3 direction) {
-        float length = (float)Math.Sqrt(Vector3.SqrMagnitude(direction));
-        this.origin = origin;
-        this.direction = length > 0f ? direction / length : Vector3.zero;
-    }
-}
+/// <summary>Nothing is there to hit (see Physics), so a ray carries nothing.</summary>
+public struct Ray {}
 
 public struct RaycastHit {
     public Transform transform { get; }

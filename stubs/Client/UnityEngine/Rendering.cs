@@ -38,8 +38,7 @@ public class Camera : Behaviour {
     }
 
     public Ray ScreenPointToRay(Vector3 position) {
-        Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
-        return new Ray(transform.position, far - transform.position);
+        return new Ray();
     }
 }
 

@@ -17,7 +17,6 @@ public struct Vector3 {
     public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
     public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     public static Vector3 operator *(float d, Vector3 a) { return a * d; }
-    public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
     public static bool operator ==(Vector3 a, Vector3 b) { return SqrMagnitude(a - b) < 1e-10f; }
     public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
