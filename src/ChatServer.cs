@@ -115,11 +115,6 @@ public class ChatServer
 
 		mSockReceiveArgs = new SocketAsyncEventArgs ();
 		mSockReceiveArgs.Completed += new EventHandler<SocketAsyncEventArgs> (this.onReceiveServerMessage);
-		UserSelf userSelf = UserSelf.GetInstance ();
-
-		mUserName = userSelf.getFullName();
-		mGeneration = userSelf.generation.ToString();
-		mClubID = userSelf.clubDetails.clubID;
 
 		reconnect ();
 	}
@@ -135,6 +130,12 @@ public class ChatServer
 
 	public void reconnect()
 	{
+		UserSelf userSelf = UserSelf.GetInstance ();
+
+		mUserName = userSelf.getFullName();
+		mGeneration = userSelf.generation.ToString();
+		mClubID = userSelf.clubDetails.clubID;
+
 		serverConnect ();
 	}
 

@@ -36,9 +36,15 @@ public class ChatTests : GameTest {
         Assert.Equal(new[] { "Good luck on Saturday", "Training moved to 9" }, messages.Select(m => (string)m.data[4]));
         Assert.Equal(2, chat.getMessageQueue().Count);
 
+        // A dropped connection runs destroy(); the reconnect bar's reconnect() logs in as the same user.
         chat.destroy();
         Assert.False(chat.isConnected());
         Assert.Empty(chat.getMessageQueue());
+        chat.reconnect();
+        RunUntil(() => chat.isGlobalConnected() && chat.isClubConnected());
+        chat.chatClub("Back again");
+        Assert.Equal(messages[1].data.Skip(1).Take(3).Select(t => (string)t), Received(3)[2].data.Skip(1).Take(3).Select(t => (string)t));
+        chat.destroy();
     }
 
     [Fact]
