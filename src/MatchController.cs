@@ -137,6 +137,7 @@ public class MatchController : MonoBehaviour {
 	private int[] keyHome;
 	private int[] keyAway;
 	private int keyBall;
+	private int keyPossession;
 	private List<int[]> pendingSubs;
 
 	private Texture[][] shirtTexture;
@@ -257,6 +258,7 @@ public class MatchController : MonoBehaviour {
 
 		if (statistic != null) {
 			statistic.updateStatistic();
+			statistic.updateBallPossession();
 			playerStats.updatePlayerStatistic();
 		}
 	}
@@ -303,6 +305,10 @@ public class MatchController : MonoBehaviour {
 			playerStats = new MatchPlayerStats(data);
 			playerStats.bindView(popupStatistic);
 			new MatchLineup(data).bindView(popupStatistic);
+			popupStatistic.matchStatsView.iconLoadingHome.SetActive(false);
+			popupStatistic.matchStatsView.iconLoadingAway.SetActive(false);
+			popupStatistic.lineupHomeView.iconLoading.SetActive(false);
+			popupStatistic.lineupAwayView.iconLoading.SetActive(false);
 			scene.setUp(this, data, onSceneEnd);
 			scene.prepareCutscene();
 		} catch (Exception e) {
@@ -320,6 +326,7 @@ public class MatchController : MonoBehaviour {
 		keyHome = new int[11];
 		keyAway = new int[11];
 		keyBall = 0;
+		keyPossession = 0;
 		pendingSubs = new List<int[]>();
 
 		shirtTexture = new Texture[][] { new Texture[16], new Texture[16], new Texture[16], new Texture[16] };
@@ -376,8 +383,8 @@ public class MatchController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Advances the clock, playing every turn up to it: the field clock, ratings and the moments
-	/// due. A moment with a cutscene stops the clock until the cutscene ends.
+	/// Advances the clock, playing every turn up to it: the field clock, ratings, the possession
+	/// count and the moments due. A moment with a cutscene stops the clock until the cutscene ends.
 	/// </summary>
 	private void updatePlay() {
 		int lastTurn = data.endData.lastScenario.turn;
@@ -387,6 +394,8 @@ public class MatchController : MonoBehaviour {
 			currentTurn++;
 			field.setTime(currentTurn);
 			updateRating(currentTurn);
+			while (keyPossession < data.possession.Length - 1 && data.possession[keyPossession + 1][0] <= currentTurn) keyPossession++;
+			if (data.possession[keyPossession][1] == 0) statistic.homeBPoss++; else statistic.awayBPoss++;
 
 			while (scenarioIndex < data.scenarioData.Count && data.scenarioData[scenarioIndex].turn <= currentTurn) {
 				MatchData.Scenario scenario = data.scenarioData[scenarioIndex++];
@@ -707,8 +716,8 @@ public class MatchController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads the user's own figures from the final player stats; a user not in either lineup keeps
-	/// an empty result.
+	/// Reads the user's own figures from the final player stats, on top of his rewards in the match
+	/// file; a user not in either lineup keeps an empty result.
 	/// </summary>
 	protected void processMatchResult() {
 		matchResult = new MatchResult();
@@ -717,6 +726,8 @@ public class MatchController : MonoBehaviour {
 		bool isHome = (index >= 0);
 		if (!isHome) index = data.lineupAway.IndexOf(data.userId);
 		if (index < 0) return;
+		MatchResult reward;
+		if (data.matchReward.performance.TryGetValue(data.userId, out reward)) matchResult = reward;
 
 		MatchData.PlayerStat stat = isHome ? data.endData.homePlayerStat[index] : data.endData.awayPlayerStat[index];
 		matchResult.goalCount = stat.goalCount;

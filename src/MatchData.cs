@@ -11,7 +11,8 @@ using Newtonsoft.Json.Linq;
 /// are [r,g,b] 0-255. Per side: 16 entries in lineup*, matchName*, shirtName*, shirtNumber*,
 /// *Visual (11 starters then 5 bench); pos* are 11 tracks (posBall one track) of keyframes
 /// [x, y, turn] in turn order, the position between two keyframes running straight from one to the
-/// next. scenarioData lists the match's moments in turn order, the last one the final whistle;
+/// next. possession lists [turn, side] in turn order: from that turn on, the side (0 home, 1 away)
+/// holds the ball. scenarioData lists the match's moments in turn order, the last one the final whistle;
 /// ratingData lists rating snapshots in turn order. endData holds the final figures.
 /// </summary>
 public class MatchData
@@ -93,6 +94,7 @@ public class MatchData
 	public float[][][] posHome;
 	public float[][][] posAway;
 	public float[][] posBall;
+	public int[][] possession;
 
 	public List<Scenario> scenarioData = new List<Scenario>();
 	public List<RatingData> ratingData = new List<RatingData>();
@@ -171,6 +173,7 @@ public class MatchData
 		posHome = file["posHome"].ToObject<float[][][]>();
 		posAway = file["posAway"].ToObject<float[][][]>();
 		posBall = file["posBall"].ToObject<float[][]>();
+		possession = file["possession"].ToObject<int[][]>();
 
 		scenarioData = file["scenarioData"].ToObject<List<Scenario>>();
 		ratingData = file["ratingData"].ToObject<List<RatingData>>();
@@ -323,8 +326,13 @@ public class MatchData
 		public int stat;
 	}
 
+	/// <summary>
+	/// The win bonus, and the performance rewards by user id of the users who played: the cash of
+	/// each performance line and the cash, exp and fame totals.
+	/// </summary>
 	public class MatchReward
 	{
 		public BaseReward winbonus;
+		public Dictionary<string, MatchResult> performance = new Dictionary<string, MatchResult>();
 	}
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Pre-match screen for the club's next fixture: both clubs and the competition. The fixture is
@@ -14,6 +15,9 @@ public class PreviewScreen : MonoBehaviour
 	public UILabel labelClubHome;
 	public UILabel labelClubAway;
 	public UITextureSwitcher logoComp;
+	public UILabel labelMatchName;
+	public UILabel labelMembersHome;
+	public UILabel labelMembersAway;
 	public GameObject blockContent;
 	public GameObject blockLoading;
 
@@ -55,7 +59,17 @@ public class PreviewScreen : MonoBehaviour
 			popup.setLayoutAcceptBtnText(Localization.Get("0000 Confirmation - OK"));
 			return;
 		}
+		MatchPreview preview = MatchPreviewGetter.GetInstance().previewData;
+		labelMatchName.text = string.Format(Localization.Get(ConstLocalization.PREVIEW_MATCHNAME), preview.matchName);
+		labelMembersHome.text = getMembersText(preview.membersHome);
+		labelMembersAway.text = getMembersText(preview.membersAway);
 		blockContent.SetActive(true);
+	}
+
+	private static string getMembersText(List<string> members)
+	{
+		if (members.Count == 0) return Localization.Get(ConstLocalization.PREVIEW_NONE);
+		return string.Format(Localization.Get(ConstLocalization.PREVIEW_MEMBERS), string.Join(", ", members.ToArray()));
 	}
 
 	private void goBack()

@@ -50,14 +50,30 @@ public class MatchTests : LoggedInTest {
         Assert.Equal(ClubFixtureGetter.GetInstance().getClubName(next.clubHome), preview.labelClubHome.text);
         Assert.Equal(ClubFixtureGetter.GetInstance().getClubName(next.clubAway), preview.labelClubAway.text);
         Assert.True(MatchPreviewGetter.GetInstance().dataValid);
+        Assert.Equal(string.Format(Localization.Get("1014 Preview - Match Name"), "Regional League - Round 1"), preview.labelMatchName.text);
+        Assert.Equal(string.Format(Localization.Get("1014 Preview - Members"), "Leo Hart"), preview.labelMembersHome.text);
+        Assert.Equal(Localization.Get("1014 Preview - None"), preview.labelMembersAway.text);
 
         MatchController match = OpenMatch("match_001");
         RunUntil(() => Answered("profile.watchmatchstandard") == 1 && match.popupStart.buttonStartMatch.activeSelf
             && !match.popupStart.loadingBlock.activeSelf);
         Assert.Equal("Riverside FC", match.header.labelClubHome.text);
         Assert.Equal("Northgate Athletic", match.header.labelClubAway.text);
+        MatchStatisticView stats = match.popupStatistic.matchStatsView;
+        Assert.False(stats.iconLoadingHome.activeSelf || stats.iconLoadingAway.activeSelf
+            || match.popupStatistic.lineupHomeView.iconLoading.activeSelf || match.popupStatistic.lineupAwayView.iconLoading.activeSelf);
 
+        // Paused at half time (turn 2300, 25 turns a frame): the home side held the ball for 1950
+        // of the 2301 turns played, on top of the count's starting 1 against 0.
         match.startMatch();
+        for (int frame = 0; frame < 100 && match.footer.labelReport.text != Localization.Get("1012 Report - Half Time"); frame++) EngineHost.RunFrame(1f);
+        match.togglePause();
+        EngineHost.RunFrame(1f);
+        Assert.Equal(string.Format(Localization.Get("0000 General - Percent"), UtilTextFormat.FormatNumber(85)), stats.labelHomeBPoss.text);
+        Assert.Equal(string.Format(Localization.Get("0000 General - Percent"), UtilTextFormat.FormatNumber(15)), stats.labelAwayBPoss.text);
+        Assert.Equal(1951f / 2302f, stats.spriteBPoss.fillAmount, 4);
+
+        match.togglePause();
         match.toggleSpeed();
         match.toggleSpeed();
         for (int frame = 0; frame < 200 && !match.content.blockPostMatch.activeSelf; frame++) EngineHost.RunFrame(1f);
@@ -69,7 +85,13 @@ public class MatchTests : LoggedInTest {
         Assert.Equal("1", match.popupStatistic.matchStatsView.labelAwayYCard.text);
         // The user played up front for the home side and scored once.
         Assert.True(match.popupPerformanceReward.gameObject.activeSelf);
-        Assert.Equal("1", match.popupPerformanceReward.perfGoalLabel.text);
+        MatchPerformanceReward popup = match.popupPerformanceReward;
+        Assert.Equal("1", popup.perfGoalLabel.text);
+        // His rewards as the match file gives them; a line he earned nothing on reads None.
+        string none = Localization.Get("0000 General - None");
+        Assert.Equal(new[] { "500", "300", none, none, "200", "150", "400", UtilTextFormat.FormatNumber(1550L), "120", "15" },
+            new[] { popup.cashGoalLabel, popup.cashAssistLabel, popup.cashTackleLabel, popup.cashSaveLabel, popup.cashRatingLabel,
+                popup.cashCSheetLabel, popup.cashMomLabel, popup.cashRewardLabel, popup.expRewardLabel, popup.fameRewardLabel }.Select(label => label.text));
     }
 
     /// <summary>The server's url of a match file of this test's own.</summary>
