@@ -2,8 +2,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One entry of the startup content's "gameconsumables" list: {"itemID":"...","name":"...",
-/// "description":"...","category":"recover","effect":{"energy":10,"condition":0,"recover_type":0,
-/// "recover_value":0}}. Which effect keys are read depends on the category.
+/// "description":"...","category":"energy","effect":{"energy":10}}. The effect holds only the keys
+/// its category uses, each key one effect: "energy" {"energy":10}, "condition" {"condition":20},
+/// "energy_cond" both, "recover" {"recover_type":-1,"recover_value":3}.
 /// </summary>
 public class BaseSystemConsumable
 {

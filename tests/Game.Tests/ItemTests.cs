@@ -225,9 +225,22 @@ public class ItemTests : LoggedInTest {
     }
 
     [Fact]
-    public void GoodsUsedRaiseEnergyAndConditionAndGoToTheServer() {
+    public void GoodsAreListedFromTheStartupDataUsedAndShownAndGoToTheServer() {
+        GoodsScreen screen = BuildGoods();
+        screen.gameObject.SetActive(true);
+        EngineHost.RunFrame();
+        // Each cell shows one slot per key of the item's startup effect; the recovery kit's show none.
+        Func<string, Transform> cell = id => screen.menuMain.goodsContainer.GetComponentsInChildren<GoodsItem>().First(c => c.itemID == id).transform;
+        Assert.Equal("10", cell("CNS0001").Find("Currency/Currency 1/Label Currency").GetComponent<UILabel>().text);
+        Assert.Equal("home_icon_energy_01", cell("CNS0001").Find("Currency/Currency 1/Icon Currency").GetComponent<UISprite>().spriteName);
+        Assert.False(cell("CNS0001").Find("Currency/Currency 2/Label Currency").gameObject.activeSelf);
+        Assert.False(cell("CNS0003").Find("Currency/Currency 1/Label Currency").gameObject.activeSelf);
+
         int energy = user.energy, condition = user.condition;
-        Assert.Equal("#0", (string)GoodsAction.GetInstance().useConsumable("CNS0001")["error"]);
+        UICamera.Click(cell("CNS0001").gameObject);
+        Assert.Equal("10", screen.popupLevel2.popupConfirmation.currencyList[0].GetComponentInChildren<UILabel>().text);
+        screen.popupLevel2.popupConfirmation.useConsumable();
+        Assert.Equal((energy + 10).ToString(), screen.popupLevel2.popupResult.currencyList1[0].GetComponentInChildren<UILabel>().text);
         Assert.Equal("#0", (string)GoodsAction.GetInstance().useConsumable("CNS0002")["error"]);
         RunUntilQueued("consumable.useconsumable", 2);
 
@@ -316,6 +329,54 @@ public class ItemTests : LoggedInTest {
         Assert.Equal("ITEM EXPIRED", Scenes.Loader.titleLabel.text);
         Assert.Equal(cash, user.cash);
         Assert.Equal(count, user.userEquipments["shirt"].Count);
+    }
+
+    /// <summary>The goods screen with one list row of two cells and the popups' currency slots, as
+    /// its scene names their parts.</summary>
+    private static GoodsScreen BuildGoods() {
+        Blank.Prefab<GoodsDetailMedium>("00 Prefab/Item/Block Item Consumables", 1);
+        GoodsScreen screen = Blank.Of<GoodsScreen>(2);
+        screen.footer = Blank.Footer();
+        screen.subMenuMain.mainSubMenu.prevSubMenu = null; // the root submenu
+        GoodsMenuMain menu = screen.menuMain;
+        menu.goodsScrollView.gameObject.AddComponent<UIPanel>();
+        menu.goodsContainer.AddComponent<UIWidget>();
+        GameObject row = new GameObject("Row");
+        row.SetActive(false);
+        row.transform.parent = menu.goodsContainer.transform;
+        for (int j = 0; j < 2; j++) {
+            Transform cell = Part<Transform>(row.transform, "Block " + j);
+            foreach (string label in new[] { "Name", "Detail", "Quantity" }) Part<UILabel>(cell, "Content/Label Item " + label);
+            for (int i = 1; i <= 3; i++) Slot(cell, "Currency/Currency " + i);
+            cell.gameObject.AddComponent<GoodsItem>();
+            cell.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(menu.onGoodsClick));
+        }
+        menu.pool.Add(row);
+        GoodsPopupResult result = screen.popupLevel2.popupResult;
+        for (int i = 0; i < 3; i++) {
+            screen.popupLevel2.popupConfirmation.currencyList.Add(Slot(screen.popupLevel2.popupConfirmation.transform, "Currency " + i));
+            (i == 0 ? result.currencyList1 : result.currencyList2).Add(Slot(result.transform, "Currency " + i));
+        }
+        return screen;
+    }
+
+    /// <summary>A currency slot: an icon and a value label.</summary>
+    private static GameObject Slot(Transform parent, string path) {
+        Part<UISprite>(parent, path + "/Icon Currency");
+        return Part<UILabel>(parent, path + "/Label Currency").transform.parent.gameObject;
+    }
+
+    /// <summary>T on the object at this path under the parent, the path made where missing.</summary>
+    private static T Part<T>(Transform parent, string path) where T : Component {
+        foreach (string name in path.Split('/')) {
+            Transform child = parent.Find(name);
+            if (child == null) {
+                child = new GameObject(name).transform;
+                child.parent = parent;
+            }
+            parent = child;
+        }
+        return parent.GetComponent<T>() ?? parent.gameObject.AddComponent<T>();
     }
 
     private static ShopEquipmentScreen BuildShop() {
