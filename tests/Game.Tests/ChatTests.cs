@@ -30,7 +30,7 @@ public class ChatTests : GameTest {
 
         UserSelf user = UserSelf.GetInstance();
         Assert.Equal(new[] { "global", "club" }, messages.Select(m => m.type));
-        Assert.Equal(user.getFullName(), (string)messages[1].data[1]);
+        Assert.Equal(user.nameFirst + " " + user.nameLast, (string)messages[1].data[1]);
         Assert.Equal(user.generation.ToString(), (string)messages[1].data[2]);
         Assert.Equal(user.clubDetails.clubID, (string)messages[1].data[3]);
         Assert.Equal(new[] { "Good luck on Saturday", "Training moved to 9" }, messages.Select(m => (string)m.data[4]));

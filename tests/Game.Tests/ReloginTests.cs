@@ -45,6 +45,7 @@ public class ReloginTests : GameTest {
         MailRequestHandler.GetUserMails((type, data) => mails = data, true);
         RunUntil(() => Scenes.Loader.systemPopup.activeSelf);
         Assert.Equal(string.Format(Localization.Get("0000 Error - Info"), "#2003"), Scenes.Loader.infoLabel.text);
+        Assert.Contains("#2003", Scenes.Loader.infoLabel.text);
         Assert.Equal(Localization.Get("0000 Confirmation - Relogin"), Scenes.Loader.buttonLabel.text);
         Assert.Null(mails);
     }

@@ -47,6 +47,7 @@ public class RequestTests : GameTest {
         }
         Assert.Null(reply);
         Assert.Equal(string.Format(Localization.Get("0000 Error - Info"), error), Scenes.Loader.infoLabel.text);
+        Assert.Contains(error, Scenes.Loader.infoLabel.text);
         Assert.Equal(Localization.Get("0000 Confirmation - Relogin"), Scenes.Loader.buttonLabel.text);
 
         // Relogin: back through the splash to the title, and a tap logs the user in again.
