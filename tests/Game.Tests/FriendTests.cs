@@ -1,5 +1,7 @@
-// J23 friends: the friend list, a search by name and a friend request through FriendGetter, and the
-// rules that refuse a request before it is sent or when the server does.
+// J23 friends: the friend list, a search by name and a friend request through FriendGetter, the
+// Facebook connect of the friends screen, and the rules that refuse a request before it is sent or
+// when the server does.
+using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -38,6 +40,47 @@ public class FriendTests : GameTest {
         RunUntil(() => user.isSentReqExists("USR2000041"));
         Assert.Equal("Eastbrook Rovers", friends.getFriendDetails("USR2000041").clubDetails.name);
         Assert.Equal(3, user.userFriends.sentRequest.Count);
+    }
+
+    [Fact]
+    public void FacebookConnectOnTheFriendsScreenSendsTheUsersIdAndFriends() {
+        LogIn();
+        foreach (string reply in new[] { "actions/friend.getfrienddata", "actions/friend.setupfacebookfriendsdata" }) {
+            Parts.Patch(reply, data => { // no request rows to draw
+                data["ret_data"]["userfriends"]["sent_request"] = new JArray();
+                data["ret_data"]["userfriends"]["received_request"] = new JArray();
+            });
+        }
+        // The friends screen with its add tab shown, and the tab's connect button as its scene wires it.
+        FriendScreen screen = Parts.Build<FriendScreen>(false);
+        screen.menuNavigation.MenuToggle = new List<UIToggle>();
+        screen.footer.nextObject.AddComponent<UIButton>();
+        FriendMenuAdd add = screen.menuAdd;
+        add.screen = add.mainScreen = screen;
+        add.friendAddList = new List<FriendAddItem>();
+        add.viewPlayerButton.gameObject.AddComponent<UIButtonMulti>().buttonWidgets = new UIWidget[0];
+        screen.popupFacebookReward.goodDetailsMedium = Parts.Build<GoodsDetailMedium>(false);
+        UIButton connect = new GameObject("Connect").AddComponent<UIButton>();
+        connect.transform.parent = add.disconnectedFbBlock.transform;
+        EventDelegate.Add(connect.onClick, add.onFacebookButtonClicked);
+        screen.gameObject.SetActive(true);
+        add.gameObject.SetActive(true);
+        RunUntil(() => ActionRequest.GetInstance().isRequestDataReady());
+        List<string> ids = Enumerable.Range(1, 26).Select(i => "1000000000001" + i.ToString("D2")).ToList();
+        try {
+            FB.Friends.AddRange(ids.Select(id => new Dictionary<string, string> { ["id"] = id, ["name"] = "Fan " + id }));
+            using (ServerLog log = new ServerLog()) {
+                UICamera.Click(connect.gameObject);
+                RunUntil(() => log.Asked("friend.setupfacebookfriendsdata") == 1 && ActionRequest.GetInstance().isRequestDataReady());
+            }
+            // What the request carried: the user's id and his friends, 25 on the first page and 1 on the next.
+            Assert.Equal(FB.UserId, FacebookController.Instance.fbid);
+            Assert.Equal(ids, FacebookController.Instance.fbidList);
+            Assert.Equal(FB.UserId, UserSelf.GetInstance().extraData.social.fbid);
+        } finally {
+            FacebookController.Instance.logout();
+            FB.Friends.Clear();
+        }
     }
 
     [Fact]
