@@ -40,6 +40,8 @@ public class ChatTests : GameTest {
         chat.destroy();
         Assert.False(chat.isConnected());
         Assert.Empty(chat.getMessageQueue());
+        // The old socket's read, aborted by the close, ends before a player could press the bar.
+        System.Threading.Thread.Sleep(300);
         chat.reconnect();
         RunUntil(() => chat.isGlobalConnected() && chat.isClubConnected());
         chat.chatClub("Back again");
