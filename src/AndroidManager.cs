@@ -155,7 +155,7 @@ public class AndroidManager : PlatformManager
 		}
 		else
 		{
-			auth(null, new EventDelegate.Callback(loadShowAchievementAfterAuth), new EventDelegate.Callback(failedCallback) );
+			auth(null, delegate { onSuccess = onSuccessCallback; onFailed = onFailedCallback; loadShowAchievementAfterAuth(); }, onFailedCallback);
 		}
 	}
 	
@@ -173,7 +173,7 @@ public class AndroidManager : PlatformManager
 		{
 			// Makes the load that follows sign-in also open the achievements UI.
 			alsoShowAchievement = true;
-			auth(null, new EventDelegate.Callback(loadShowAchievementAfterAuth), new EventDelegate.Callback(failedCallback) );
+			auth(null, delegate { onSuccess = onSuccessCallback; onFailed = onFailedCallback; loadShowAchievementAfterAuth(); }, onFailedCallback);
 		}
     }
     
@@ -181,7 +181,7 @@ public class AndroidManager : PlatformManager
     {
     	if(GooglePlayConnection.CheckState())
     	{
-			loadAchievements(new EventDelegate.Callback(successCallback), new EventDelegate.Callback(failedCallback), alsoShowAchievement);
+			loadAchievements(onSuccess, onFailed, alsoShowAchievement);
     	}
     	else
     	{
@@ -199,7 +199,7 @@ public class AndroidManager : PlatformManager
 			Android_AdjustAchievements();
 			if(alsoShowAchievement)
 			{
-				showAchievements(new EventDelegate.Callback(successCallback), new EventDelegate.Callback(failedCallback) );
+				showAchievements(onSuccess, onFailed);
 			}
 			else
 			{
