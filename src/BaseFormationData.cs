@@ -30,9 +30,9 @@ public class BaseFormationData {
 				// also be in memberData, or the lookup throws.
 				if (clubData.members.Contains(this.lineup[i])) {
 					BaseUserClub userClub = clubData.memberData[this.lineup[i]];
-					// A slot is cleared here only when both conditions hold: a ban count above
-					// zero and an injury state at or above the configured threshold.
-					if (userClub.compCards.ban > 0 && userClub.injury.state >= systemConfig.confInjury.banStateLineup) {
+					// A slot is cleared here when either condition holds: a ban count above
+					// zero or an injury state at or above the configured threshold.
+					if (userClub.compCards.ban > 0 || userClub.injury.state >= systemConfig.confInjury.banStateLineup) {
 						this.lineup[i] = string.Empty;
 					}
 				} else {
