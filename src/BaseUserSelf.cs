@@ -648,7 +648,10 @@ public class BaseUserSelf : BaseUserOverview
 
             // Adjusting the new slots
             for (i = 0; i < newActiveSlotSize; i ++) {
-                cardSlots[i] = newSlots[i];
+                UserCardSlot kept = newSlots[i];
+                int keptIndex = cardSlots.FindIndex(i, s => ReferenceEquals(s, kept));
+                cardSlots.RemoveAt(keptIndex);
+                cardSlots.Insert(i, kept);
             }
             
             // Adjusting the rest of data after that with the new default customization data
