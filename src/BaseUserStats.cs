@@ -279,7 +279,8 @@ public class BaseUserStats : BaseUserInfo
 
             for (i = 0; i < newCardCount; ++i)
             {
-                cardSlots[i]    = activeCard[i];
+                cardSlots[i].active  = activeCard[i].active;
+                cardSlots[i].details = activeCard[i].details;
             }
             // Slots past the packed active cards are reset to the default slot values.
             for (i = newCardCount; i < oldCardCount; ++i)
