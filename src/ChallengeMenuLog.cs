@@ -50,9 +50,9 @@ public class ChallengeMenuLog : MonoBehaviour {
 		if(dataLogs == null)
 			return;
 
-		// Starts at 1 because logList[0] is the template; clones are only ever added, never
+		// logList[0] is the template and existing clones are reused; clones are only ever added, never
 		// removed, and the extras are hidden.
-		for(int i=1; i<dataLogs.Count; i++) {
+		for(int i=logList.Count; i<dataLogs.Count; i++) {
 			ChallengeItemLog item = UtilGeneral.ShowPrefab(logList[0].gameObject, logContainer)
 				.GetComponent<ChallengeItemLog>();
 			logList.Add(item);
