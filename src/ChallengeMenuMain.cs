@@ -115,9 +115,9 @@ public class ChallengeMenuMain : MonoBehaviour {
 		
 		opponentScrollView.ResetPosition();
 
-		// logic as in the log list: element 0 is the template and clones accumulate across
-		// reloads.
-		for(int i=1; i<challengeData.opponents.Count; i++) {
+		// logic as in the log list: element 0 is the template and clones are added only when
+		// the list is shorter than the opponents.
+		for(int i=opponentList.Count; i<challengeData.opponents.Count; i++) {
 			ChallengeItemOpponent item = UtilGeneral.ShowPrefab(opponentList[0].gameObject, opponentContainer)
 				.GetComponent<ChallengeItemOpponent>();
 			opponentList.Add(item);
