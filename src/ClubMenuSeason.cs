@@ -106,7 +106,7 @@ public class ClubMenuSeason : MonoBehaviour {
 	}
 	
 	void adjustSeasonStats(){
-		if(!isInit){
+		if(!isInit || user.clubData == null){
 			return;
 		}
 		adjustSort();
