@@ -239,6 +239,8 @@ public class CompactMenuChat : MonoBehaviour
 		// the new session.
 		dataGlobal.Clear();
 		dataClub.Clear();
+		posYGlobal.Clear();
+		posYClub.Clear();
 		
 		adjustGlobal();
 		adjustClub();
@@ -282,7 +284,7 @@ public class CompactMenuChat : MonoBehaviour
 	private void readjustColliderGlobal()
 	{
 		// The height never drops below 497 so a short history still fills the visible panel.
-		containerGlobal.GetComponent<UIWidget>().height = (int)Mathf.Max(497, posYGlobal[posYGlobal.Count - 1]);
+		containerGlobal.GetComponent<UIWidget>().height = (int)Mathf.Max(497, posYGlobal[posYGlobal.Count - 1] + dataGlobal[dataGlobal.Count - 1].boxHeight);
 		NGUITools.UpdateWidgetCollider(containerGlobal.GetComponent<BoxCollider>(), true);
 		panelGlobal.GetComponent<UIScrollView>().UpdateScrollbars(true);
 	}
@@ -314,7 +316,7 @@ public class CompactMenuChat : MonoBehaviour
 	
 	private void readjustColliderClub()
 	{
-		containerClub.GetComponent<UIWidget>().height = (int)Mathf.Max(497, posYClub[posYClub.Count - 1]);
+		containerClub.GetComponent<UIWidget>().height = (int)Mathf.Max(497, posYClub[posYClub.Count - 1] + dataClub[dataClub.Count - 1].boxHeight);
 		NGUITools.UpdateWidgetCollider(containerClub.GetComponent<BoxCollider>(), true);
 		panelClub.GetComponent<UIScrollView>().UpdateScrollbars(true);
 	}
