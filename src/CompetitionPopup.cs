@@ -285,11 +285,16 @@ public class CompetitionPopup : BaseMultiPopupControl
 		popupPrizeIndividual.compLogoTexture.loadTexture(UtilCompetition.GetCompLogo(selectedComp.compID));
 		
 		// INDIVIDUAL PRIZE
+		for(int index = 0; index < popupPrizeIndividual.prizeCount; index ++)
+		{
+			popupPrizeIndividual.prizeList[index].gameObject.SetActive(false); 
+		}
+		
 		foreach(BaseCompetitionData.CompetitionBestPlayer best in bestList)
 		{
 			// Rows are placed by category index, and an unknown type gives an index from
-			// GetArrayIndex that may not match a row. Rows for categories without a prize are left
-			// as they were.
+			// GetArrayIndex that may not match a row. Rows for categories without a prize stay
+			// hidden.
 			CompItemPrize comp = popupPrizeIndividual.prizeList[getTopIndex(best.type)];
 			
 			comp.gameObject.SetActive(true);
