@@ -94,9 +94,9 @@ public class DailyPlayRewardPopup : MonoBehaviour
             this.titleToday.text = this.getRewardTypeName(rewardData.dailyType);
         }
 
-        // Tomorrow reads playedCount + 1 with no wrap, unlike the lookahead below, so the config
-        // list must be longer than that index.
-        rewardData = dailyPlayConfig[playedCount + 1];
+        // Tomorrow wraps playedCount + 1 into the 150-day table, the same way as the lookahead
+        // below.
+        rewardData = dailyPlayConfig[(playedCount + 1) % 150];
         this.setPreviewReward(rewardData, this.containerTommorow);
         this.frameTommorow.color = this.getRewardTypeBaseColor(rewardData.dailyType);
 
