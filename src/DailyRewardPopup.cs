@@ -56,7 +56,7 @@ public class DailyRewardPopup : MonoBehaviour
         finalIdx = 0;
         finalReward = null;
 
-        claimedIdxs = null;
+        claimedIdxs = new List<int> ();
         unclaimedIdxs = new List<int> ();
 
         DailyRewardContent rewardContent;
@@ -76,7 +76,7 @@ public class DailyRewardPopup : MonoBehaviour
                 contentList.Add (rewardContent);
             }
 
-            // claimedIdxs is set to null just above, so this call runs on a null list.
+            // claimedIdxs is set to an empty list just above, so no slot counts as claimed here.
             isClaimed = claimedIdxs.Contains (i);
 
             rewardContent.setReward (loginRewards.slotRewards [i], isClaimed);
