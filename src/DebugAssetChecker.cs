@@ -20,8 +20,8 @@ public class DebugAssetChecker : MonoBehaviour {
 			foreach (UISprite UISprite in objects) {
 				UIAtlas atlas = UISprite.atlas;
 				// This reports atlases with no replacement set.
-				if(!atlas.replacement) {
-					Debug.Log("Not Found : " + atlas.gameObject.name + " , parent : " + atlas.transform.parent.name);
+				if(atlas != null && !atlas.replacement) {
+					Debug.Log("Not Found : " + atlas.gameObject.name + " , parent : " + (atlas.transform.parent != null ? atlas.transform.parent.name : string.Empty));
 				}
 			}
 		}
@@ -32,7 +32,7 @@ public class DebugAssetChecker : MonoBehaviour {
 			Object[] objects = Resources.FindObjectsOfTypeAll(typeof(UISprite));
 			foreach (UISprite UISprite in objects) {
 				UIAtlas atlas = UISprite.atlas;
-				if (UISprite.gameObject.activeInHierarchy && atlas.name == atlasname) {
+				if (UISprite.gameObject.activeInHierarchy && atlas != null && atlas.name == atlasname) {
 					string parentName = string.Empty;
 					string parent2Name = string.Empty;
 					if (UISprite.transform.parent != null) {
