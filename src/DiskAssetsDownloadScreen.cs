@@ -87,10 +87,10 @@ public class DiskAssetsDownloadScreen : MonoBehaviour {
                 isFullZip = true;
                 filename = remoteFullFilename;
             } else {
-                isFullZip = false;
+                isFullZip = (localVersion <= 0);
             }
         } else {
-            isFullZip = false;
+            isFullZip = (localVersion <= 0);
         }
 
         filepath = Application.persistentDataPath + "/" + filename;
