@@ -116,7 +116,7 @@ public class DiskAssetsManager
 		if (!Directory.Exists(dir))
 			Directory.CreateDirectory(dir);
 
-		if (!File.Exists(fullPath))
+		if (ipv6_conn.bytes != null)
 		{
 			yield return null;
 			yield return null;
