@@ -136,6 +136,13 @@ public class EquipmentAction
 		}
 		
 		foreach (BaseUserSelf.UserEquipment ueq in equipments) {
+			if (user.getEquipment(ueq.itemID, ueq.uidx) == null) {
+				ret["error"] = "#1002";
+				return ret;
+			}
+		}
+		
+		foreach (BaseUserSelf.UserEquipment ueq in equipments) {
 			BaseUserSelf.UserEquipment eqp = user.takeEquipment(ueq.itemID, ueq.uidx);
 			if (eqp == null) {
 				ret["error"] = "#1002";
