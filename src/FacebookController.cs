@@ -89,6 +89,7 @@ public class FacebookController {
 	
 	void onInit ()
 	{
+		_isInit = true;
 		if (initCallback != null)
 			initCallback ();
 	}
