@@ -276,8 +276,8 @@ public class FriendMenuMatchSet : MonoBehaviour {
 		}
 
 		UIWidget container = friendContainer.GetComponent<UIWidget>();
-		// The height counts only the friends, not the extra opponent row, with a minimum of 320.
-		container.height = Mathf.Max(DEFAULT_WIDGET_HEIGHT, ITEM_HEIGHT * userFriends.friendList.Count);
+		// The height counts the friends plus the extra opponent row, with a minimum of 320.
+		container.height = Mathf.Max(DEFAULT_WIDGET_HEIGHT, ITEM_HEIGHT * (userFriends.friendList.Count + 1));
 
 		contentScroll.UpdateScrollbars(true);
 		contentScroll.ResetPosition();
