@@ -109,8 +109,7 @@ public class HomeSponsorMenu : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Applies the rewards before syncing sponsor data, then refreshes activeSponsor; updateUI is
-	/// not called here.
+	/// Applies the rewards before syncing sponsor data, then refreshes activeSponsor and the UI.
 	/// </summary>
 	private void sponsorClaimRewardCallback(string type, JObject retData) {
 		BaseReward reward = retData["rewardsdata"].ToObject<BaseReward>();
@@ -123,6 +122,7 @@ public class HomeSponsorMenu : MonoBehaviour {
         userData.syncDataWithJSON("sponsor", retData);
 		
 		updateSponsorData();
+		updateUI();
 
         UtilGeneral.ShowPopupRewardSingle(reward, null, Localization.Get("0201 Sponsor - Reward Title"));
 	}
