@@ -480,8 +480,12 @@ public class MannequinModel : MonoBehaviour {
 	/// before the special set starts.
 	/// </summary>
 	public void cycleSetSpecial(string assetName, bool delayIdle) {
+		string playingAnimation = currentAnimation;
 		cycleSetSpecial(assetName);
 		idleTransition = delayIdle;
+		if(delayIdle) {
+			currentAnimation = playingAnimation;
+		}
 	}
 
 	/// <summary>
