@@ -186,6 +186,13 @@ public class MatchScene : MonoBehaviour{
 
 	public void customizeDebug(string[] clubID,Color[] colorData,string[] cardList){
 		systemCard = SystemCard.GetInstance();
+		if(cardDetails == null){
+			cardDetails = new SkillCardDetailMatch[cardHolder.Length];
+			for(int i=0;i<cardHolder.Length;i++){
+				cardDetails[i] = UtilGeneral.ShowPrefab("00 Prefab/Item/Block Item Card Match",cardHolder[i]).GetComponent<SkillCardDetailMatch>();
+				cardDetails[i].transform.localScale = new Vector3(0.5f,0.5f,1);
+			}
+		}
 
 		foreach(USSequencer seq in sequenceCard){
 			seq.PlaybackFinished = endCardSequence;
@@ -294,18 +301,19 @@ public class MatchScene : MonoBehaviour{
 
 	/// <summary>
 	/// Both roots are hidden before the callback, so the caller may start the next scene from
-	/// inside it. The containers are switched off afterwards, so anything the callback enables
-	/// there is turned off again.
+	/// inside it. The containers are switched off before the callback too, so anything the
+	/// callback enables there stays on.
 	/// </summary>
 	public void sequenceEnd(USSequencer sequence){
 		Debug.Log("SEQUENCE ENDED: "+sequence.name);
 		turnOff2DScene();
 		turnOff3DScene();
-		sceneCallback ();
 
 		sequenceContainer2D.SetActive(false);
 		sequenceContainer3D.SetActive(false);
 		sequenceContainerCard.SetActive(false);
+
+		sceneCallback ();
 	}
 
 	public void introSequenceEnd(USSequencer sequence){
@@ -314,11 +322,11 @@ public class MatchScene : MonoBehaviour{
 		turnOff3DScene();
 		buttonSkipIntro.gameObject.SetActive (false);
 
-		introCallback ();
-
 		sequenceContainer2D.SetActive(false);
 		sequenceContainer3D.SetActive(false);
 		sequenceContainerCard.SetActive(false);
+
+		introCallback ();
 	}
 
 	public void turnOff2DScene(){
