@@ -127,10 +127,10 @@ public class MatchScenePlayer : MonoBehaviour
             }
         }
 
-        // shoesStr starts empty, so the first branch always runs and every player wears the
-        // default shoes whatever visual.shoes holds.
+        // Players whose visual.shoes is empty wear the default shoes; others wear the shoes
+        // named in visual.shoes.
         string shoesStr = string.Empty;
-        if (string.IsNullOrEmpty(shoesStr))
+        if (string.IsNullOrEmpty(visual.shoes))
         {
             shoesStr = "defaultshoes";
         }
