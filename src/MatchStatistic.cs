@@ -536,9 +536,23 @@ public class MatchStatistic
 
         setMOM2(data.mom);
 
-        // Starting at countStatHome takes only the events past the number of rows already drawn;
-        // unknown stat codes give an empty sprite name.
-        for (int i = countStatHome; i < data.endData.homeStat.events.Count; i++)
+        int queuedHome = 0;
+        int queuedAway = 0;
+        foreach (string[] queued in statsQueue)
+        {
+            if (queued[0].Equals("HOME"))
+            {
+                queuedHome++;
+            }
+            else
+            {
+                queuedAway++;
+            }
+        }
+
+        // Starting after the rows already drawn and the events still queued takes only the new
+        // events; unknown stat codes give an empty sprite name.
+        for (int i = countStatHome + queuedHome; i < data.endData.homeStat.events.Count; i++)
         {
             string sprite = string.Empty;
             string name = data.endData.homeStat.events[i].name;
@@ -575,8 +589,8 @@ public class MatchStatistic
             statsQueue.Add(new string[] { "HOME", sprite, name, time });
         }
 
-        // Same for away events, starting after the away rows already drawn.
-        for (int i = countStatAway; i < data.endData.awayStat.events.Count; i++)
+        // Same for away events, starting after the away rows already drawn or queued.
+        for (int i = countStatAway + queuedAway; i < data.endData.awayStat.events.Count; i++)
         {
             string sprite = string.Empty;
             string name = data.endData.awayStat.events[i].name;
