@@ -94,8 +94,8 @@ public class PopupNewsLeagueGeneral : MonoBehaviour
 
                 // The leader's club code and position label are read without advancing the cursor,
                 // so the first top-three row reads over these same slots.
-                string clubCode = (string) newsData.dataList[currIdx];
-                string position = (string) newsData.dataList[currIdx + 1];
+                string clubCode = (string) newsData.dataList[currIdx + 1];
+                string position = (string) newsData.dataList[currIdx];
                 this.clubTextures[i].loadTexture(UtilClub.GetClubLogo(clubCode));
                 this.titleLabels[i].text = string.Format(Localization.Get("0000 News Generic - Title2"), position, compName);
 
@@ -105,7 +105,7 @@ public class PopupNewsLeagueGeneral : MonoBehaviour
                 for (int j = 0; j < 3; ++j)
                 {
                     // Skips the first slot of each top-three row, which the position number
-                    // replaces; for j=0 this slot holds the club code already read above.
+                    // replaces; for j=0 this slot holds the position label already read above.
                     currIdx++;
                     string topClubCode = (string) newsData.dataList[currIdx++];
                     int topPoint = (int) newsData.dataList[currIdx++];
