@@ -123,9 +123,13 @@ public class PopupOptionsMenuOption : MonoBehaviour {
 	}
 
     private void refresh() {
+        EventDelegate.Remove(bgmSlider.onChange, onBgmSlider);
         bgmSlider.value = soundSetting.getBgmVolume();
+        EventDelegate.Set(bgmSlider.onChange, onBgmSlider);
         bgmToggle.value = soundSetting.isBgmMuted();
+        EventDelegate.Remove(sfxSlider.onChange, onSfxSlider);
         sfxSlider.value = soundSetting.getSfxVolume();
+        EventDelegate.Set(sfxSlider.onChange, onSfxSlider);
         sfxToggle.value = soundSetting.isSfxMuted();
 
         var isConnected = !UserPersistence.GetDeviceInstance().guest;
