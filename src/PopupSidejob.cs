@@ -129,8 +129,9 @@ public class PopupSidejob : BasePopupRewards {
             // HoldCheck is cleared before the callback so the callback can start a new check.
             HoldCheck = false;
             if ( OnComplete != null ) {
-                OnComplete();
+                EventDelegate.Callback callback = OnComplete;
                 OnComplete = null;
+                callback();
             }
         }
     }
