@@ -84,7 +84,7 @@ public class PressConferenceInterview : MonoBehaviour {
         }
         // A tie counts home as the underdog. The spirit icon appears only when the user is on the
         // underdog side.
-        string underdogSide = totalHomeAnswers < totalAwayAnswers ? "AWAY" : "HOME";
+        string underdogSide = totalHomeAnswers <= totalAwayAnswers ? "HOME" : "AWAY";
         iconSpirit.gameObject.SetActive(userSide == underdogSide);
 
         //set the character based on interview question
