@@ -3,8 +3,8 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Profile requests. OnComplete and CheckPersistence are shared statics, so overlapping self-data
-/// or home-hub requests overwrite each other's callback and flag.
+/// Profile requests. OnComplete and CheckPersistence are shared statics; each self-data or home-hub
+/// request restores its own callback and flag into them before its response is handled.
 /// </summary>
 public class ProfileRequestHandler
 {
@@ -166,11 +166,11 @@ public class ProfileRequestHandler
 
         if (sideLoading == true)
         {
-            ActionRequest.GetInstance().requestSideData("profile.getuserselfalldata", reqData, ProfileRequestComplete);
+            ActionRequest.GetInstance().requestSideData("profile.getuserselfalldata", reqData, BindComplete(cback, CheckPersistence));
         }
         else
         {
-            ActionRequest.GetInstance().requestData("profile.getuserselfalldata", reqData, ProfileRequestComplete);
+            ActionRequest.GetInstance().requestData("profile.getuserselfalldata", reqData, BindComplete(cback, CheckPersistence));
         }
     }
 
@@ -205,7 +205,7 @@ public class ProfileRequestHandler
             reqData.sidejobtrackroutine = QuestRoutine.GetTrackedQuests();
         }
 
-        ActionRequest.GetInstance().requestData("profile.getuserhomehubdata", reqData, ProfileRequestComplete);
+        ActionRequest.GetInstance().requestData("profile.getuserhomehubdata", reqData, BindComplete(cback, CheckPersistence));
     }
 
     public static void GetUserGifts(ActionRequest.RequestCallback cback)
@@ -309,6 +309,16 @@ public class ProfileRequestHandler
     }
 
     #region Response
+    private static ActionRequest.RequestCallback BindComplete(ActionRequest.RequestCallback cback, bool checkPersistence)
+    {
+        return (retType, data) =>
+        {
+            OnComplete = cback;
+            CheckPersistence = checkPersistence;
+            ProfileRequestComplete(retType, data);
+        };
+    }
+
     /// <summary>
     /// Runs for both front and side loading; this signature has no error string, so any error
     /// handling is left to ActionRequest.
