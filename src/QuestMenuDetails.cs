@@ -214,7 +214,7 @@ public class QuestMenuDetails : MonoBehaviour
 			cond.toggle.optionCanBeNone = true;
 			cond.toggle.value = false;
 		}
-		requirementList[defaultIndex].toggle.value = true;
+		if(defaultIndex >= 0) requirementList[defaultIndex].toggle.value = true;
 		foreach(QuestItemCondition cond in requirementList)
 		{
 			cond.toggle.optionCanBeNone = false;
