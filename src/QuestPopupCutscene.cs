@@ -142,6 +142,7 @@ public class QuestPopupCutscene : MonoBehaviour {
 		this.animChar[1].animation.Stop();
 		this.animInset.animation.Stop();
 		this.animText.animation.Stop();
+		this.textAudio.Stop();
 	}
 
 	public void playCutscene(BaseSystemCutscene cutscene) {
@@ -337,10 +338,11 @@ public class QuestPopupCutscene : MonoBehaviour {
 		// starts right away, alongside the clip.
 		if(evt.animWait) {
 			this.animChar[charIndex].onFinished.Add(eventDelegate);
+			this.animChar[charIndex].Play(true, false);
 		} else {
+			this.animChar[charIndex].Play(true, false);
 			this.playEvent();
 		}
-		this.animChar[charIndex].Play(true, false);
 	}
 
 	private void playCharSwitch(BaseSystemCutscene.EventCharSwitch evt) {
@@ -403,10 +405,11 @@ public class QuestPopupCutscene : MonoBehaviour {
 		this.animText.onFinished.Clear();
 		if(evt.animWait) {
 			this.animText.onFinished.Add(eventDelegate);
+			this.animText.Play(true, false);
 		} else {
+			this.animText.Play(true, false);
 			this.playEvent();
 		}
-		this.animText.Play(true, false);
 	}
 
 	private void playTextClear(BaseSystemCutscene.EventTextClear evt) {
@@ -443,10 +446,11 @@ public class QuestPopupCutscene : MonoBehaviour {
 		this.animInset.onFinished.Clear();
 		if(evt.animWait) {
 			this.animInset.onFinished.Add(eventDelegate);
+			this.animInset.Play(true, false);
 		} else {
+			this.animInset.Play(true, false);
 			this.playEvent();
 		}
-		this.animInset.Play(true, false);
 	}
 
 	private void playBgChange(BaseSystemCutscene.EventBgChange evt) {
@@ -474,10 +478,11 @@ public class QuestPopupCutscene : MonoBehaviour {
 			this.animBg[this.frontBg].onFinished.Add(bgDelegate);
 			if(evt.animWait) {
 				this.animBg[this.frontBg].onFinished.Add(eventDelegate);
+				this.animBg[this.frontBg].Play(true, false);
 			} else {
+				this.animBg[this.frontBg].Play(true, false);
 				this.playEvent();
 			}
-			this.animBg[this.frontBg].Play(true, false);
 		} else {
 			// no animation for instant switch, do next evt right away
 			this.endBgChange();
