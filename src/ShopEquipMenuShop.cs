@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
-/// Paged shop list with three offers per page. itemList index i matches contentList index i because
+/// Paged shop list with three offers per page. itemList index i matches shownList index i because
 /// both are built in the same loop.
 /// </summary>
 public class ShopEquipMenuShop : MonoBehaviour
@@ -21,6 +21,7 @@ public class ShopEquipMenuShop : MonoBehaviour
 	public UILabel pagingLabel;
 	
 	private List<EquipmentDetailLarge> itemList;
+	private List<BaseSystemConfig.EquipShopContent> shownList = new List<BaseSystemConfig.EquipShopContent> ();
 	private bool isInit;
 
 	private int selectedContainer;
@@ -49,9 +50,9 @@ public class ShopEquipMenuShop : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Removes entries from the shared config list itself, so the offers stay gone for every
-	/// reader. Iterates backward so that RemoveAt does not skip entries. An end of 0 means the
-	/// offer never expires.
+	/// Removes expired entries from the shared config list itself, so they stay gone for every
+	/// reader; offers not started yet stay there and are only left out of shownList. Iterates
+	/// backward so that RemoveAt does not skip entries. An end of 0 means the offer never expires.
 	/// </summary>
 	void handleExpireAndNotStarted ()
 	{
@@ -65,11 +66,9 @@ public class ShopEquipMenuShop : MonoBehaviour
 			{
 				confShop.contentList.RemoveAt (i);
 			} 
-			else if (item.start > nowAt)
-			{
-				confShop.contentList.RemoveAt (i);
-			}
 		}
+
+		shownList = confShop.contentList.FindAll (item => item.start <= nowAt);
 	}
 	
 	/// <summary>
@@ -140,7 +139,7 @@ public class ShopEquipMenuShop : MonoBehaviour
 		int idx = itemList.IndexOf (equipment);
 		
 		contentID = confShop.shopId;
-		itemData = confShop.contentList[idx];
+		itemData = shownList[idx];
 		
 		screen.confirmBuy ();
 	}
@@ -173,7 +172,7 @@ public class ShopEquipMenuShop : MonoBehaviour
 		
 		// Example: 7 offers give Ceil(7 / 3) = 3 pages. New pages are cloned from page 0 and
 		// placed 900 apart on x.
-		pageCount = (int) Mathf.Ceil (confShop.contentList.Count / 3f);
+		pageCount = (int) Mathf.Ceil (shownList.Count / 3f);
 		for (int j = innerContainer.Count; j < pageCount; j++)
 		{
 			Vector3 pos = new Vector3 (-72 + (j * 900), -38, 0);
@@ -183,13 +182,13 @@ public class ShopEquipMenuShop : MonoBehaviour
 			innerContainer.Add (child.transform);
 		}
 		
-		for (int j = innerContainer.Count - 1; j >= pageCount; j--)
+		for (int j = innerContainer.Count - 1; j >= Mathf.Max (pageCount, 1); j--)
 		{
 			Destroy (innerContainer[j].gameObject);
 			innerContainer.RemoveAt (j);
 		}
 		
-		for (int i = 0; i < confShop.contentList.Count; i++)
+		for (int i = 0; i < shownList.Count; i++)
 		{
 			Transform container = innerContainer[i / 3];
 			EquipmentDetailLarge item = UtilGeneral.ShowPrefab ("00 Prefab/Item/Block Item Equip Large", container).GetComponent<EquipmentDetailLarge> ();
@@ -259,10 +258,10 @@ public class ShopEquipMenuShop : MonoBehaviour
 			Vector3 pos = new Vector3 (-360 + (360 * (i % 3)), 0, 0);
 			itemList[i].transform.localPosition = pos;
 			
-			BaseSystemEquipment equip = SystemEquipment.GetInstance ().getEquipmentById (confShop.contentList[i].itemID);
+			BaseSystemEquipment equip = SystemEquipment.GetInstance ().getEquipmentById (shownList[i].itemID);
 
-			itemList[i].setEquipment (equip, confShop.contentList[i].grade);
-			itemList[i].adjustEquipmentShop(confShop.contentList[i]);
+			itemList[i].setEquipment (equip, shownList[i].grade);
+			itemList[i].adjustEquipmentShop(shownList[i]);
 		}
 
 		selectedContainer = 0;
@@ -281,7 +280,7 @@ public class ShopEquipMenuShop : MonoBehaviour
 		selectedContainer = innerContainer.IndexOf (center.transform);
 	
 		prevButton.gameObject.SetActive (selectedContainer != 0);
-		nextButton.gameObject.SetActive (selectedContainer != pageCount - 1);
+		nextButton.gameObject.SetActive (selectedContainer < pageCount - 1);
 		
 		adjustPaging (selectedContainer);
 	}
