@@ -210,25 +210,25 @@ public class SidejobContent : MonoBehaviour
 			i = 0;
 			
 			// rewards
-			if (data.baseRewards.gold > 0)
+			if (data.baseRewards.gold > 0 && i < resultSprites.Length)
 			{
 				resultSprites[i].gameObject.SetActive(true);
 				resultSprites[i].spriteName = "home_icon_gold_01";
 				i++;
 			}
-			if (data.baseRewards.cash > 0)
+			if (data.baseRewards.cash > 0 && i < resultSprites.Length)
 			{
 				resultSprites[i].gameObject.SetActive(true);
 				resultSprites[i].spriteName = "home_icon_money_01";
 				i++;
 			}
-			if (data.baseRewards.reputation > 0)
+			if (data.baseRewards.reputation > 0 && i < resultSprites.Length)
 			{
 				resultSprites[i].gameObject.SetActive(true);
 				resultSprites[i].spriteName = "home_icon_fame_01";
 				i++;
 			}
-			if (data.baseRewards.exp > 0)
+			if (data.baseRewards.exp > 0 && i < resultSprites.Length)
 			{
 				resultSprites[i].gameObject.SetActive(true);
 				resultSprites[i].spriteName = "home_icon_xp_01";
@@ -236,7 +236,7 @@ public class SidejobContent : MonoBehaviour
 			}
 			
 			// unused (not set)
-			for (; i < 3; i++)
+			for (; i < resultSprites.Length; i++)
 			{
 				resultSprites[i].gameObject.SetActive(false);
 			}
