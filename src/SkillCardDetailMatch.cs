@@ -144,8 +144,8 @@ public class SkillCardDetailMatch : SkillCardDetailBase
         // groups match.
         for(int m = 0; m < 6; m++)
 		{
-			//number of block has one more stat value that the oone( ie 4 stats 5 block, 1 stat 2 block...etc)
-			if(m == numHasStat)
+			//block index is one less than the stat count ( ie 4 stats block 3, 1 stat block 0...etc)
+			if(m == numHasStat - 1)
 				statsBlock[m].SetActive(true);
 			else
 				statsBlock[m].SetActive(false);
@@ -155,9 +155,9 @@ public class SkillCardDetailMatch : SkillCardDetailBase
         //let set all the stats
         for(int i = 0; i < validStats.Count ;i++)
         {
-			// Group numHasStat starts at T(numHasStat-1), while T(numHasStat) is read here; e.g. 3
-			// stats read indices 6, 7, 8.
-			UILabel theLabel = statsLabel[getTriangularValue(numHasStat) + i];
+			// Group numHasStat starts at T(numHasStat-1); e.g. 3
+			// stats read indices 3, 4, 5.
+			UILabel theLabel = statsLabel[getTriangularValue(numHasStat - 1) + i];
             string theStat = validStats[i];
             theLabel.text = theStat;
         }
