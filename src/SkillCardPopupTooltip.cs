@@ -118,6 +118,7 @@ public class SkillCardPopupTooltip : ItemTooltipBase
             }
             else
             {
+                card = null;
                 setCardTime(cardData);
             }
 
@@ -172,6 +173,7 @@ public class SkillCardPopupTooltip : ItemTooltipBase
             }
             else
             {
+                card = null;
                 setCardTime(cardData);
             }
         }
