@@ -41,8 +41,8 @@ public class UtilCompetition {
 			ret += array[i];
 			if( array[i] > 0 ) act++;
 		}
-		// With no positive entry, act is 0 and the result is NaN (or infinity if negatives were
-		// summed), not 0.
+		// With no positive entry, act is 0 and the result is 0.
+		if( act == 0 ) return 0;
 		return ret/(double)act;
 	}
 
@@ -76,10 +76,9 @@ public class UtilCompetition {
 		if(!string.IsNullOrEmpty(compID)) {
 			if(compID.Equals(LOGO_FANTASISTA))	return LOGO_FANTASISTA;
 			if(compID.Equals(ID_FRIENDLY))      return LOGO_DEFAULT;
-			// IDs starting with "CAL" share one logo per first four characters. Substring(0,3)
-			// throws for IDs shorter than three characters, and Substring(0,4) for a
-			// three-character "CAL".
-			if(compID.Substring(0,3).Equals("CAL")) {
+			// IDs starting with "CAL" share one logo per first four characters; shorter IDs use
+			// the ID itself.
+			if(compID.Length>=4 && compID.StartsWith("CAL", System.StringComparison.Ordinal)) {
 				return string.Format("logo_comp_{0}",compID.Substring(0,4));
 			} else {
 				return string.Format("logo_comp_{0}",compID);
@@ -105,11 +104,10 @@ public class UtilCompetition {
 	}
 
 	/// <summary>
-	/// Same "CAL" grouping as the logo, but with no null or empty check, so the caller must pass an
-	/// ID of at least four characters here.
+	/// Same "CAL" grouping as the logo, but with no null or empty check.
 	/// </summary>
 	public static string GetCompBanner(string compID) {
-		if(compID.Substring(0,3).Equals("CAL")) {
+		if(compID.Length>=4 && compID.StartsWith("CAL", System.StringComparison.Ordinal)) {
 			return string.Format("banner_comp_{0}",compID.Substring(0,4));
 		} else {
 			return string.Format("banner_comp_{0}",compID);
