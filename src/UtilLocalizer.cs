@@ -56,14 +56,14 @@ public class UtilLocalizer : MonoBehaviour {
 
 					for(int h = i + 1, hLen = listPairs.Count; h < hLen; h++) {
 						LocalizePair hpair = listPairs[h];
-						if(pair.label == hpair.label) {
+						if(pair.label != null && pair.label == hpair.label) {
 							valid = false;
 							Debug.LogError("Multiple Label Listing : " + pair.label.name + "[Index(Pair) " + i + "][Index(Pair) " + h + "]", pair.label);
 						}
 					}
 
 					foreach(LocalizePair jpair in listPairs) {
-						if(pair != jpair && pair.label == jpair.label) {
+						if(pair != jpair && pair.label != null && pair.label == jpair.label) {
 							valid = false;
 							Debug.LogError("Multiple Label Listing : " + pair.label.name + "[Index(Pair) " + i + "][Index(Pair) " + listPairs.IndexOf(jpair) + "]", pair.label);
 						}
@@ -86,7 +86,7 @@ public class UtilLocalizer : MonoBehaviour {
 
 					for(int h = i + 1, hLen = listCodeLabels.Count; h < hLen; h++) {
 						UILabel hlabel = listCodeLabels[h];
-						if(label == hlabel) {
+						if(label != null && label == hlabel) {
 							valid = false;
 							Debug.LogError("Multiple Label Listing : " + label.name + "[Index(Code) " + i + "][Index(Code) " + h + "]", label);
 						}
