@@ -128,7 +128,7 @@ public class UtilScrollViewCustom
 		//remove upper content
 		if(startIndex > contentUpperBound)
 		{
-			for(; index < startIndex - contentUpperBound; index++)
+			for(; index < startIndex - contentUpperBound && index < filledContent.Count; index++)
 			{
 				if(filledContent[index] != null)
 				{
