@@ -160,6 +160,15 @@ public class SkillCardAction
 			return result;
 		}
 		
+		foreach (BaseUserSelf.UserCard card in cards)
+		{
+			if (user.getCard(card.itemID, card.uidx) == null)
+			{
+				result["error"] = "#1002";
+				return result;
+			}
+		}
+		
 		// calculate earned cash for sales
 		int earnedCash = 0;
 		foreach (BaseUserSelf.UserCard card in cards)
