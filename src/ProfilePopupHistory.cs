@@ -46,9 +46,9 @@ public class ProfilePopupHistory : MonoBehaviour {
         }
         
         
-        // histories[0] is the template row. Rows are cloned for entries from 1 up and added to the
-        // list on every enable.
-        for( int i=1; i < list.Count;i++) {
+        // histories[0] is the template row. Rows are cloned only for entries past the existing
+        // rows, so later enables reuse them.
+        for( int i=histories.Count; i < list.Count;i++) {
             Vector3 itemPos = new Vector3(0, i * -ITEM_HISTORY_HEIGHT);
             ProfilePopupItemHistory item = UtilGeneral.ShowPrefab(histories[0].gameObject, historyContainer, itemPos).GetComponent<ProfilePopupItemHistory>();
 
