@@ -103,4 +103,17 @@ public class ClubTests : LoggedInTest {
         Assert.Equal(10, user.clubDetails.number);
         Assert.Equal(10, user.clubData.shirtNumbers[user.userID]);
     }
+
+    [Fact]
+    public void ABannedOrInjuredMemberLeavesTheProbableLineup() {
+        bool synced = false;
+        ClubHubGetter.GetInstance().updateClubData(() => synced = true, true);
+        RunUntil(() => synced);
+        BaseFormationProbable probable = ClubHubGetter.GetInstance().getClubProbable();
+        string banned = probable.lineup[0], injured = probable.lineup[1];
+        user.clubData.memberData[banned].compCards.ban = 1;
+        user.clubData.memberData[injured].injury.state = SystemConfig.GetInstance().config.confInjury.banStateLineup;
+        probable.cleanData(user.clubData);
+        Assert.Equal(new[] { "", "" }, probable.lineup.Take(2));
+    }
 }

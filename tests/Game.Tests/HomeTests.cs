@@ -30,4 +30,28 @@ public class HomeTests : GameTest {
             Assert.Equal(2, MailGetter.GetInstance().getUnreadMail());
         }
     }
+
+    [Fact]
+    public void TheDailyPlayRewardsShowOnTheLastDayOfTheCycle() {
+        LogIn();
+        Blank.Prefab<GoodsDetailMedium>("00 Prefab/Item/Block Item Consumables", 1);
+        DailyPlayRewardPopup popup = Blank.Of<DailyPlayRewardPopup>();
+        popup.labelRewardNextTime = Blank.Children<UILabel>(popup, 3);
+        popup.labelRewardNextType = Blank.Children<UILabel>(popup, 3);
+        popup.labelRewardNextName = Blank.Children<UILabel>(popup, 3);
+        popup.backgroundRewardNext = Blank.Children<UISprite>(popup, 3);
+        popup.containerRewardNext = Blank.Children<Transform>(popup, 3);
+        popup.iconMilestone = Blank.Children<UISprite>(popup, 37);
+        UserSelf.GetInstance().extraData.dailyLogin.loginCount = 149;
+        popup.show(null);
+        Assert.Equal("150 days played", popup.labelDaysPlayed.text);
+    }
+
+    [Fact]
+    public void AchievementsOpenedBeforeSignInAnswerTheCaller() {
+        bool shown = false, failed = false;
+        AndroidManager.Instance.showAchievements(() => shown = true, () => failed = true);
+        RunUntil(() => shown || failed);
+        Assert.True(shown);
+    }
 }

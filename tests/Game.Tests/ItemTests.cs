@@ -164,6 +164,11 @@ public class ItemTests : LoggedInTest {
         Assert.Equal("#1002", (string)action.useEquipment("EQPA0001", "E2")["error"]);
         Assert.Equal("E1", user.equipments["shirt"].uidx);
         Assert.Equal("#1001", (string)action.sellEquipments(new List<BaseUserSelf.UserEquipment>())["error"]);
+        // One missing item refuses the whole sale: the items before it stay and no cash comes.
+        int cash = user.cash;
+        Assert.Equal("#1002", (string)action.sellEquipments(new List<BaseUserSelf.UserEquipment> { Equipment("E4"), new BaseUserSelf.UserEquipment { itemID = "EQPA0001", uidx = "E9" } })["error"]);
+        Assert.Contains(user.userEquipments.Values.SelectMany(l => l), e => e.uidx == "E4");
+        Assert.Equal(cash, user.cash);
 
         user.gold = 15;
         Assert.Equal("#1002", (string)action.repairEquipment("EQPB0001", "E3")["error"]);
@@ -206,6 +211,10 @@ public class ItemTests : LoggedInTest {
         Assert.Equal("#1002", (string)action.useSkillCard("CRD0001", "C1")["error"]);
         Assert.Equal("#1002", (string)action.sellCards(new List<BaseUserSelf.UserCard> { new BaseUserSelf.UserCard { itemID = "CRD0001", uidx = "C9" } })["error"]);
         Assert.Equal("#1001", (string)action.sellCards(null)["error"]);
+        int cash = user.cash;
+        Assert.Equal("#1002", (string)action.sellCards(new List<BaseUserSelf.UserCard> { Card("C4"), new BaseUserSelf.UserCard { itemID = "CRD0001", uidx = "C9" } })["error"]);
+        Assert.Contains(user.userCards, c => c.uidx == "C4");
+        Assert.Equal(cash, user.cash);
         user.maxCardQty = user.userCards.Count - 1;
         Assert.Equal("#7012", (string)action.useSkillCard("CRD0001", "C2")["error"]);
 
@@ -222,6 +231,24 @@ public class ItemTests : LoggedInTest {
         action.unlockCardSlot(2, 50);
         Assert.True(user.cardSlots[2].available);
         Assert.Equal(gold - 50, user.gold);
+    }
+
+    [Fact]
+    public void AnExpiredCardLeavesTheActiveCardsAfterIt() {
+        SkillCardAction.GetInstance().useSkillCard("CRD0001", "C2");
+        user.cardSlots[0].details.activeTime = 1;
+        user.checkCardSlots();
+        Assert.Equal(new[] { true, false }, user.cardSlots.Take(2).Select(s => s.active));
+        Assert.Equal("C2", user.cardSlots[0].details.uidx);
+
+        // An opponent's slots are packed the same way.
+        BaseUserChallenge opponent = new BaseUserChallenge();
+        opponent.cardSlots = new List<BaseUser.UserCardSlot> {
+            new BaseUser.UserCardSlot { available = true, active = true, details = new BaseUser.UserCardSlotsDetail { activeTime = 1 } },
+            new BaseUser.UserCardSlot { available = true, active = true, details = user.cardSlots[0].details } };
+        opponent.checkCardSlots();
+        Assert.Equal(new[] { true, false }, opponent.cardSlots.Select(s => s.active));
+        Assert.Equal("C2", opponent.cardSlots[0].details.uidx);
     }
 
     [Fact]

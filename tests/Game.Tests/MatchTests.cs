@@ -159,4 +159,20 @@ public class MatchTests : LoggedInTest {
         Assert.Equal(new[] { (string)names[5], (string)names[12], (string)names[12], (string)names[13], (string)names[13] }, timeline);
         Assert.Equal(UtilTextFormat.FormatNumber((int)file["shirtNumberHome"][13]), match.content.buttonsHome[5].labelNumber.text);
     }
+
+    [Fact]
+    public void MomentsOfTheFinalFrameAreListedOnce() {
+        JObject file = ShippedMatch();
+        file["scenarioData"] = JArray.Parse("[{\"turn\":0,\"text\":\"1012 Report - Kick Off\"},"
+            + "{\"turn\":10,\"events\":[{\"type\":\"goal\",\"values\":[0,9]}]},"
+            + "{\"turn\":15,\"events\":[{\"type\":\"goal\",\"values\":[0,10]}]},"
+            + "{\"turn\":20,\"text\":\"1012 Report - Full Time\"}]");
+        ServeMatch("match_last", file);
+        MatchController match = OpenMatch("match_last");
+        RunUntil(() => Ready(match));
+        match.startMatch();
+        for (int frame = 0; frame < 5; frame++) EngineHost.RunFrame(1f);
+        Assert.True(match.content.blockPostMatch.activeSelf);
+        Assert.Equal(2, match.popupStatistic.matchStatsView.containerStatHome.GetComponentsInChildren<MatchBaseStatsObjectView>().Length);
+    }
 }

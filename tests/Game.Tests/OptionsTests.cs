@@ -95,4 +95,14 @@ public class OptionsTests : GameTest {
         Assert.False(UserPersistence.GetDeviceInstance().guest);
         Assert.Equal("GPLAYER0001", UserPersistence.GetDeviceInstance().authId);
     }
+
+    [Fact]
+    public void OpeningTheOptionsKeepsAMutedVolume() {
+        LogIn();
+        UserPersistence.GetInstance().soundSetting.setBgm(0.6f, true);
+        PopupOptionsMenuOption options = ShowOptions();
+        Assert.True(options.bgmToggle.value);
+        Assert.True(UserPersistence.GetInstance().soundSetting.isBgmMuted());
+        Assert.Equal(0.6f, UserPersistence.GetInstance().soundSetting.getBgmVolume(false));
+    }
 }

@@ -46,4 +46,16 @@ public class PersistenceTests : GameTest {
         ResetGame();
         Assert.Equal(new[] { userId, guid }, new[] { UserAccount.GetInstance().userID, UserAccount.GetInstance().guid });
     }
+
+    [Fact]
+    public void OverlappingProfileRequestsEachAnswerTheirOwnCaller() {
+        LogIn();
+        RunUntil(() => ActionRequest.GetInstance().isRequestDataReady());
+        string selfType = null, hubType = null;
+        ProfileRequestHandler.GetUserSelfAllData(false, (type, data) => selfType = type, true);
+        ProfileRequestHandler.GetUserHomeHubData(false, false, (type, data) => hubType = type);
+        RunUntil(() => selfType != null && hubType != null);
+        Assert.Equal("profile.getuserselfalldata", selfType);
+        Assert.Equal("profile.getuserhomehubdata", hubType);
+    }
 }
