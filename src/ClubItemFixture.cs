@@ -47,7 +47,7 @@ public class ClubItemFixture : MonoBehaviour {
 		string	labelAway = Localization.Get("1101 Fixture - Label Away");
 		UtilColor util = UtilColor.GetInstance();
 		string	status = string.Empty;
-		string statusLabel = string.Empty;
+		string statusText = string.Empty;
 		Color statusColor = Color.white;
 		// live is -1 before, 0 during and 1 after the match. Any other value leaves the result
 		// empty and the status blank in white.
@@ -61,17 +61,17 @@ public class ClubItemFixture : MonoBehaviour {
 				if (timeCurr>this.mFixture.timestamp) {
 					int postPeriod = SystemConfig.GetInstance().config.confPreMatch.postponePrepare;
 					if (timeCurr<this.mFixture.timestamp+postPeriod) {
-						statusLabel = labelPrepare;
+						statusText = labelPrepare;
 						statusColor = util.colorPrepare;
 					} else {
-						statusLabel = labelDelayed;
+						statusText = labelDelayed;
 						statusColor = util.colorDelayed;
 					}
 				}
 				break;
 			case 0:	//Live Match
 				status = labelVersus;
-				statusLabel = labelLive;
+				statusText = labelLive;
 				statusColor	= util.colorLive;
 				break;
 			case 1:	//After Match
@@ -110,7 +110,7 @@ public class ClubItemFixture : MonoBehaviour {
 				// comes first whether home or away.
 				status = string.Format(Localization.Get(messageKey), resultColor, UtilTextFormat.FormatNumber((long)teamSelf), UtilTextFormat.FormatNumber((long)teamOpp));
 
-				statusLabel = labelEnded;
+				statusText = labelEnded;
 				statusColor = util.colorEnded;
 				break;
 		}
@@ -122,7 +122,7 @@ public class ClubItemFixture : MonoBehaviour {
 		this.oppNameLabel.text = this.mOppositionName;
 		this.venueLabel.text = (this.mIsHome)? labelHome: labelAway;
 		this.resultLabel.text = status;
-		this.statusLabel.text = statusLabel;
+		this.statusLabel.text = statusText;
 		this.statusLabel.color = statusColor;
 	}
 }

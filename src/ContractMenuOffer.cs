@@ -167,14 +167,14 @@ public class ContractMenuOffer : MonoBehaviour
 			offerList[i].refresh();
 
 			// also it's toggle, just to trigger select
-			UIToggle offerToggle = this.offerToggle[i];
+			UIToggle toggle = this.offerToggle[i];
 			// Allowing "none" for a moment lets value = false take effect even on the active
 			// toggle of the group. Turning it back off stops a click from clearing the selection.
-			offerToggle.optionCanBeNone = true;
-			offerToggle.value = false;
-			offerToggle.optionCanBeNone = false;
+			toggle.optionCanBeNone = true;
+			toggle.value = false;
+			toggle.optionCanBeNone = false;
 			// Set, not Add, so repeated refreshes don't stack handlers.
-			EventDelegate.Set (offerToggle.onChange, new EventDelegate.Callback (onToggleChange));
+			EventDelegate.Set (toggle.onChange, new EventDelegate.Callback (onToggleChange));
 
 			index++;
 		}
@@ -212,12 +212,12 @@ public class ContractMenuOffer : MonoBehaviour
 	}
 
 	private void onToggleChange() {
-		UIToggle offerToggle = UIToggle.current;
+		UIToggle toggle = UIToggle.current;
 
-		if(offerToggle.value) {
+		if(toggle.value) {
 			// offerToggle and offerList were filled in pairs, so the same index names the same
 			// block.
-			int index = this.offerToggle.IndexOf(offerToggle);
+			int index = this.offerToggle.IndexOf(toggle);
 			this.selectedOffer = offerList[index].getOffer();
 			adjustSelected();
 
