@@ -117,8 +117,8 @@ public class HomeSponsorMenu : MonoBehaviour {
 		BaseUserSelf.UserCard[] newCards = retData["newcards"].ToObject<BaseUserSelf.UserCard[]>();
 
         BaseUserSelf.AddExperienceReturnData levelUp;
-        BaseUserSelf.AddExperienceReturnData idolUp;
-        userData.claimRewards(reward, newCards, newEquipments, out levelUp, out idolUp);
+        BaseUserSelf.AddExperienceReturnData repUp;
+        userData.claimRewards(reward, newCards, newEquipments, out levelUp, out repUp);
         userData.syncDataWithJSON("sponsor", retData);
 		
 		updateSponsorData();

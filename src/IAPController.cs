@@ -263,8 +263,8 @@ public class IAPController
                 }
 
                 BaseUserSelf.AddExperienceReturnData retDataExp;
-                BaseUserSelf.AddExperienceReturnData retDataExpTeam;
-                userSelf.claimRewards(rewardData, newCards, newEquip, out retDataExp, out retDataExpTeam);
+                BaseUserSelf.AddExperienceReturnData retDataRep;
+                userSelf.claimRewards(rewardData, newCards, newEquip, out retDataExp, out retDataRep);
                 // runPurchaseCallback is handed to the popup, so onComplete fires when the reward
                 // popup closes.
                 UtilGeneral.ShowPopupRewardsGeneral(rewardData, runPurchaseCallback);

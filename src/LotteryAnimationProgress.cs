@@ -133,8 +133,8 @@ public class LotteryAnimationProgress : MonoBehaviour
 			UserSelf userSelf = UserSelf.GetInstance();
 			userSelf.modifySpirit(spiritIncr);
 			
-			BaseUserSelf.AddExperienceReturnData expData, expMaxData;
-			userSelf.claimRewards(machineResult, newCards, newEquips, out expData, out expMaxData);
+			BaseUserSelf.AddExperienceReturnData expData, repData;
+			userSelf.claimRewards(machineResult, newCards, newEquips, out expData, out repData);
 
 			switch (category) {
 			case "cards":
