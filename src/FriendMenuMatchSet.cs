@@ -510,10 +510,10 @@ public class FriendMenuMatchSet : MonoBehaviour {
 			}
 		}
 
-		// Time left until the day boundary after the base date: base date plus 86400 seconds,
+		// Time left until the day boundary after the base date: base date plus one day,
 		// minus now.
-		int today = UtilTime.GetTimestampBaseDate() + 86400;
-		int delta = today - UtilTime.GetCurrentTimestamp();
+		int dayEnd = UtilTime.GetTimestampBaseDate() + UtilTime.ONE_DAY_SECS;
+		int delta = dayEnd - UtilTime.GetCurrentTimestamp();
 		globalEndLabel.text = UtilTime.GetFormattedTimeLeft(delta,UtilTime.TimeFormat.TIMELEFT_HOURMINUTE) + " left";
 	}
 
