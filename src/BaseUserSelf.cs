@@ -258,9 +258,9 @@ public class BaseUserSelf : BaseUserOverview
     /// </summary>
     public bool hasPurchased(string productId)
     {
-        foreach (UserPurchasesData.DataFirstTimes watcheDat in purchasesData.firstTimes)
+        foreach (UserPurchasesData.DataFirstTimes firstTime in purchasesData.firstTimes)
         {
-            if (watcheDat.productId == productId)
+            if (firstTime.productId == productId)
             {
                 return true;
             }

@@ -190,10 +190,10 @@ public class ChallengeMenuMain : MonoBehaviour {
 				oppNoneContainer.SetActive(false);
 
 				bool isHomeMatch = user.clubDetails.clubID == nextMatch.clubHome;
-				string opportunityClubId = isHomeMatch? nextMatch.clubAway : nextMatch.clubHome;
-				string txtOppNext = ClubFixtureGetter.GetInstance().getClubName(opportunityClubId);
+				string opponentClubId = isHomeMatch? nextMatch.clubAway : nextMatch.clubHome;
+				string txtOppNext = ClubFixtureGetter.GetInstance().getClubName(opponentClubId);
 							
-				oppNextLogoTexture.loadTexture(UtilClub.GetClubLogo(opportunityClubId));
+				oppNextLogoTexture.loadTexture(UtilClub.GetClubLogo(opponentClubId));
 				oppNextNameLabel.text = txtOppNext;
 			}
 		}

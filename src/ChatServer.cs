@@ -250,12 +250,12 @@ public class ChatServer
 
 	private bool isServerConnected()
 	{
-		bool test = mSocket != null && mSocket.Connected;
-		if (!test && serverConnected)
+		bool connected = mSocket != null && mSocket.Connected;
+		if (!connected && serverConnected)
 		{
 			destroy ();
 		}
-		return test;
+		return connected;
 	}
 
 	//================//

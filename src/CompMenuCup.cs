@@ -274,16 +274,15 @@ public class CompMenuCup : MonoBehaviour
             }
             else
             {
-                // temp1 holds the most points a club could still reach at 3 per remaining match,
-                // temp2 its current points, both indexed by rank; ranks must run from 0 to the
-                // group size - 1.
-                int[] temp1 = new int[max];
-                int[] temp2 = new int[max];
+                // maxPoints assumes 3 points per remaining match. Both arrays are indexed by rank, so
+                // ranks must run from 0 to the group size - 1.
+                int[] maxPoints = new int[max];
+                int[] currentPoints = new int[max];
                 foreach (var gd in subG.clubStanding)
                 {
                     int rank = gd.Value.rank;
-                    temp1[rank] = gd.Value.point + (3 * (subG.matchTotal - gd.Value.matchCount));
-                    temp2[rank] = gd.Value.point;
+                    maxPoints[rank] = gd.Value.point + (3 * (subG.matchTotal - gd.Value.matchCount));
+                    currentPoints[rank] = gd.Value.point;
                 }
 
                 // A club ranked h is marked qualified only when its points beat the second-highest
@@ -296,13 +295,13 @@ public class CompMenuCup : MonoBehaviour
                     for (int i = 0; i < max; i++)
                     {
                         if (i != h)
-                            others.Add(temp1[i]);
+                            others.Add(maxPoints[i]);
                     }
 
                     others.Sort();
                     others.Reverse();
 
-                    if (temp2[h] > others[contN - 1])
+                    if (currentPoints[h] > others[contN - 1])
                         qualified[h] = true;
                     else
                         break;

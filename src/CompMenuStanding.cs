@@ -76,7 +76,7 @@ public class CompMenuStanding : MonoBehaviour
 		{
 			int[] maxPossiblePoint = new int[clubCount];
 			int[] currentPoint = new int[clubCount];
-			int maxCurrentPoint = 0;
+			int bestRivalMaxPoint = 0;
 			
 			foreach(KeyValuePair<string, BaseCompetitionData.GroupStanding> groupStanding in selectedComp.clubStanding)
 			{
@@ -86,15 +86,15 @@ public class CompMenuStanding : MonoBehaviour
 				maxPossiblePoint[rank] = groupStanding.Value.point + ((selectedComp.matchTotal - groupStanding.Value.matchCount) * 3);
 				currentPoint[rank] = groupStanding.Value.point;
 				
-				// Rank 0 is excluded so maxCurrentPoint is the best total any other club can still
+				// Rank 0 is excluded so bestRivalMaxPoint is the best total any other club can still
 				// reach.
-				if(rank > 0 && maxPossiblePoint[rank] > maxCurrentPoint)
-					maxCurrentPoint = maxPossiblePoint[rank];
+				if(rank > 0 && maxPossiblePoint[rank] > bestRivalMaxPoint)
+					bestRivalMaxPoint = maxPossiblePoint[rank];
 			}
 			
 			// The leader is champion only when strictly ahead of every rival's reachable total, so
 			// a possible tie is not yet a title.
-			isChampion = (currentPoint[0] > maxCurrentPoint);
+			isChampion = (currentPoint[0] > bestRivalMaxPoint);
 			
 			// Ranks are checked from the top, and the loop stops at the first unsettled place, so
 			// only an unbroken run of clubs from the top is marked.
@@ -115,8 +115,8 @@ public class CompMenuStanding : MonoBehaviour
 				// Promotion is settled when current points beat the promotionCount-th best
 				// reachable total of the other clubs. With 2 places and others able to reach 60,
 				// 55 and 50, a club needs more than 55.
-				bool pointDiff = (currentPoint[index] > pointsToCompare[selectedComp.promotionCount - 1]);
-				if(pointDiff)
+				bool promotionSettled = (currentPoint[index] > pointsToCompare[selectedComp.promotionCount - 1]);
+				if(promotionSettled)
 				{
 					isPromotion[index] = true;
 				}
@@ -146,8 +146,8 @@ public class CompMenuStanding : MonoBehaviour
 				// Relegation is settled when the club's best reachable total is below the lowest
 				// current total among the top places it would need to reach. For example, reaching
 				// 30 against rivals already on 31 and above.
-				bool pointDiff = (maxPossiblePoint[relegationIndex] < pointsToCompare[pointsToCompare.Count - selectedComp.relegationCount]);
-				if(pointDiff)
+				bool relegationSettled = (maxPossiblePoint[relegationIndex] < pointsToCompare[pointsToCompare.Count - selectedComp.relegationCount]);
+				if(relegationSettled)
 				{
 					isRelegation[relegationIndex] = true;
 				}

@@ -51,13 +51,13 @@ public class GoodsPopupConfirmation : MonoBehaviour {
 		currencyLabel.gameObject.SetActive(false);
 		
 		string infoText = string.Empty;
-		BaseSystemConsumable concrete = SystemConsumable.GetInstance().getConsumableById(consumable.itemID);
+		BaseSystemConsumable sysConsumable = SystemConsumable.GetInstance().getConsumableById(consumable.itemID);
 		
-		if(concrete.category == "recover"){
+		if(sysConsumable.category == "recover"){
 			infoText = Localization.Get("2401 Popup Confirmation - Label Info Recover");
 			// Recover items must define both recover_value and recover_type, or the lookup throws.
-			int amount = concrete.effect["recover_value"];
-			int type = concrete.effect["recover_type"];
+			int amount = sysConsumable.effect["recover_value"];
+			int type = sysConsumable.effect["recover_type"];
 			string typeText = Localization.Get(string.Format("0000 Injury State {0}", type));
 			
 			currencyLabel.gameObject.SetActive(true);
@@ -67,7 +67,7 @@ public class GoodsPopupConfirmation : MonoBehaviour {
 			
 			i = 0;
 			// Needs as many currency rows as the item has effects.
-			foreach(KeyValuePair<string, int> pair in concrete.effect){
+			foreach(KeyValuePair<string, int> pair in sysConsumable.effect){
 				currencyList[i].SetActive(true);
 				
 				UISprite currencySprite = currencyList[i].transform.Find("Icon Currency").GetComponent<UISprite>();
@@ -106,12 +106,12 @@ public class GoodsPopupConfirmation : MonoBehaviour {
 		JObject result = goodsAction.useConsumable(mConsumable.itemID);
 		// "#0" is treated as success; any other code is only logged and the popup stays open.
 		if((string) result["error"] == "#0"){
-			BaseSystemConsumable concrete = SystemConsumable.GetInstance().getConsumableById(mConsumable.itemID);
+			BaseSystemConsumable sysConsumable = SystemConsumable.GetInstance().getConsumableById(mConsumable.itemID);
 			
 			// The confirmation is closed before the result opens, then the list and footer are
 			// refreshed with the new totals.
 			screen.popupLevel2.hide();
-			screen.popupLevel2.showResult(concrete);
+			screen.popupLevel2.showResult(sysConsumable);
 			screen.menuMain.refresh();
 			screen.footer.updateFooter();
 		}else{

@@ -50,7 +50,7 @@ public class HomeItemComp : MonoBehaviour {
 	/// </summary>
 	public void setItem() {
 		UserSelf user = UserSelf.GetInstance();
-		CompFixtureGetter ctor = CompFixtureGetter.GetInstance();
+		CompFixtureGetter compGetter = CompFixtureGetter.GetInstance();
 		
 		// Slot 0 and the standing stay hidden unless the club's own standing is found.
 		this.compStatLabel[0].gameObject.SetActive(false);
@@ -63,7 +63,7 @@ public class HomeItemComp : MonoBehaviour {
 		string compIDLeague = (user.clubData.competitions.Count <= 0) ? string.Empty : user.clubData.competitions[0].compID;
 		if (!string.IsNullOrEmpty(compIDLeague)) {
 			string selfClubID = user.clubDetails.clubID;
-			dataLeague = ctor.getCompDataByCompID(compIDLeague);
+			dataLeague = compGetter.getCompDataByCompID(compIDLeague);
 			if (dataLeague != null) {
 				// find standing for self club
 				BaseCompetitionData.GroupStanding standing = null;
@@ -127,7 +127,7 @@ public class HomeItemComp : MonoBehaviour {
 		
 		// event block
 		int compIndex = 1;
-		foreach (KeyValuePair<string, BaseCompetitionData> kvp in ctor.getClubComp()) {
+		foreach (KeyValuePair<string, BaseCompetitionData> kvp in compGetter.getClubComp()) {
 			BaseCompetitionData competition = kvp.Value;
 			// Only cup competitions other than the league fill slots 1 and 2.
 			if (dataLeague == competition || !competition.compType.Equals("CUP")) {
@@ -160,8 +160,8 @@ public class HomeItemComp : MonoBehaviour {
 		}
 		
 		// finally, set season end
-		int dayEnd = ClubFixtureGetter.GetInstance().getSeasonEnd();
-		int timeLeft = dayEnd - UtilTime.GetCurrentTimestamp();
+		int seasonEnd = ClubFixtureGetter.GetInstance().getSeasonEnd();
+		int timeLeft = seasonEnd - UtilTime.GetCurrentTimestamp();
 		this.seasonEndLabel.text = UtilTime.GetFormattedTimeLeft(timeLeft, UtilTime.TimeFormat.TIMELEFT_DAY);
 	}
 }

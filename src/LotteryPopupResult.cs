@@ -251,7 +251,7 @@ public class LotteryPopupResult : MonoBehaviour
 
 	public void setData (BaseUserSelf.UserEquipment newEquip)
 	{
-		BaseSystemEquipment temp = SystemEquipment.GetInstance().getEquipmentById(newEquip.itemID);
+		BaseSystemEquipment sysEquip = SystemEquipment.GetInstance().getEquipmentById(newEquip.itemID);
 		int grade = newEquip.grade;
 
 		setDefault();
@@ -262,7 +262,7 @@ public class LotteryPopupResult : MonoBehaviour
 		lockQuickLink.setLock("equipments");
 		labelQuickLink.text = Localization.Get("0601 Equipment - Quick Link");
 		
-		equipItem.setEquipment(temp, grade);
+		equipItem.setEquipment(sysEquip, grade);
 		equipItem.adjustEquipmentUser();
 
 		// Equipment indexes the rare color table by grade directly, without the card offset of 3.
@@ -279,7 +279,7 @@ public class LotteryPopupResult : MonoBehaviour
 
 	public void setData (BaseReward.ItemReward newCons)
 	{
-		BaseSystemConsumable _temp = SystemConsumable.GetInstance().getConsumableById(newCons.itemId);
+		BaseSystemConsumable sysConsumable = SystemConsumable.GetInstance().getConsumableById(newCons.itemId);
 
 		setDefault();
 		contentGoods.SetActive(true);
@@ -289,10 +289,10 @@ public class LotteryPopupResult : MonoBehaviour
 		lockQuickLink.setLock("consumables");
 		labelQuickLink.text = Localization.Get("0601 Consumable - Quick Link");
 		
-		goodsItem.setGoods(_temp);
+		goodsItem.setGoods(sysConsumable);
 		goodsItem.refresh();
-		itemNameLabel.text = _temp.name;
-		itemDescLabel.text = _temp.description;
+		itemNameLabel.text = sysConsumable.name;
+		itemDescLabel.text = sysConsumable.description;
 		
 		NGUITools.PlaySound(sfxLottery);
 	}
