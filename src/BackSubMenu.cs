@@ -19,26 +19,26 @@ public class BackSubMenu : MonoBehaviour
 
     public static void Reset()
     {
-        BackSubMenu.Instance = (BackSubMenu) null;
+        BackSubMenu.Instance = null;
     }
 
     public static void AddBackStack(UtilBack btn)
     {
-        if (!((Object) BackSubMenu.Instance != (Object) null))
+        if (BackSubMenu.Instance == null)
             return;
         BackSubMenu.Instance.backStack.Add(btn);
     }
 
     public static void RemoveBackStack(UtilBack btn)
     {
-        if (!((Object) BackSubMenu.Instance != (Object) null))
+        if (BackSubMenu.Instance == null)
             return;
         BackSubMenu.Instance.backStack.Remove(btn);
     }
 
     public static void OverrideBackButton(BackSubMenu.BackOverride func)
     {
-        if (!((Object) BackSubMenu.Instance != (Object) null))
+        if (BackSubMenu.Instance == null)
             return;
         BackSubMenu.Instance.backCustom = func;
     }
@@ -72,14 +72,14 @@ public class BackSubMenu : MonoBehaviour
     public void Update()
     {
         // Back is ignored while a request is pending or a scene transition object is active.
-        if (this.isActive && Input.GetKeyDown(KeyCode.Escape) && ActionRequest.GetInstance().isRequestDataReady() && ((Object) this.sceneManager.transition == (Object) null || !((Component) this.sceneManager.transition).gameObject.activeSelf))
+        if (this.isActive && Input.GetKeyDown(KeyCode.Escape) && ActionRequest.GetInstance().isRequestDataReady() && (this.sceneManager.transition == null || !this.sceneManager.transition.gameObject.activeSelf))
             this.Go();
     }
 
     private bool checkButton(UtilBack button)
     {
-        if ((Object) ((Component) button).gameObject != (Object) null)
-            return NGUITools.GetActive(((Component) button).gameObject);
+        if (button.gameObject != null)
+            return NGUITools.GetActive(button.gameObject);
         return false;
     }
 
@@ -134,7 +134,7 @@ public class BackSubMenu : MonoBehaviour
     private void submenuBack()
     {
         // Outside a submenu scene back goes straight to the quit confirmation.
-        if ((Object) SubMenuMain.GetThis() == (Object) null)
+        if (SubMenuMain.GetThis() == null)
         {
             this.Quit();
         }

@@ -18,7 +18,7 @@ public class DebugRedirect : MonoBehaviour
    {
       GameObject gameObject = new GameObject("_DebugRedirect");
       // Kept across scene loads so the check keeps running until it succeeds.
-      UnityEngine.Object.DontDestroyOnLoad((UnityEngine.Object) gameObject);
+      UnityEngine.Object.DontDestroyOnLoad(gameObject);
       DebugRedirect debugRedirect = gameObject.AddComponent<DebugRedirect>();
       debugRedirect.check = check;
       debugRedirect.targetSceneName = targetSceneName;
@@ -29,7 +29,7 @@ public class DebugRedirect : MonoBehaviour
       if (!this.check())
          return;
       Application.LoadLevel(this.targetSceneName);
-      UnityEngine.Object.Destroy((UnityEngine.Object) this.gameObject);
+      UnityEngine.Object.Destroy(this.gameObject);
    }
 
    public delegate bool CheckFunction();
