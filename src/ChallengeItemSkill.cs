@@ -54,7 +54,7 @@ public class ChallengeItemSkill : MonoBehaviour
 			Dictionary<string, BaseSystemConfig.ChallengeSkill> skillTable = SystemConfig.GetInstance().config.confActivity.challenge.skills;
 			// modpercent is a fraction indexed by skill level, so the level must be within its
 			// range; 0.3 shows as 30.
-			int modPerc = Mathf.RoundToInt((float)skillTable[skillData.code].modpercent[skillData.level]*100);
+			int modPerc = Mathf.RoundToInt(skillTable[skillData.code].modpercent[skillData.level]*100);
 			
 			levelLabel.text = string.Format(Localization.Get("0000 General - Percent"),
                                            UtilTextFormat.FormatNumber(modPerc));

@@ -313,7 +313,7 @@ public class ClubMenuSuggest : MonoBehaviour {
 			itemList[i].gameObject.SetActive(false);
 		}
 		if (resetPosition) {
-			((UIScrollView)containerItem.parent.GetComponent<UIScrollView>()).ResetPosition();
+			containerItem.parent.GetComponent<UIScrollView>().ResetPosition();
 		}
 	}
 	

@@ -193,7 +193,7 @@ public class DailyPlayRewardPopup : MonoBehaviour
         }
 
         // Adjust next mile stone
-        int milestoneStart = (int)(Mathf.FloorToInt(playedCount / (float)MILESTONE_SIZE) * MILESTONE_SIZE);
+        int milestoneStart = Mathf.FloorToInt(playedCount / (float)MILESTONE_SIZE) * MILESTONE_SIZE;
         for (int i = 0; i < MILESTONE_SIZE; ++i)
         {
             int index = milestoneStart + i;

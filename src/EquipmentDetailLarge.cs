@@ -275,7 +275,7 @@ public class EquipmentDetailLarge : EquipmentDetailBase {
 		string skillName = Localization.Get(string.Format("0000 Skill - {0}", key));
 		// modpercent is a fraction turned into a whole percent: 0.15 shows as 15. level must be a
 		// valid index into it.
-		int modpercent = Mathf.RoundToInt((float) skills[key].modpercent[level] * 100);
+		int modpercent = Mathf.RoundToInt(skills[key].modpercent[level] * 100);
 		
 		this.skillSprite.spriteName = string.Format("icon_ability_{0}", key);
 		this.skillLabel.text = string.Format(Localization.Get("0000 Skill - Show Effect"), skillName, UtilTextFormat.FormatNumber(modpercent));

@@ -81,7 +81,7 @@ public class EquipmentPopupTooltip : ItemTooltipBase {
 
 			string skillName = Localization.Get("0000 Skill - " + skillCode);
 			// modpercent is indexed by skill level and holds a fraction; 0.15 shows as 15.
-			int percentValue = Mathf.RoundToInt((float)skills[skillCode].modpercent[skillLevel] * 100f);
+			int percentValue = Mathf.RoundToInt(skills[skillCode].modpercent[skillLevel] * 100f);
 
 			skillSprite.spriteName = "icon_ability_" + skillCode;
 			skillLabel.text = string.Format(Localization.Get("0000 Skill - Show Effect"),
