@@ -82,9 +82,7 @@ public class AvatarItem : MonoBehaviour
         this.borderTexture.loadTexture("Border");
         // Ids are zero-padded to two digits, e.g. head 3 with skin 12 gives "tex_head03_color12";
         // ids of 100 or more give three digits.
-        string str1 = string.Format("tex_head{0:00}_color{1:00}", (object) this.headID, (object) this.skinColorID);
-        this.headTexture.loadTexture(str1);
-        string str2 = string.Format("tex_hair{0:00}_color{1:00}", (object) this.hairID, (object) this.hairColorID);
-        this.hairTexture.loadTexture(str2);
+        this.headTexture.loadTexture(string.Format("tex_head{0:00}_color{1:00}", this.headID, this.skinColorID));
+        this.hairTexture.loadTexture(string.Format("tex_hair{0:00}_color{1:00}", this.hairID, this.hairColorID));
     }
 }

@@ -692,8 +692,7 @@ public class BaseUserSelf : BaseUserOverview
         // + 2 * 2 = 54.
         statsDiff *= 2f;
 
-        float percent = (float)(basePercent + statsDiff);
-        return percent;
+        return basePercent + statsDiff;
     }
 
 	/*

@@ -70,13 +70,11 @@ public class EquipmentMenuFuse : MonoBehaviour
             cardsAvailFuse.Add(user.userCards[i]);
         }
 
-        List<string> raceElement = UtilGeneral.GetAllowedFuseElement(mEquipment.totalStats);
-
         // Element icons line up by index with EquipmentAction.ElementList; allowed elements show
         // white, others use the dimmed equipment-element colour.
         for (int i = 0; i < elementSprites.Count; i++)
         {
-            if (raceElement.Contains(EquipmentAction.ElementList[i]))
+            if (allowedElement.Contains(EquipmentAction.ElementList[i]))
             {
                 elementSprites[i].color = Color.white;
             }

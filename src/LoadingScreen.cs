@@ -581,8 +581,7 @@ public class LoadingScreen : MonoBehaviour {
     }
 
     private string getServiceName() {
-        string serviceName = "Google Play";
-        return serviceName;
+        return "Google Play";
     }
 
     private void handlePlatformConnectError() {
