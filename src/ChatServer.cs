@@ -366,13 +366,6 @@ public class ChatServer
 
 	private void onGetData(string msg)
 	{
-		string tmp = string.Empty;
-		byte[] utfbyte = Encoding.UTF8.GetBytes (msg);
-
-		for (int i = 0; i < utfbyte.Length; i++)
-		{
-			tmp += utfbyte [i] + "|";
-		}
 		JArray jPacket = JsonConvert.DeserializeObject<JArray> (msg);
 
 		int type = (int)jPacket [0];
