@@ -207,7 +207,7 @@ public class ChallengeMenuChallenge : MonoBehaviour {
 
 		// Tutorial goal 1 shows the preview guide arrow, and doChallenge hides it.
 		UserPersistence.UserTutorial tut = UserPersistence.GetInstance().tutorial;
-		if(tut.isIntroGoals(1)) {
+		if(tut.isIntroGoals(UtilTutorial.INTRO_GOALS_COMPLETE_QUEST)) {
 			guidePreview.gameObject.SetActive(true);
 			guidePreview.label.text = Localization.Get("0000 Guiding - Challenge Preview");
 		}

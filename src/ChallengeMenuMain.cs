@@ -67,7 +67,7 @@ public class ChallengeMenuMain : MonoBehaviour {
 		tutorial = UserPersistence.GetInstance().tutorial;
 		// Tutorial goal 8 starts the select guide, which is handed over to the challenge guide on
 		// the first selection.
-		if(tutorial.isIntroGoals(8)) {
+		if(tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_DO_CHALLENGE_PVP)) {
 			guideSelect.gameObject.SetActive(true);
 			guideChallenge.gameObject.SetActive(false);
 		}

@@ -158,7 +158,7 @@ public class ChallengeMenuMatch : MonoBehaviour {
   /// </summary>
   public void skipAuto() {
     UserPersistence.UserTutorial tutorial = UserPersistence.GetInstance().tutorial;
-    if (tutorial.isIntroGoals(1)) {
+    if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_COMPLETE_QUEST)) {
       guideAction.gameObject.SetActive(false);
       guideDamaged.gameObject.SetActive(false);
     }
@@ -386,7 +386,7 @@ public class ChallengeMenuMatch : MonoBehaviour {
       case 2:
         enableInterface();
         UserPersistence.UserTutorial tutorial = UserPersistence.GetInstance().tutorial;
-        if (tutorial.isIntroGoals(1)) {
+        if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_COMPLETE_QUEST)) {
           // Tutorial arrows appear only on the first two turns. Later turns leave them in whatever
           // state they already had.
           switch (elapsedTurns) {

@@ -62,7 +62,7 @@ public class ChallengeRequestHandler {
 		QuestChecker.Apply();
 
 		//track tutorial quest step
-		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(8);
+		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_DO_CHALLENGE_PVP);
 
 		//Track Analytics
 		GameEvent evt = new GameEvent("challengePVP").AddParam("itemName", (string)result["challengecode"]).AddParam("win", win);

@@ -31,7 +31,7 @@ public class ClubMenuMain : MonoBehaviour {
 
         isInit = true;
 
-		persistence.tutorial.setIntroGoalsDone(5);
+		persistence.tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_JOIN_CLUB);
 	}
 
 	void OnEnable(){
@@ -47,7 +47,7 @@ public class ClubMenuMain : MonoBehaviour {
             disableNextMatch();
 			getter.updateClubData(new EventDelegate.Callback(onSyncClub));
 
-			if(persistence.tutorial.isIntroGoals(6)){
+			if(persistence.tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_FORMATION)){
 				guideAccessSuggest.gameObject.SetActive(true);
 				guideAccessSuggest.label.text = Localization.Get("0000 Guiding - Club Suggest Access");
 			} else {

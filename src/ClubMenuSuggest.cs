@@ -75,14 +75,14 @@ public class ClubMenuSuggest : MonoBehaviour {
 
         // The drag hint shows once: the goal is marked done right away, so the next enable skips
         // it even if the member never dragged.
-        if (tutorial.isIntroGoals(6)) {
+        if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_FORMATION)) {
             isGuidingFormation = true;
 
             guideDragJersey.gameObject.SetActive(true);
             guideDragJersey.label.text = Localization.Get("0000 Guiding - Club Suggest Drag Jersey");
             guideDragJersey.playIdle();
 
-            tutorial.setIntroGoalsDone(6);
+            tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_FORMATION);
         }
         else {
             isGuidingFormation = false;

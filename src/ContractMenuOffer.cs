@@ -270,7 +270,7 @@ public class ContractMenuOffer : MonoBehaviour
 		if(screen.guideOffers != null) {
 			UserPersistence up = UserPersistence.GetInstance();
 			UserPersistence.UserTutorial userTutorial = up.tutorial;
-			if(userTutorial.isIntroGoals(5)) {
+			if(userTutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_JOIN_CLUB)) {
 				screen.guideOffers.gameObject.SetActive(true);
 				screen.guideOffers.label.text = Localization.Get("0000 Guiding - Sign Contract Offer List");
 			} else {

@@ -138,7 +138,7 @@ public class DailyLoginHelper
 	
 	private static void CompleteDailyLogin(string type, JObject content)
 	{
-		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(14);
+		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_NEXT_LOGIN);
 
 		BaseReward rewards = content["allrewardsdata"].ToObject<BaseReward>();
 		BaseUserSelf.UserEquipment[] equipments = content["newequipments"].ToObject<BaseUserSelf.UserEquipment[]>();

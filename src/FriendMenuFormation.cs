@@ -470,7 +470,7 @@ public class FriendMenuFormation : MonoBehaviour
     private void onDoMatchComplete(string type, Newtonsoft.Json.Linq.JObject data)
     {
         UserPersistence.UserTutorial persData = UserPersistence.GetInstance().tutorial;
-        persData.setIntroGoalsDone(10);
+        persData.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_DO_FRIENDLY_MATCH);
 
         if (guideInitiate.gameObject.activeSelf)
         {

@@ -609,46 +609,46 @@ public class HomeScreen : MonoBehaviour
 
 			string task = string.Empty;
 			switch (currDone) {
-			case 1:
+			case UtilTutorial.INTRO_GOALS_COMPLETE_QUEST:
 				task = "Complete a Quest";
 				break;
-			case 2:
+			case UtilTutorial.INTRO_GOALS_TRAIN_CHARACTER:
 				task = "Train Your Character";
 				break;
-			case 3:
+			case UtilTutorial.INTRO_GOALS_USE_SPORTS_LAB:
 				task = "Try Using the Sports Lab";
 				break;
-			case 4:
+			case UtilTutorial.INTRO_GOALS_USE_SKILL_CARD:
 				task = "Activate Your Skill Card";
 				break;
-			case 5:
+			case UtilTutorial.INTRO_GOALS_JOIN_CLUB:
 				task = "Join a Football Club";
 				break;
-			case 6:
+			case UtilTutorial.INTRO_GOALS_FORMATION:
 				task = "Check Your Club Formation";
 				break;
-			case 7:
+			case UtilTutorial.INTRO_GOALS_LEVEL7:
 				task = "Reach Level 7";
 				break;
-			case 8:
+			case UtilTutorial.INTRO_GOALS_DO_CHALLENGE_PVP:
 				task = "Duel a player in \"Challenge PVP\"";
 				break;
-			case 9:
+			case UtilTutorial.INTRO_GOALS_LEVEL8:
 				task = "Reach Level 8";
 				break;
-			case 10:
+			case UtilTutorial.INTRO_GOALS_DO_FRIENDLY_MATCH:
 				task = "Initiate a Friendly Match";
 				break;
-			case 11:
+			case UtilTutorial.INTRO_GOALS_LEVEL11:
 				task = "Reach Level 11";
 				break;
-			case 12:
+			case UtilTutorial.INTRO_GOALS_DO_SIDE_JOB:
 				task = "Try Doing a Side Job";
 				break;
-			case 13:
+			case UtilTutorial.INTRO_GOALS_OPEN_TO_DO:
 				task = "Check Your \"To Do List\"";
 				break;
-			case 14:
+			case UtilTutorial.INTRO_GOALS_NEXT_LOGIN:
 				task = "Collect Your Salary Tomorrow";
 				break;
 			default:
@@ -657,42 +657,42 @@ public class HomeScreen : MonoBehaviour
 			}
 			blockIntroGoals.labelTask.text = task;
 
-			// Goal 14 has no arrow on purpose, and levels 7, 9 and 11 share the level arrow.
+			// Goal 14 has no arrow on purpose, and the level goals (7, 9 and 11) share the level arrow.
 			switch (persistence.tutorial.introGoalsDone + 1) {
-			case 1:
+			case UtilTutorial.INTRO_GOALS_COMPLETE_QUEST:
 				guideQuest.gameObject.SetActive(true);
 				guideQuest.label.text = Localization.Get("0000 Guiding - Quest First Home");
 				break;
-			case 2:
+			case UtilTutorial.INTRO_GOALS_TRAIN_CHARACTER:
 				guideTraining.gameObject.SetActive(true);
 				break;
-			case 3:
+			case UtilTutorial.INTRO_GOALS_USE_SPORTS_LAB:
 				guideSportslab.gameObject.SetActive(true);
 				break;
-			case 4:
+			case UtilTutorial.INTRO_GOALS_USE_SKILL_CARD:
 				guideSkillcard.gameObject.SetActive(true);
 				break;
-			case 5:
+			case UtilTutorial.INTRO_GOALS_JOIN_CLUB:
 				guideContract.gameObject.SetActive(true);
 				break;
-			case 6:
+			case UtilTutorial.INTRO_GOALS_FORMATION:
 				guideClub.gameObject.SetActive(true);
 				break;
-			case 7:
-			case 9:
-			case 11:
+			case UtilTutorial.INTRO_GOALS_LEVEL7:
+			case UtilTutorial.INTRO_GOALS_LEVEL8:
+			case UtilTutorial.INTRO_GOALS_LEVEL11:
 				guideLevel.gameObject.SetActive(true);
 				break;
-			case 8:
+			case UtilTutorial.INTRO_GOALS_DO_CHALLENGE_PVP:
 				guidePVP.gameObject.SetActive(true);
 				break;
-			case 10:
+			case UtilTutorial.INTRO_GOALS_DO_FRIENDLY_MATCH:
 				guideFriendmatch.gameObject.SetActive(true);
 				break;
-			case 12:
+			case UtilTutorial.INTRO_GOALS_DO_SIDE_JOB:
 				guideSidejob.gameObject.SetActive(true);
 				break;
-			case 13:
+			case UtilTutorial.INTRO_GOALS_OPEN_TO_DO:
 				guideTodo.gameObject.SetActive(true);
 				break;
 			}
@@ -964,28 +964,28 @@ public class HomeScreen : MonoBehaviour
 			UtilGeneral.CheckGuidingProgress();
 
 			switch (tutorial.introGoalsDone + 1) {
-			case 1:
-			case 2:
-			case 7:
-			case 8:
-			case 9:
-			case 11:
-			case 12:
+			case UtilTutorial.INTRO_GOALS_COMPLETE_QUEST:
+			case UtilTutorial.INTRO_GOALS_TRAIN_CHARACTER:
+			case UtilTutorial.INTRO_GOALS_LEVEL7:
+			case UtilTutorial.INTRO_GOALS_DO_CHALLENGE_PVP:
+			case UtilTutorial.INTRO_GOALS_LEVEL8:
+			case UtilTutorial.INTRO_GOALS_LEVEL11:
+			case UtilTutorial.INTRO_GOALS_DO_SIDE_JOB:
 				focusOnMenu(HomeScrollMenu.Menu.ACTIVITY);
 				break;
-			case 3:
+			case UtilTutorial.INTRO_GOALS_USE_SPORTS_LAB:
 				focusOnMenu(HomeScrollMenu.Menu.OTHERS);
 				break;
-			case 4:
+			case UtilTutorial.INTRO_GOALS_USE_SKILL_CARD:
 				focusOnMenu(HomeScrollMenu.Menu.INVENTORY);
 				break;
-			case 5:
-			case 6:
-			case 10:
+			case UtilTutorial.INTRO_GOALS_JOIN_CLUB:
+			case UtilTutorial.INTRO_GOALS_FORMATION:
+			case UtilTutorial.INTRO_GOALS_DO_FRIENDLY_MATCH:
 				focusOnMenu(HomeScrollMenu.Menu.COMPETITION);
 				break;
-			case 13:
-			case 14:
+			case UtilTutorial.INTRO_GOALS_OPEN_TO_DO:
+			case UtilTutorial.INTRO_GOALS_NEXT_LOGIN:
 			default:
 				isDefault = true;
 				break;

@@ -35,7 +35,7 @@ public class LotteryAction {
             return err;
         }
 
-        UserPersistence.GetInstance().tutorial.setIntroGoalsDone(3);
+        UserPersistence.GetInstance().tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_USE_SPORTS_LAB);
         PremiumRequestHandler.UseSportsLab(machineData.machine, machineData.category, 
             machineData.costType.Equals("gold"), useCount, callback);
 
