@@ -184,7 +184,7 @@ public class HomeItemMatch : MonoBehaviour
 	{
 		hasData = false;
 		matchData = null;
-		currPhase = -1;
+		currPhase = UtilCompetition.PHASE_NONE;
 		nextTime = null;
 
 		// The match ID is cleared here as well as on the widget, so the press conference data is
@@ -213,7 +213,7 @@ public class HomeItemMatch : MonoBehaviour
 	{
 		hasData = false;
 		matchData = null;
-		currPhase = -1;
+		currPhase = UtilCompetition.PHASE_NONE;
 		if (nextSeasonTime != -1)
 		{
 			nextTime = new int[2] { -1, nextSeasonTime };
@@ -231,7 +231,7 @@ public class HomeItemMatch : MonoBehaviour
         setDefault();
         switch (currPhase)
         {
-            case -1:
+            case UtilCompetition.PHASE_NONE:
 			{
 				// Not being in a club takes priority over having no fixture, and shows the
 				// contract menu with its fame cost in place of the match menu.
@@ -264,7 +264,7 @@ public class HomeItemMatch : MonoBehaviour
 				}
 				break;
 			}
-            case 0:
+            case UtilCompetition.PHASE_NEXTMATCH:
                 // The phase cases read matchData without a null check, so setData must have run
                 // before any phase other than -1 is set.
                 bannerCompetition.loadTexture(UtilCompetition.GetCompBanner(matchData.compID));
@@ -281,7 +281,7 @@ public class HomeItemMatch : MonoBehaviour
 
                 updateTimeLeft();
                 break;
-            case 1:
+            case UtilCompetition.PHASE_PREPARATION:
                 bannerCompetition.loadTexture(BANNER_PREPARATION);
                 iconCompetition.loadTexture(UtilCompetition.GetCompLogo(matchData.compID));
 
@@ -300,7 +300,7 @@ public class HomeItemMatch : MonoBehaviour
 
                 updateTimeLeft();
                 break;
-            case 2:
+            case UtilCompetition.PHASE_WAIT:
                 bannerCompetition.loadTexture(BANNER_BUS_LEAVE);
                 iconCompetition.loadTexture(UtilCompetition.GetCompLogo(matchData.compID));
 
@@ -319,10 +319,10 @@ public class HomeItemMatch : MonoBehaviour
 
                 updateTimeLeft();
                 break;
-            case 3:
-            case 5:
-            case 6:
-                if (currPhase == 5)
+            case UtilCompetition.PHASE_LIVE:
+            case UtilCompetition.PHASE_PREPARING:
+            case UtilCompetition.PHASE_POSTPONED:
+                if (currPhase == UtilCompetition.PHASE_PREPARING)
                 {
                     blockPreparingAdditional.SetActive(true);
 
@@ -338,7 +338,7 @@ public class HomeItemMatch : MonoBehaviour
                     // skips the fill in this phase, so it stays at 0.
                     spriteBarKickOff.fillAmount = 0f;
                 }
-                else if (currPhase == 6)
+                else if (currPhase == UtilCompetition.PHASE_POSTPONED)
                 {
                     bannerCompetition.loadTexture(BANNER_POSTPONED);
 					labelDescTop.text = Localization.Get("0201 Match Desc - Postponed"); ;
@@ -541,7 +541,7 @@ public class HomeItemMatch : MonoBehaviour
 
         switch (currPhase)
         {
-            case -1:
+            case UtilCompetition.PHASE_NONE:
 				if (string.IsNullOrEmpty(UserSelf.GetInstance().clubDetails.clubID))
 				{
 					// While the club feature is locked, the player is sent to quests in place of
@@ -557,7 +557,7 @@ public class HomeItemMatch : MonoBehaviour
 					ChangeScene.Go("1101 Club Screen");
 				}
                 break;
-            case 0:
+            case UtilCompetition.PHASE_NEXTMATCH:
 				if (matchData != null)
                 {
                     // The opponent is whichever side is not the player's club.
@@ -567,10 +567,10 @@ public class HomeItemMatch : MonoBehaviour
                     UtilGeneral.OpenClubProfile(clubID);
                 }
                 break;
-            case 1:
-            case 2:
-            case 5:
-            case 6:
+            case UtilCompetition.PHASE_PREPARATION:
+            case UtilCompetition.PHASE_WAIT:
+            case UtilCompetition.PHASE_PREPARING:
+            case UtilCompetition.PHASE_POSTPONED:
                 if (!hasData)
                 {
                     return;
@@ -579,7 +579,7 @@ public class HomeItemMatch : MonoBehaviour
                 PreviewScreen.SetMatch(matchData);
                 ChangeScene.Go("1014 Preview Match");
                 break;
-            case 3:
+            case UtilCompetition.PHASE_LIVE:
                 // Only opens the live match when a fixture is loaded and its live state is 0 or
                 // higher. A negative live state leaves the tap with no effect.
                 if (hasData && matchData.live >= 0)

@@ -475,12 +475,12 @@ public class HomeScreen : MonoBehaviour
 
 			// setting
 			itemMatch.setData(nextMatch, clubHome, clubAway, matchPhase, range);
-			if (matchPhase == 3 && !persistence.matches.isMatchWatched(nextMatch.hashID)) {
+			if (matchPhase == UtilCompetition.PHASE_LIVE && !persistence.matches.isMatchWatched(nextMatch.hashID)) {
 				notifSpriteName = "icon_notif_live";
 			}
 		} else {
 			matchID = string.Empty;
-			matchPhase = -1;
+			matchPhase = UtilCompetition.PHASE_NONE;
 			fixtureUpdateTime = ClubFixtureGetter.GetInstance().getSeasonEnd();
 			// A season end already in the past means the season is being reset. MaxValue stops
 			// further timed refreshes and -1 tells the item no next season date is known.
@@ -998,15 +998,15 @@ public class HomeScreen : MonoBehaviour
 			// Fixture phases are folded so that 2, 5 and 6 count as one state. The match tab is
 			// then auto-focused only the first time a given match reaches a given folded phase.
 			switch (matchPhase) {
-			case 1:
+			case UtilCompetition.PHASE_PREPARATION:
 				convertedPhase = 1;
 				break;
-			case 2:
-			case 5:
-			case 6:
+			case UtilCompetition.PHASE_WAIT:
+			case UtilCompetition.PHASE_PREPARING:
+			case UtilCompetition.PHASE_POSTPONED:
 				convertedPhase = 2;
 				break;
-			case 3:
+			case UtilCompetition.PHASE_LIVE:
 				convertedPhase = 3;
 				break;
 			default:
