@@ -52,7 +52,7 @@ public class ClubItemFixture : MonoBehaviour {
 		// live is -1 before, 0 during and 1 after the match. Any other value leaves the result
 		// empty and the status blank in white.
 		switch (this.mFixture.live) {
-			case -1:	 //Pre-Match
+			case UtilCompetition.LIVE_NONE:	 //Pre-Match
 				status = labelVersus;
 				int timeCurr = UtilTime.GetCurrentTimestamp();
 				// Before kickoff there is no status. Past kickoff within postponePrepare it reads
@@ -69,12 +69,12 @@ public class ClubItemFixture : MonoBehaviour {
 					}
 				}
 				break;
-			case 0:	//Live Match
+			case UtilCompetition.LIVE_ACTIVE:	//Live Match
 				status = labelVersus;
 				statusText = labelLive;
 				statusColor	= util.colorLive;
 				break;
-			case 1:	//After Match
+			case UtilCompetition.LIVE_UPDATED:	//After Match
 				util = UtilColor.GetInstance();
 				int teamHome = this.mFixture.scoreHome;
 				int teamAway = this.mFixture.scoreAway;

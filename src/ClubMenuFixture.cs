@@ -69,7 +69,7 @@ public class ClubMenuFixture : MonoBehaviour
 			selectedFixture = UIToggle.current.GetComponent<ClubItemFixture>().getFixtureData();
 			// live is -1 before kick-off, 0 while playing and 1 once ended; only the last two can
 			// be watched.
-			if (selectedFixture.live >= 0)
+			if (selectedFixture.live > UtilCompetition.LIVE_NONE)
 			{
 				screen.footer.enableAction();
 			}
@@ -82,14 +82,14 @@ public class ClubMenuFixture : MonoBehaviour
 
 	public void watchMatch()
 	{
-		if (selectedFixture == null || selectedFixture.live < 0)
+		if (selectedFixture == null || selectedFixture.live <= UtilCompetition.LIVE_NONE)
 		{
 			return;
 		}
 
 		UserSelf user = UserSelf.GetInstance();
 		// An ended match is set up as a replay.
-		MatchController.SetUpMatchComp(user.userID, user.clubDetails.clubID, selectedFixture.hashID, selectedFixture.live == 1);
+		MatchController.SetUpMatchComp(user.userID, user.clubDetails.clubID, selectedFixture.hashID, selectedFixture.live == UtilCompetition.LIVE_UPDATED);
 		ChangeScene.Go("1012 Match Screen");
 	}
 }

@@ -107,7 +107,7 @@ public class CompBlockCup : MonoBehaviour
 		
 		// Scores, penalty marks and the winner highlight are shown only when live equals 1; any
 		// other value shows the "None" text instead.
-		if ( record.live == 1)
+		if ( record.live == UtilCompetition.LIVE_UPDATED)
 		{
 			labelScore1.text = UtilTextFormat.FormatNumber(record.scoreHome);
 			labelScore2.text = UtilTextFormat.FormatNumber(record.scoreAway);

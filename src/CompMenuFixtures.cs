@@ -41,7 +41,7 @@ public class CompMenuFixtures : MonoBehaviour
 
             // A live value of 0 is running and 1 is ended; both can be watched, and -1 (not
             // started) cannot.
-            if (screen.getSelectedCompData().fixtures[index].live >= 0)
+            if (screen.getSelectedCompData().fixtures[index].live > UtilCompetition.LIVE_NONE)
                 screen.footer.enableAction();
             else
                 screen.footer.disableAction();
@@ -54,7 +54,7 @@ public class CompMenuFixtures : MonoBehaviour
         BaseCompetitionData.FixturesData fix = screen.getSelectedCompData().fixtures[index];
         UserSelf user = UserSelf.GetInstance();
         // An ended match (live == 1) is set up as a replay instead of a live view.
-        MatchController.SetUpMatchComp(user.userID, user.clubDetails.clubID, fix.hashID, fix.live == 1);
+        MatchController.SetUpMatchComp(user.userID, user.clubDetails.clubID, fix.hashID, fix.live == UtilCompetition.LIVE_UPDATED);
         ChangeScene.Go("1012 Match Screen");
     }
 
@@ -126,7 +126,7 @@ public class CompMenuFixtures : MonoBehaviour
             string scoreText = string.Empty;
             switch (fix.live)
             {
-                case -1:
+                case UtilCompetition.LIVE_NONE:
                     int now = UtilTime.GetCurrentTimestamp();
                     // A match past its kick-off time but not started shows as preparing during the
                     // postpone window and as delayed after it; before kick-off it shows no status.
@@ -147,13 +147,13 @@ public class CompMenuFixtures : MonoBehaviour
 
                     scoreText = Localization.Get("1101 Fixture - Label VS");
                     break;
-                case 0:
+                case UtilCompetition.LIVE_ACTIVE:
                     matchLabel = Localization.Get("1101 Fixture - Label Live");
                     matchColor = c.colorLive;
 
                     scoreText = Localization.Get("1101 Fixture - Label VS");
                     break;
-                case 1:
+                case UtilCompetition.LIVE_UPDATED:
                     matchLabel = Localization.Get("1101 Fixture - Label Ended");
                     matchColor = c.colorEnded;
 

@@ -582,7 +582,7 @@ public class HomeItemMatch : MonoBehaviour
             case UtilCompetition.PHASE_LIVE:
                 // Only opens the live match when a fixture is loaded and its live state is 0 or
                 // higher. A negative live state leaves the tap with no effect.
-                if (hasData && matchData.live >= 0)
+                if (hasData && matchData.live > UtilCompetition.LIVE_NONE)
                 {
 					UserSelf us = UserSelf.GetInstance();
                     MatchController.SetUpMatchComp(us.userID, us.clubDetails.clubID, matchData.hashID, false);
