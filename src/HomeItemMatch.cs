@@ -165,9 +165,9 @@ public class HomeItemMatch : MonoBehaviour
 
         Dictionary<string, object> mainModel = new Dictionary<string, object>();
         mainModel["season_id"] = "1";
-        // The season is made to end one day from now (24 * 3600 = 86400 s), so the fake fixture
+        // The season is made to end one day from now, so the fake fixture
         // always falls inside the season.
-        mainModel["end_season"] = UtilTime.GetCurrentTimestamp() + 24 * 3600;
+        mainModel["end_season"] = UtilTime.GetCurrentTimestamp() + UtilTime.ONE_DAY_SECS;
         mainModel["club_name"] = clubNameList;
         mainModel["comp_fullname"] = compNameList;
         mainModel["fixtures_data"] = fixtureList;
