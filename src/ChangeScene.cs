@@ -71,11 +71,11 @@ public class ChangeScene : MonoBehaviour
 		// Both fame IDs load the same scene; SubmenuNext is set before loading so the screen opens
 		// on the chosen submenu.
 		case ConstScene.SceneID.FAME_STATUS:
-			FameScreen.SubmenuNext = 0;
+			FameScreen.SubmenuNext = FameScreen.SUBMENU_PROGRESS;
 			changeToScene = "0901 Fame Screen";
 			break;
 		case ConstScene.SceneID.FAME_LEADERBOARD:
-			FameScreen.SubmenuNext = 1;
+			FameScreen.SubmenuNext = FameScreen.SUBMENU_LEADERBOARD;
 			changeToScene = "0901 Fame Screen";
 			break;
 		case ConstScene.SceneID.FRIENDLY_MATCH:
