@@ -85,9 +85,9 @@ public class GoodsMenuMain : MonoBehaviour {
 		
 		// Row index maps to two goods, for example row 3 shows items 6 and 7; a missing second
 		// item hides its slot.
-		int startIndex = index * 2;
+		int startIndex = index * NUM_COLUMNS;
 
-		for(int j = 0;j < 2;j++){
+		for(int j = 0;j < NUM_COLUMNS;j++){
 			if(startIndex < this.userGoods.Count){
 				GoodsItem item = content.transform.Find("Block "+ j).GetComponent<GoodsItem>();
 				item.gameObject.SetActive(true);
@@ -109,7 +109,7 @@ public class GoodsMenuMain : MonoBehaviour {
 		
 		int itemCount = userGoods.Count;
 		// Rounds up so an odd item gets its own row, for example 5 items give 3 rows.
-		int rowCount = Mathf.CeilToInt(itemCount / 2f);
+		int rowCount = Mathf.CeilToInt(itemCount / (float)NUM_COLUMNS);
 		
 		adjustSort();
 		if(userGoods.Count>0){
