@@ -33,7 +33,7 @@ public class MatchPlayerStats {
 	const int EVENT_GOAL = 0;
 	const int EVENT_YELLOW = 1;
 	const int EVENT_RED = 2;
-	const int EVENT_YELLOWRED = 3;
+	const int EVENT_INJURY = 3;
 	const int EVENT_SUBS = 5;
 	
 	MatchData data;
@@ -465,32 +465,32 @@ public class MatchPlayerStats {
 			case EVENT_YELLOW:
 				// Card values add onto the existing state, so the result depends on the event
 				// order. Two yellow events give 2, which is drawn as a red card.
-				homeCStat[idx] += 1;
+				homeCStat[idx] += CSTATE_YELLOW;
 				break;
-			case EVENT_YELLOWRED:
-				homeCStat[idx] += 4;
+			case EVENT_INJURY:
+				homeCStat[idx] += CSTATE_INJURY;
 				break;
 			case EVENT_RED:
-				homeCStat[idx] += 2;
+				homeCStat[idx] += CSTATE_RED;
 				break;
-			// Here idx is the player who goes off and idxAway is the player who comes on. Both get
+			// Here idx is the player who goes off and idxIn is the player who comes on. Both get
 			// the same formatted match-time text.
 			case EVENT_SUBS:
-				int idxAway = UtilGeneral.GetArrayIndex(data.memberIndexHome,sData[2]);
+				int idxIn = UtilGeneral.GetArrayIndex(data.memberIndexHome,sData[2]);
 				homeSubsState[idx] = SUBSTATE_OUT;
-				homeSubsState[idxAway] = SUBSTATE_IN;
+				homeSubsState[idxIn] = SUBSTATE_IN;
 				string timeStr = UtilCompetition.GetMatchTime(data,turn,false);
 				homeSubsTime[idx] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
-				homeSubsTime[idxAway] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
+				homeSubsTime[idxIn] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
 				// The player coming on starts with a rating of 6.0. If that player is the user,
 				// the performance panel switches to them at once.
-				homeRating[idxAway] = 6.0f;
+				homeRating[idxIn] = 6.0f;
 				toggleHome(idx,false);
-				toggleHome(idxAway,true);
-				setHomePlayerStat(idxAway);
+				toggleHome(idxIn,true);
+				setHomePlayerStat(idxIn);
 				
-				if(data.isActivePlayer(0,idxAway)) {
-					setPerformanceName(data.matchNameHome[idxAway]);
+				if(data.isActivePlayer(0,idxIn)) {
+					setPerformanceName(data.matchNameHome[idxIn]);
 					playerRating = 6.0f;
 					setPerformance();
 				}
@@ -504,29 +504,28 @@ public class MatchPlayerStats {
 				awayGoal[idx]++;
 				break;
 			case EVENT_YELLOW:
-				awayCStat[idx] += 1;
+				awayCStat[idx] += CSTATE_YELLOW;
 				break;
-			case EVENT_YELLOWRED:
-				awayCStat[idx] += 4;
+			case EVENT_INJURY:
+				awayCStat[idx] += CSTATE_INJURY;
 				break;
 			case EVENT_RED:
-				awayCStat[idx] += 2;
+				awayCStat[idx] += CSTATE_RED;
 				break;
 			case EVENT_SUBS:
-				// Here idxHome is the away player who comes on and idx is the player who goes off.
-				int idxHome = UtilGeneral.GetArrayIndex(data.memberIndexAway,sData[2]);
+				int idxIn = UtilGeneral.GetArrayIndex(data.memberIndexAway,sData[2]);
 				awaySubsState[idx] = SUBSTATE_OUT;
-				awaySubsState[idxHome] = SUBSTATE_IN;
+				awaySubsState[idxIn] = SUBSTATE_IN;
 				string timeStr = UtilCompetition.GetMatchTime(data,turn,false);
 				awaySubsTime[idx] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
-				awaySubsTime[idxHome] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
-				awayRating[idxHome] = 6.0f;
+				awaySubsTime[idxIn] = string.Format(Localization.Get("1012 Stats - Time"),timeStr);
+				awayRating[idxIn] = 6.0f;
 				toggleAway(idx,false);
-				toggleAway(idxHome,true);
-				setAwayPlayerStat(idxHome);
+				toggleAway(idxIn,true);
+				setAwayPlayerStat(idxIn);
 				
-				if(data.isActivePlayer(1,idxHome)) {
-					setPerformanceName(data.matchNameAway[idxHome]);
+				if(data.isActivePlayer(1,idxIn)) {
+					setPerformanceName(data.matchNameAway[idxIn]);
 					playerRating = 6.0f;
 					setPerformance();
 				}
