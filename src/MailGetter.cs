@@ -73,8 +73,8 @@ public class MailGetter
         }
         else
         {
-            bool requestBusy = ActionRequest.GetInstance().isRequestDataReady();
-            if (requestBusy)
+            bool requestReady = ActionRequest.GetInstance().isRequestDataReady();
+            if (requestReady)
             {
                 // Only one pending callback is kept; a second call before the reply replaces it.
                 onGetterCallback = callback;

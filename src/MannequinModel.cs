@@ -616,14 +616,14 @@ public class MannequinModel : MonoBehaviour {
 	}
 
 	private void playRandomAnimation(string setName) {
-		string[] indexC = animationSetChar[setName];
-		string[] indexB = animationSetBall[setName];
+		string[] charClips = animationSetChar[setName];
+		string[] ballClips = animationSetBall[setName];
 
 		// One random index drives both the character and ball clips, so paired clips play
 		// together; the ball is skipped when its list is shorter.
-		int i = Random.Range(0, indexC.Length);
+		int i = Random.Range(0, charClips.Length);
 		
-		string charName = indexC[i];
+		string charName = charClips[i];
 
 		if(setName.Equals(IDLE_SET)) {
 			charAnim.CrossFade(charName, CROSSFADE_IDLE);
@@ -631,8 +631,8 @@ public class MannequinModel : MonoBehaviour {
 			charAnim.CrossFade(charName, CROSSFADE_TIME);
 		}
 
-		if(i < indexB.Length) {
-			ballAnim.CrossFade(indexB[i], CROSSFADE_TIME);
+		if(i < ballClips.Length) {
+			ballAnim.CrossFade(ballClips[i], CROSSFADE_TIME);
 		}
 
 		if(addedAcc != null) {
@@ -651,14 +651,14 @@ public class MannequinModel : MonoBehaviour {
 	/// index must be valid for the character list. The ball clip is optional for that index.
 	/// </summary>
 	private void playSpecificAnimation(string setName, int index) {
-		string[] indexC = animationSetChar[setName];
-		string[] indexB = animationSetBall[setName];
+		string[] charClips = animationSetChar[setName];
+		string[] ballClips = animationSetBall[setName];
 
-		string charName = indexC[index];
+		string charName = charClips[index];
 		charAnim.CrossFade(charName, CROSSFADE_TIME);
 
-		if(index < indexB.Length && !string.IsNullOrEmpty(indexB[index])) {
-			ballAnim.CrossFade(indexB[index], CROSSFADE_TIME);
+		if(index < ballClips.Length && !string.IsNullOrEmpty(ballClips[index])) {
+			ballAnim.CrossFade(ballClips[index], CROSSFADE_TIME);
 		}
 
 		currentAnimation = charName;

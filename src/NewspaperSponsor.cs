@@ -36,48 +36,48 @@ public class NewspaperSponsor : MonoBehaviour {
 		contractContent.text = string.Format(Localization.Get("0201 Sponsor - Newspaper Contract Content"), sponsorData.cooldown, sponsorData.maxClaim);
 
 		//sprite reward 
-		string rewardLogo = UtilReward.GetRewardType (sponsorData.rewards);
+		string rewardType = UtilReward.GetRewardType (sponsorData.rewards);
 
-		//reward type | reward id
-		string reward_type = string.Empty;
+		//icon name | reward id
+		string iconName = string.Empty;
 		string reward_id = string.Empty;
 
 		int reward_amount = 0;
 
 		// Each reward type chooses an icon name and amount; an unmatched type leaves the icon name
 		// empty and the amount at 0.
-		switch (rewardLogo) {
+		switch (rewardType) {
 		case "exp":
-			reward_type = "icon_xp";
+			iconName = "icon_xp";
 			reward_amount = sponsorData.rewards.exp;
 			break;
 		case "cash":
-			reward_type = "icon_cash";
+			iconName = "icon_cash";
 			reward_amount = sponsorData.rewards.cash;
 			break;		
 		case "gold":
-			reward_type = "icon_gold";
+			iconName = "icon_gold";
 			reward_amount = sponsorData.rewards.gold;
 			break;
 		case "reputation":
-			reward_type = "icon_fame";
+			iconName = "icon_fame";
 			reward_amount = sponsorData.rewards.reputation;
 			break;
 		case "tokens":
-			reward_type = "token";
+			iconName = "token";
 			// Only the first token or consumable entry is shown, so the list must hold at least
 			// one.
 			reward_amount = sponsorData.rewards.tokens [0].amount;
 			reward_id = sponsorData.rewards.tokens[0].itemId;
 			break;
 		case "consumables":
-			reward_type = "consumables";
+			iconName = "consumables";
 			reward_amount = sponsorData.rewards.consumables [0].amount;
 			reward_id = sponsorData.rewards.consumables[0].itemId;
 			break;
 		}
 
-		string logoPath = reward_type;
+		string logoPath = iconName;
 
 		// Item rewards add the item id to the icon name, giving "token_<itemId>".
 		if (!string.IsNullOrEmpty (reward_id)) {

@@ -95,8 +95,8 @@ public class PopupLimitedPackage : MonoBehaviour {
         BaseUserSelf.UserCard[] newCards = retData["newcards"].ToObject<BaseUserSelf.UserCard[]>();
 
         BaseUserSelf.AddExperienceReturnData expResult;
-        BaseUserSelf.AddExperienceReturnData expResult2;
-        UserSelf.GetInstance().claimRewards(rewards, newCards, newEquip, out expResult, out expResult2);
+        BaseUserSelf.AddExperienceReturnData repResult;
+        UserSelf.GetInstance().claimRewards(rewards, newCards, newEquip, out expResult, out repResult);
         
         UtilGeneral.ShowPopupRewardsGeneral(rewards, null);
         

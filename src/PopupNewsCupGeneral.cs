@@ -76,17 +76,16 @@ public class PopupNewsCupGeneral : MonoBehaviour
         if (!string.IsNullOrEmpty(cupCode))
         {
             string winnerClubName = string.Empty;
-            // Holds the losing club's name for the title, whichever side won.
-            string awayClub = string.Empty;
+            string loserClubName = string.Empty;
             if (winnerIdx == 0)
             {
                 winnerClubName = homeClubName;
-                awayClub = awayClubName;
+                loserClubName = awayClubName;
             }
             else
             {
                 winnerClubName = awayClubName;
-                awayClub = homeClubName;
+                loserClubName = homeClubName;
             }
 
             this.contentWinnersBlock.SetActive(true);
@@ -97,7 +96,7 @@ public class PopupNewsCupGeneral : MonoBehaviour
             this.homeWinnersTexture.loadTexture(UtilClub.GetClubLogo(homeClubCode));
             this.awayWinnersTexture.loadTexture(UtilClub.GetClubLogo(awayClubCode));
 
-            this.titleWinnersLabel.text = string.Format(Localization.Get("0000 News Cup General - Title"), winnerClubName, compName, awayClub);
+            this.titleWinnersLabel.text = string.Format(Localization.Get("0000 News Cup General - Title"), winnerClubName, compName, loserClubName);
             this.homeWinnersLabel.text = homeClubName;
             this.awayWinnersLabel.text = awayClubName;
             this.scoreWinnersLabel.text = string.Format(Localization.Get("0000 News Cup General - Score Winners"), homeClubScore, awayClubScore);
@@ -124,7 +123,7 @@ public class PopupNewsCupGeneral : MonoBehaviour
         string winnerClubCode = (string) newsData.dataList[currIdx++];
         string winnerClubName = (string) newsData.dataList[currIdx++];
         int winnerClubScore = (int) newsData.dataList[currIdx++];
-        string awayClub = (string) newsData.dataList[currIdx++];
+        string opponentClubName = (string) newsData.dataList[currIdx++];
         int awayClubScore = (int) newsData.dataList[currIdx++];
         int penaltyIdx = (int) newsData.dataList[currIdx++];
 
@@ -144,7 +143,7 @@ public class PopupNewsCupGeneral : MonoBehaviour
             this.winnerTextures[idx].loadTexture(UtilClub.GetClubLogo(winnerClubCode));
 
             this.titleLabels[idx].text = string.Format(Localization.Get("0000 News Generic - Title"), winnerClubName, compName);
-            this.scoreLabels[idx].text = string.Format(Localization.Get("0000 News Cup General - Score"), winnerClubScore, awayClubScore, awayClub, normalResult);
+            this.scoreLabels[idx].text = string.Format(Localization.Get("0000 News Cup General - Score"), winnerClubScore, awayClubScore, opponentClubName, normalResult);
         }
         else
         {

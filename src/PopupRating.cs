@@ -34,12 +34,12 @@ public class PopupRating : MonoBehaviour {
         BaseUserSelf.UserCard[] newCards = content["newcards"].ToObject<BaseUserSelf.UserCard[]>();
 
         BaseUserSelf.AddExperienceReturnData expResult;
-        BaseUserSelf.AddExperienceReturnData expResult2;
+        BaseUserSelf.AddExperienceReturnData repResult;
         UserSelf self = UserSelf.GetInstance();
         // The claim time stored in storeRating makes it above zero, so later checks skip the
         // claim.
         self.extraData.extraRewards.storeRating =  UtilTime.GetCurrentTimestamp();
-        self.claimRewards(rewards, newCards, newEquip, out expResult, out expResult2);
+        self.claimRewards(rewards, newCards, newEquip, out expResult, out repResult);
 
         UserPersistence.GetInstance().general.setHasRatingDelay(false);
 

@@ -34,9 +34,9 @@ public class PopupRecovery : MonoBehaviour
 		// The gold check happens before the popup is created. If the player is short, only the
 		// cost-not-enough popup is shown with the required amount and the gold held.
 		int haveGold = UserSelf.GetInstance().gold;
-		int totalNeedBcoin = GetTotalCost( _type );
+		int goldCost = GetTotalCost( _type );
 		
-		if( haveGold >= totalNeedBcoin )
+		if( haveGold >= goldCost )
 		{
 			GameObject prefab = UtilGeneral.ShowPrefab( "00 Prefab/Popups/Popup Recovery" );
 			prefab.GetComponent<PopupRecovery>().setActionType(_type, _callback);
@@ -44,7 +44,7 @@ public class PopupRecovery : MonoBehaviour
 		else
 		{
 			GeneralPopupCostNotEnough notEnoughPopup = UtilGeneral.ShowPrefab("00 Prefab/Popups/Popup Cost Not Enough").GetComponent<GeneralPopupCostNotEnough>();
-			notEnoughPopup.setDataGeneral(GeneralPopupCostNotEnough.CostType.Gold, totalNeedBcoin, haveGold);	
+			notEnoughPopup.setDataGeneral(GeneralPopupCostNotEnough.CostType.Gold, goldCost, haveGold);	
 		}
 		
 	}
@@ -105,11 +105,11 @@ public class PopupRecovery : MonoBehaviour
 	private static int AmountRefillInjury()
 	{
 		UserSelf user = UserSelf.GetInstance ();
-		float curtTime = user.injury.recovery;
+		float recoveryTime = user.injury.recovery;
 
 		// Injury refill is counted in whole hours rounded up: 5400 seconds left gives ceil(1.5) =
 		// 2 hours. Time already past gives zero or less, which is clamped to 0.
-		int amount = (int) Math.Ceiling((float) (curtTime - UtilTime.GetCurrentTimestamp())/3600);
+		int amount = (int) Math.Ceiling((float) (recoveryTime - UtilTime.GetCurrentTimestamp())/3600);
 		
 		if(amount < 0)
 			amount = 0;

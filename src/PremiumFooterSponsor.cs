@@ -157,9 +157,9 @@ public class PremiumFooterSponsor : MonoBehaviour
 		BaseUserSelf.UserEquipment[] equipments = retData["newequipments"].ToObject<BaseUserSelf.UserEquipment[]>();
 		BaseUserSelf.UserCard[] cards = retData["newcards"].ToObject<BaseUserSelf.UserCard[]>();
 
-		BaseUserSelf.AddExperienceReturnData usExprData, ccExprData;
+		BaseUserSelf.AddExperienceReturnData expData, repData;
 		
-		userData.claimRewards(rewardData, cards, equipments, out usExprData, out ccExprData);
+		userData.claimRewards(rewardData, cards, equipments, out expData, out repData);
 
 		userData.syncDataWithJSON("sponsor", retData);
 		updateSponsorData();

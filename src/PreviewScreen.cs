@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PreviewScreen : MonoBehaviour
 {
-	private static BaseCompetitionData.ClubFixturesData MatchData;
+	private static BaseCompetitionData.ClubFixturesData Fixture;
 
 	public UITextureSwitcher logoClubHome;
 	public UITextureSwitcher logoClubAway;
@@ -23,27 +23,27 @@ public class PreviewScreen : MonoBehaviour
 
 	public static void SetMatch(BaseCompetitionData.ClubFixturesData match)
 	{
-		MatchData = match;
+		Fixture = match;
 	}
 
 	public static void Reset()
 	{
-		MatchData = null;
+		Fixture = null;
 	}
 
 	void Start()
 	{
 		ClubFixtureGetter fixtureGetter = ClubFixtureGetter.GetInstance();
-		logoClubHome.loadTexture(UtilClub.GetClubLogo(MatchData.clubHome));
-		logoClubAway.loadTexture(UtilClub.GetClubLogo(MatchData.clubAway));
-		labelClubHome.text = fixtureGetter.getClubName(MatchData.clubHome);
-		labelClubAway.text = fixtureGetter.getClubName(MatchData.clubAway);
-		logoComp.loadTexture(UtilCompetition.GetCompLogo(MatchData.compID));
+		logoClubHome.loadTexture(UtilClub.GetClubLogo(Fixture.clubHome));
+		logoClubAway.loadTexture(UtilClub.GetClubLogo(Fixture.clubAway));
+		labelClubHome.text = fixtureGetter.getClubName(Fixture.clubHome);
+		labelClubAway.text = fixtureGetter.getClubName(Fixture.clubAway);
+		logoComp.loadTexture(UtilCompetition.GetCompLogo(Fixture.compID));
 
 		// The content stays hidden behind the loading view until the preview reply arrives.
 		blockContent.SetActive(false);
 		blockLoading.SetActive(true);
-		MatchPreviewGetter.GetInstance().getMatchPreview(MatchData.matchID, onPreviewLoaded);
+		MatchPreviewGetter.GetInstance().getMatchPreview(Fixture.matchID, onPreviewLoaded);
 	}
 
 	/// <summary>

@@ -238,22 +238,22 @@ public class QuestMenuDetails : MonoBehaviour
 		}
 		rewardList = UtilReward.SetMultiReward(questData.rewards,rewardContainer);
 		
-		int maxRequirement;
+		int shownRewards;
 		// set hidden if more button true
 		if(rewardList.Count > 5)
 		{
-			maxRequirement = 4;
+			shownRewards = 4;
 			moreBlock.SetActive(true);
 		}
 		else
 		{
-			maxRequirement = rewardList.Count;
+			shownRewards = rewardList.Count;
 			moreBlock.SetActive(false);
 		}
 		
 		// reward container layout
 		i=0;
-		for(;i<maxRequirement;i++)
+		for(;i<shownRewards;i++)
 		{
 			// Rewards sit in one row, 140 units apart: 0, 140, 280, and so on.
 			rewardList[i].transform.localPosition = new Vector3(i*REWARD_WIDTH,0,0);

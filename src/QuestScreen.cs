@@ -227,12 +227,11 @@ public class QuestScreen : MonoBehaviour {
 
 			PopupFameLevelUp.ShowFameLevelUpChain(_exp, new EventDelegate.Callback( showChainLevelup ));
 		} else if (addExpRetData != null && addExpRetData.achievenewlevel) {
-			// hasInvite is true when the invite requirement is not yet complete.
-			bool hasInvite = !PopupContractInvite.IsRequirementCompleted();
+			bool directUnlock = !PopupContractInvite.IsRequirementCompleted();
 			BaseUserSelf.AddExperienceReturnData _exp = addExpRetData;
 			addExpRetData = null;
 
-			LevelUpPopup.ShowLevelUpChain(_exp, new EventDelegate.Callback( showChainLevelup ), hasInvite);
+			LevelUpPopup.ShowLevelUpChain(_exp, new EventDelegate.Callback( showChainLevelup ), directUnlock);
 		} else {
 			PopupContractInvite.HandleCompletedRequirement();
 		}

@@ -118,21 +118,21 @@ public class ShopEquipMenuShop : MonoBehaviour
 		UserSelf user = UserSelf.GetInstance ();
 		EquipmentDetailLarge equipment = UIButton.current.GetComponent<EquipmentDetailLarge> ();
 		
-		int refundCoin = equipment.getShopPrice ();
+		int price = equipment.getShopPrice ();
 		bool isPremium = equipment.isPremium ();
 		
 		// Premium offers are paid in gold and the rest in cash. On a shortfall the popup shows the
 		// price against the balance and nothing is bought.
-		if (isPremium && user.gold < refundCoin)
+		if (isPremium && user.gold < price)
 		{
 			popup = UtilGeneral.ShowPrefab ("00 Prefab/Popups/Popup Cost Not Enough").GetComponent<GeneralPopupCostNotEnough> ();
-			popup.setDataGeneral (GeneralPopupCostNotEnough.CostType.Gold, refundCoin, user.gold);
+			popup.setDataGeneral (GeneralPopupCostNotEnough.CostType.Gold, price, user.gold);
 			return;
 		}
-		else if (!isPremium && user.cash < refundCoin)
+		else if (!isPremium && user.cash < price)
 		{
 			popup = UtilGeneral.ShowPrefab ("00 Prefab/Popups/Popup Cost Not Enough").GetComponent<GeneralPopupCostNotEnough> ();
-			popup.setDataGeneral (GeneralPopupCostNotEnough.CostType.Cash, refundCoin, user.cash);
+			popup.setDataGeneral (GeneralPopupCostNotEnough.CostType.Cash, price, user.cash);
 			return;
 		}
 		

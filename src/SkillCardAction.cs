@@ -112,14 +112,14 @@ public class SkillCardAction
 		cardSlot.details = details;
 		
 		// insert card in queue
-		int kickedSlot = -1;
+		int placedSlot = -1;
 		// With a free slot, the card goes right after the active ones. Otherwise the oldest entry
 		// is removed and the card is inserted at the last active index, e.g. 3 of 3 active places
 		// it at index 2. The returned slot is that index.
 		if (activeSlots < freeSlots)
 		{
 			user.cardSlots[activeSlots] = cardSlot;
-			kickedSlot = activeSlots;
+			placedSlot = activeSlots;
 		}
 		else
 		{
@@ -127,7 +127,7 @@ public class SkillCardAction
 			user.cardSlots.RemoveAt(0);
 			// add the new card activated to the end element
 			user.cardSlots.Insert(activeSlots - 1, cardSlot);
-			kickedSlot = activeSlots - 1;
+			placedSlot = activeSlots - 1;
 		}
 		
 		user.recPos = user.getRecPos();
@@ -143,7 +143,7 @@ public class SkillCardAction
 		// quest checker
 		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(4);
 		
-		result["slot"] = kickedSlot;
+		result["slot"] = placedSlot;
 		result["error"] = "#0";
 		return result;
 	}

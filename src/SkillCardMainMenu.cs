@@ -459,9 +459,9 @@ public class SkillCardMainMenu : MonoBehaviour {
         }
 
         string itemID = card.itemID;
-        string cardID = card.uidx;
+        string uidx = card.uidx;
 
-        JObject result = action.useSkillCard(itemID, cardID);
+        JObject result = action.useSkillCard(itemID, uidx);
         if ((string)result["error"] == "#0") {
             // Cleared before refresh so that only sprites changed by this activation are recorded.
             // It is cleared again afterwards so later refreshes do not replay them.

@@ -287,9 +287,9 @@ public class SkillCardMainMenuDetail : MonoBehaviour {
         BaseUserSelf.UserCard card = getSelectedCard();
 
         string itemID = card.itemID;
-        string cardID = card.uidx;
+        string uidx = card.uidx;
 
-        JObject result = action.useSkillCard(itemID, cardID);
+        JObject result = action.useSkillCard(itemID, uidx);
         if ((string)result["error"] == "#0") {
             refresh();
         } else {

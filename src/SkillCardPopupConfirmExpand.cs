@@ -94,9 +94,9 @@ public class SkillCardPopupConfirmExpand : MonoBehaviour {
 
     private void doUnlockSlot () {
         if (checkGold()) {
-            int type = UserSelf.GetInstance().getCurrAvailableCardSlots();
-            int cost = confSkillCards.getUnlockSlotCost(type);
-            JObject result = action.unlockCardSlot(type, cost);
+            int slotIndex = UserSelf.GetInstance().getCurrAvailableCardSlots();
+            int cost = confSkillCards.getUnlockSlotCost(slotIndex);
+            JObject result = action.unlockCardSlot(slotIndex, cost);
 
             if ((string)result["error"] == "#0") {
                 screen.mainMenu.resetSelected();

@@ -19,10 +19,10 @@ public class TodoQuestRoutine : TodoType
 		// category icon
 		string icon = "todolist_icon_spesialquest_01";
 
-		// category text
-		string category = routineData.routineID;
-		string title = Localization.Get(string.Format("Routine - {0} - Title", category));
-		string subtitle = Localization.Get(string.Format("Routine - {0} - Subtitle", category));
+		// routine text
+		string routineId = routineData.routineID;
+		string title = Localization.Get(string.Format("Routine - {0} - Title", routineId));
+		string subtitle = Localization.Get(string.Format("Routine - {0} - Subtitle", routineId));
 
 		this.category = routineData.category;
 		completed = progressData.claimed;

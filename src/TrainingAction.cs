@@ -85,9 +85,9 @@ public class TrainingAction {
 
         /* WORKLOAD TYPE : gaining/reducing condition */
         int condModifier = trainload.cond + trainweather.cond;
-        BaseSystemConfig.ConfigEnergy maxCondition = SystemConfig.GetInstance().config.confCondition;
-        int deltaMaxCond = maxCondition.max - user.condition;
-        int deltaMinCond = maxCondition.min - user.condition;
+        BaseSystemConfig.ConfigEnergy conditionConf = SystemConfig.GetInstance().config.confCondition;
+        int deltaMaxCond = conditionConf.max - user.condition;
+        int deltaMinCond = conditionConf.min - user.condition;
         // Keeps condition within min..max. With max 100, condition 95 and a +10 modifier, only +5
         // is applied. With min 0, condition 3 and -8, only -3 is applied.
         condModifier  = Mathf.Clamp(condModifier, (deltaMinCond), (deltaMaxCond));
@@ -115,8 +115,8 @@ public class TrainingAction {
                 if (trainableStats.Count > 0) {
                     // Walks backwards so RemoveAt does not skip the next entry.
                     for (int i = trainableStats.Count - 1; i >= 0; i--) {
-                        string itemID = trainableStats[i];
-                        if (baseStat[itemID] >= baseStatsLimit)
+                        string stat = trainableStats[i];
+                        if (baseStat[stat] >= baseStatsLimit)
                             trainableStats.RemoveAt(i);
                     }
 

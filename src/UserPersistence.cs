@@ -119,18 +119,18 @@ public class UserPersistence
 		public void cleanReadedMail()
 		{
 			int currentTimestamp = UtilTime.GetCurrentTimestamp();
-			bool flag = false;
+			bool removed = false;
 			for (int i = this.listHasRead.Count - 1; i >= 0; i--)
 			{
-				int num = this.listHasRead[i].expire + TIME_CLEANUP;
-				if (num < currentTimestamp)
+				int cleanupTime = this.listHasRead[i].expire + TIME_CLEANUP;
+				if (cleanupTime < currentTimestamp)
 				{
-					flag = true;
+					removed = true;
 					Debug.LogWarning("clean readed : " + this.listHasRead[i].mailID);
 					this.listHasRead.RemoveAt(i);
 				}
 			}
-			if (flag)
+			if (removed)
 			{
 				base.saveData(false);
 			}
@@ -429,21 +429,21 @@ public class UserPersistence
 		public bool addWatchedMatch(long tick, string hashID)
 		{
 			bool result = false;
-			bool flag = false;
+			bool changed = false;
 			if (this.dateTicks != tick)
 			{
 				this.dateTicks = tick;
 				this.watchedMatch.Clear();
-				flag = true;
+				changed = true;
 				Debug.Log("Different Date Tick: Clearing Watched Match");
 			}
 			if (!this.watchedMatch.Contains(hashID))
 			{
 				this.watchedMatch.Add(hashID);
-				flag = true;
+				changed = true;
 				result = true;
 			}
-			if (flag)
+			if (changed)
 			{
 				base.saveData(false);
 			}

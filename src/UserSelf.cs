@@ -322,17 +322,17 @@ public class UserSelf : BaseUserSelf {
 	/// </summary>
 	public int getQuestState (List<QuestCondition> conditions) {
 		bool canClaimAll = true;
-		bool started = true;
+		bool notStarted = true;
 		foreach (QuestCondition condition in conditions) {
 			if(condition.current > 0) {
-				started = false;
+				notStarted = false;
 			}
 			if(condition.current < condition.target) {
 				canClaimAll = false;
 			}
 		}
 
-		if(started) {
+		if(notStarted) {
 			return 0;
 		} else if (canClaimAll) {
 			return 2;
