@@ -308,7 +308,7 @@ public class MatchStatistic
             {
                 // Values over 50 round up and the rest round down, so 2 of 3 (66.7) shows 67/33
                 // and 1 of 3 (33.3) shows 33/67, and the two always sum to 100.
-                double percHome = ((double)homeBPoss * (double)100) / (double)total;
+                double percHome = homeBPoss * 100.0 / total;
                 int percHomePost;
 
                 if (percHome > 50)

@@ -109,7 +109,7 @@ public class PopupRecovery : MonoBehaviour
 
 		// Injury refill is counted in whole hours rounded up: 5400 seconds left gives ceil(1.5) =
 		// 2 hours. Time already past gives zero or less, which is clamped to 0.
-		int amount = (int) Math.Ceiling((float) (recoveryTime - UtilTime.GetCurrentTimestamp())/3600);
+		int amount = (int) Math.Ceiling((recoveryTime - UtilTime.GetCurrentTimestamp())/3600);
 		
 		if(amount < 0)
 			amount = 0;

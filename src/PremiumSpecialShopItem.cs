@@ -148,7 +148,7 @@ public class PremiumSpecialShopItem : MonoBehaviour {
 			blockButton.isEnabled = true;
 			timeRemainLabel.gameObject.SetActive(true);
 			loadingIcon.gameObject.SetActive(true);
-			goldCostLabel.text = string.Format(UtilTextFormat.FormatNumber(package.cost));
+			goldCostLabel.text = UtilTextFormat.FormatNumber(package.cost);
 			timeRemainLabel.text = string.Format(END_TIME_STRING_FORMAT, UtilTime.GetFormattedLocalTime(expireTime, UtilTime.TimeFormat.DATE_MONTH_YEAR));
 
 			// The same "_thumb" rule as the starter pack applies here, and a name without a dot

@@ -442,12 +442,11 @@ public class UtilCompetition {
 			// Halftime or Regular Play
 			time -= data.injuryTime[0];
 		}
-		// time/50 is integer division, so the cast and floor do not change the result.
-		int min = Mathf.FloorToInt( (float)(time/50) );
+		int min = time/50;
 		if(showSeconds) {
 			// Ticks left within the minute, times 6/5, become seconds: 50 ticks fill 60 seconds,
 			// so 25 ticks shows 30.
-			int sec = Mathf.FloorToInt( (float)(time%50*6/5) );
+			int sec = time%50*6/5;
 			return string.Format( "{0:00}:{1:00}", min, sec );
 		} else {
 			return min.ToString("00");
