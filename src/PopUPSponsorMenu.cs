@@ -38,8 +38,7 @@ public class PopUpSponsorMenu : MonoBehaviour {
         if (_onFinished != null) {
             OnFinished = _onFinished;
         }
-        GameObject go = UtilGeneral.ShowPrefab("00 Prefab/Popups/Popup Sponsor Giveaway");
-        PopUpSponsorMenu popup = go.GetComponent<PopUpSponsorMenu>();
+        UtilGeneral.ShowPrefab("00 Prefab/Popups/Popup Sponsor Giveaway");
     }
 
     private void Awake() {

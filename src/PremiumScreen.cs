@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Newtonsoft.Json.Linq;
-using Dbg = UtilDebug;
 
 /// <summary>
 /// Premium screen root; keeps the device awake while open and routes footer actions to methods

@@ -49,9 +49,8 @@ public class QuestRequestHandler
 		// 1600 gives 600.
 		int mission_time = currTime - (int)data.timestart;
 
-		GameEvent _eventLog = new GameEvent("questCompleted");
-		GameEvent _dataLog 	= _eventLog.AddParam("missionID", questId).AddParam("length", mission_time);
-		UtilAnalytics.TrackCustomEvent(_dataLog);
+		GameEvent _eventLog = new GameEvent("questCompleted").AddParam("missionID", questId).AddParam("length", mission_time);
+		UtilAnalytics.TrackCustomEvent(_eventLog);
 
 		ActionRequest.GetInstance().requestData("quest.claimrewards", data, callback);
 	}

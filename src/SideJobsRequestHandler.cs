@@ -61,9 +61,8 @@ public class SideJobsRequestHandler
 			QuestChecker.Hold();
 			foreach(PopupSidejob.SidejobResult job in completedJobs)
 			{
-				GameEvent _eventLog = new GameEvent("completeSideJobs");
-				GameEvent _dataLog 	= _eventLog.AddParam("missionID", job.code);
-				UtilAnalytics.TrackCustomEvent(_dataLog);
+				GameEvent _eventLog = new GameEvent("completeSideJobs").AddParam("missionID", job.code);
+				UtilAnalytics.TrackCustomEvent(_eventLog);
 
 				// The checker is held for the whole loop and reset for each job, so every job
 				// applies its own code, score and reward filters.

@@ -54,7 +54,6 @@ public class UserAccount
             sys_mem = SystemInfo.systemMemorySize;
 
             platform = _platform;
-            platform = _platform;
             auth_id = _authId;
             push_token = _pushToken;
             guest = _guest;

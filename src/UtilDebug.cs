@@ -1,5 +1,5 @@
 /// <summary>
-/// Debug helpers; PremiumScreen names it under the alias Dbg and calls nothing on it yet.
+/// Debug helpers; nothing uses it yet.
 /// </summary>
 public class UtilDebug
 {

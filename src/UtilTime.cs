@@ -310,8 +310,7 @@ public class UtilTime
 
 	public static int GetCurrentTimestamp()
 	{
-		int Ticks = GetDeviceTimestamp();
-		return Ticks + SrvDiffTime;
+		return GetDeviceTimestamp() + SrvDiffTime;
 	}
 
 	public static bool IsDiffDay()
