@@ -22,7 +22,7 @@ public class PopupContractInvite : MonoBehaviour {
                        && !self.isFeatureLocked("club")
                        && string.IsNullOrEmpty(self.clubDetails.clubID)
                        && self.reputation >= UtilGeneral.GetContractFame()
-                       && tut.isIntroPass(4));
+                       && tut.isIntroPass(UtilTutorial.INTRO_GOALS_USE_SKILL_CARD));
 
         return isCompleted;
     }

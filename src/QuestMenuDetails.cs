@@ -105,7 +105,7 @@ public class QuestMenuDetails : MonoBehaviour
 
 		UserPersistence persist = UserPersistence.GetInstance();
 		// check guiding
-		if(persist.tutorial.isIntroGoals(1))
+		if(persist.tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_COMPLETE_QUEST))
 		{
 			guidingArrow.gameObject.SetActive(true);
 			guidingArrow.label.text = Localization.Get("0000 Guiding - Quest First Detail");

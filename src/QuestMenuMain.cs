@@ -95,7 +95,7 @@ public class QuestMenuMain : MonoBehaviour
 		
 		// check guiding
 		UserPersistence persist = UserPersistence.GetInstance();
-		if(persist.tutorial.isIntroGoals(1))
+		if(persist.tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_COMPLETE_QUEST))
 		{
 			guidingArrow.gameObject.SetActive(true);
 			guidingArrow.label.text = Localization.Get("0000 Guiding - Quest First City");

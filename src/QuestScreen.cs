@@ -174,7 +174,7 @@ public class QuestScreen : MonoBehaviour {
 
 		popupInfo.showReward(rewardsData);
 
-		userPersistence.tutorial.setIntroGoalsDone( 1 );
+		userPersistence.tutorial.setIntroGoalsDone( UtilTutorial.INTRO_GOALS_COMPLETE_QUEST );
 	}
 	
 	public void revertSubmenu()

@@ -179,7 +179,7 @@ public class SidejobMenuMain : MonoBehaviour
 		guideSelect.gameObject.SetActive(false);
 		guideComplete.gameObject.SetActive(false);
 		
-		if (UserPersistence.GetInstance().tutorial.isIntroGoals(12))
+		if (UserPersistence.GetInstance().tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_DO_SIDE_JOB))
 			guideSelect.gameObject.SetActive(true);
 	}
 	
@@ -222,9 +222,9 @@ public class SidejobMenuMain : MonoBehaviour
 		quickRefresh();
 		
 		UserPersistence.UserTutorial tutorial = UserPersistence.GetInstance().tutorial;
-		if (tutorial.isIntroGoals(12))
+		if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_DO_SIDE_JOB))
 		{
-			tutorial.setIntroGoalsDone(12);
+			tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_DO_SIDE_JOB);
 			guideComplete.gameObject.SetActive(true);
 		}
 	}

@@ -141,7 +141,7 @@ public class SkillCardAction
 		CardRequestHandler.UseSkillCard(cardID, uidx, card.level, card.rank);
 		
 		// quest checker
-		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(4);
+		UserPersistence.GetInstance().tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_USE_SKILL_CARD);
 		
 		result["slot"] = placedSlot;
 		result["error"] = "#0";

@@ -78,7 +78,7 @@ public class SkillCardMainMenu : MonoBehaviour {
         // While the intro-goal-4 tutorial is running, only the card-list arrow starts visible.
         // guideActivate keeps whatever state it already had, and the later arrows switch on as the
         // steps are done.
-        if (tutorial.isIntroGoals(4)) {
+        if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_USE_SKILL_CARD)) {
             guideCardList.gameObject.SetActive(true);
             guideActiveCards.gameObject.SetActive(false);
         } else {

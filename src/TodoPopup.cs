@@ -93,9 +93,9 @@ public class TodoPopup : MonoBehaviour
         
         // check and show guiding arrow...
         UserPersistence.UserTutorial tutorial = UserPersistence.GetInstance().tutorial;
-        if (tutorial.isIntroGoals(13))
+        if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_OPEN_TO_DO))
         {
-            tutorial.setIntroGoalsDone(13);
+            tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_OPEN_TO_DO);
             HomeScreen.AdjustGuidingSystem();
             guidingInfo.gameObject.SetActive(true);
         }

@@ -191,7 +191,7 @@ public class TrainingAction {
 
         // send to server
         ProfileRequestHandler.DoTrainStats(trainingType, trainingLoad, statIdx, chosenStat, isPremium);
-        UserPersistence.GetInstance().tutorial.setIntroGoalsDone(2);
+        UserPersistence.GetInstance().tutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_TRAIN_CHARACTER);
 
         // Set the parameters in JObject to distribute
         returnJSON["error"]         = "#0";

@@ -352,7 +352,7 @@ public class UserPersistence
 			if (value == this.introGoalsDone + 1)
 			{
 				this.introGoalsDone = value;
-				if (this.introGoalsDone >= 14)
+				if (this.introGoalsDone >= UtilTutorial.NUM_INTRO_GOALS)
 				{
 					this.introGoalsComplete = true;
 				}

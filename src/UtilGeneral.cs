@@ -536,21 +536,21 @@ public class UtilGeneral {
             do {
                 changes = false;
                 switch(userTutorial.introGoalsDone + 1) {
-                    case 5:
+                    case UtilTutorial.INTRO_GOALS_JOIN_CLUB:
                         if(!string.IsNullOrEmpty(user.clubDetails.clubID))
-                            changes = userTutorial.setIntroGoalsDone(5);
+                            changes = userTutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_JOIN_CLUB);
                         break;
-                    case 7:
+                    case UtilTutorial.INTRO_GOALS_LEVEL7:
                         if(user.level >= 7 || user.generation > 1)
-                            changes = userTutorial.setIntroGoalsDone(7);
+                            changes = userTutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_LEVEL7);
                         break;
-                    case 9:
+                    case UtilTutorial.INTRO_GOALS_LEVEL8:
                         if(user.level >= 8 || user.generation > 1)
-                            changes = userTutorial.setIntroGoalsDone(9);
+                            changes = userTutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_LEVEL8);
                         break;
-                    case 11:
+                    case UtilTutorial.INTRO_GOALS_LEVEL11:
                         if(user.level >= 11 || user.generation > 1)
-                            changes = userTutorial.setIntroGoalsDone(11);
+                            changes = userTutorial.setIntroGoalsDone(UtilTutorial.INTRO_GOALS_LEVEL11);
                         break;
                 }
             } while(changes);
