@@ -170,7 +170,7 @@ public class QuestBase
                         }
                         else if (trackData.updateState[j] != BaseQuestTrack.STATE_VALUE)
                         {
-                            trackData.updateValue[j] = BaseQuestTrack.STATE_VALUE;
+                            trackData.updateValue[j] = 1;
                         }
                     }
                     else

@@ -135,7 +135,7 @@ public class QuestRoutine
                     }
                     else if (trackData.updateState != BaseRoutineTrack.STATE_VALUE)
                     {
-                        trackData.updateValue = BaseRoutineTrack.STATE_VALUE;
+                        trackData.updateValue = 1;
                     }
                 }
                 else
