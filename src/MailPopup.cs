@@ -77,7 +77,7 @@ public class MailPopup : MonoBehaviour {
 		content.name = "Block " + index;
 		content.SetActive(true);
 		// Row spacing matches ITEM_HEIGHT, so row 3 sits at y = -186.
-		content.transform.localPosition = new Vector3(0, -62 * index, 0);
+		content.transform.localPosition = new Vector3(0, -ITEM_HEIGHT * index, 0);
 
 		MailPopupItemMail mailContent = content.GetComponent<MailPopupItemMail>();
 		mailContent.setData(mMails[index]);

@@ -147,9 +147,7 @@ public class MatchPerformanceReward: MonoBehaviour {
 		// The delivery time is data.rewardTime, formatted in local time. The expiry time is always
 		// derived from the same base.
 		deliveryTimeLabel.text = string.Format(Localization.Get("1012 Performance - Gift Reward Info"), UtilTime.GetFormattedLocalTime(data.rewardTime, UtilTime.TimeFormat.TIMESTAMP_FULL));
-		// 259200 = 3 × 86400. If rewardTime counts seconds, the gift expires three days after
-		// delivery. For example, a rewardTime of 1,000,000 gives 1,259,200.
-		int expireTime = data.rewardTime + 259200;
+		int expireTime = data.rewardTime + 3 * UtilTime.ONE_DAY_SECS;
 		expirationTimeLabel.text = string.Format(Localization.Get("1012 Performance - Expiration Gift Info"), UtilTime.GetFormattedLocalTime(expireTime, UtilTime.TimeFormat.TIMESTAMP_FULL));
 		
 		prizeCaseTitleLabel.text = Localization.Get("1014 Overview - Prize Title");

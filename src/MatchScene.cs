@@ -755,7 +755,7 @@ public class MatchScene : MonoBehaviour{
 					string ERR = "User ID NOT FOUND: "+userId;
 					ERR += "\n"+JsonConvert.SerializeObject(data.lineupHome);
 					ERR += "\n"+JsonConvert.SerializeObject(data.lineupAway);
-					UtilError.LogMatch(3,new System.Exception(ERR));
+					UtilError.LogMatch(UtilError.ERROR_MATCH_PROCESS,new System.Exception(ERR));
 					return false;
 				}
 

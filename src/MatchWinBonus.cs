@@ -16,8 +16,7 @@ public class MatchWinBonus : BasePopupRewards
 
     public void setData(MatchData data, MatchResult matchResult, EventDelegate.Callback onClose)
     {
-        // Expiry is delivery time plus 3 * 24 * 3600 = 259200 seconds, i.e. three days.
-        int expirationTime = data.rewardTime + 3 * 24 * 3600; // Add 3 days since last matches 
+        int expirationTime = data.rewardTime + 3 * UtilTime.ONE_DAY_SECS; // Add 3 days since last matches 
         this.deliveryTimeLabel.text = string.Format(Localization.Get("1012 Performance - Gift Reward Info"), UtilTime.GetFormattedLocalTime(data.rewardTime, UtilTime.TimeFormat.TIMESTAMP_FULL));
         this.expirationTimeLabel.text = string.Format(Localization.Get("1012 Performance - Expiration Gift Info"), UtilTime.GetFormattedLocalTime(expirationTime, UtilTime.TimeFormat.TIMESTAMP_FULL));
 

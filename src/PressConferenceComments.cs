@@ -18,7 +18,7 @@ public class PressConferenceComments : MonoBehaviour {
     /// height both use it.
     /// </summary>
     private const int ITEM_HEIGHT = 107; // Height for one comment + space between other comment
-    private const int BOUND_SIZE = 5; // Just add the solution for the visibility issue
+    private const int BOUND_SIZE = 5; // Rows kept filled above the first visible row; twice this from it down
 
     #endregion
 
@@ -254,11 +254,11 @@ public class PressConferenceComments : MonoBehaviour {
                 // The minority side is rounded up and clamped to at least MIN_BAR_WIDTH, and the
                 // majority side takes the rest. For example, with 9 home and 1 away, 55 is clamped
                 // to 100 and home gets 450.
-                widthProBarAway = Mathf.Clamp(Mathf.CeilToInt(((float)numAway / (float)totalAnswers) * 550), MIN_BAR_WIDTH, TOTAL_BAR_WIDTH);
+                widthProBarAway = Mathf.Clamp(Mathf.CeilToInt(((float)numAway / (float)totalAnswers) * TOTAL_BAR_WIDTH), MIN_BAR_WIDTH, TOTAL_BAR_WIDTH);
                 widthProBarHome = TOTAL_BAR_WIDTH - widthProBarAway;
             } else {
                 isHomeDominant = false;
-                widthProBarHome = Mathf.Clamp(Mathf.CeilToInt(((float)numHome / (float)totalAnswers) * 550), MIN_BAR_WIDTH, TOTAL_BAR_WIDTH);
+                widthProBarHome = Mathf.Clamp(Mathf.CeilToInt(((float)numHome / (float)totalAnswers) * TOTAL_BAR_WIDTH), MIN_BAR_WIDTH, TOTAL_BAR_WIDTH);
                 widthProBarAway = TOTAL_BAR_WIDTH - widthProBarHome;
             }
             progressBarHome.adjustBar(clubHome, widthProBarHome, isHomeDominant);

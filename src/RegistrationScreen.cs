@@ -207,8 +207,7 @@ public class RegistrationScreen : MonoBehaviour
 		charModel.gameObject.SetActive (true);
 
 		adjustHeadAndHair ();
-		// SCREEN_STARTPOS is 1, which selects the same pose as IDXPOS_DEF.
-		adjustCharacterPose (SCREEN_STARTPOS);
+		adjustCharacterPose (IDXPOS_DEF);
 	}
 	
 	public void prevScreen ()
@@ -481,7 +480,7 @@ public class RegistrationScreen : MonoBehaviour
 	private void onLoadUserSelfDataComplete (string type, JObject retData)
 	{
 		Debug.Log ("onLoadUserDataComplete");
-		UserAccount.GetInstance ().updateIntroPhase ("registration");
+		UserAccount.GetInstance ().updateIntroPhase (UtilTutorial.PHASE_REGISTRATION);
 		
 		string nextScene = UtilTutorial.GetNextIntroScene ();
 		SceneManager.GetInstance ().gotoScene (nextScene, false);
@@ -666,19 +665,19 @@ public class RegistrationScreen : MonoBehaviour
 			switch (poseIndex)
 			{
 				case IDXPOS_GKP:
-					charModel.cycleAnimationCustom (0);
+					charModel.cycleAnimationCustom (MannequinModel.CUSTOM_GOALKEEPER);
 					break;
 					
 				case IDXPOS_DEF:
-					charModel.cycleAnimationCustom (1);
+					charModel.cycleAnimationCustom (MannequinModel.CUSTOM_DEFENDER);
 					break;
 					
 				case IDXPOS_MID:
-					charModel.cycleAnimationCustom (2);
+					charModel.cycleAnimationCustom (MannequinModel.CUSTOM_MIDFIELDER);
 					break;
 					
 				case IDXPOS_FWD:
-					charModel.cycleAnimationCustom (3);
+					charModel.cycleAnimationCustom (MannequinModel.CUSTOM_FORWARD);
 					break;
 			}
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Card tooltip; for cards with cardType 0 the active and cooldown times are refreshed live.
+/// Card tooltip; for cards with cardType CARD_USER the active and cooldown times are refreshed live.
 /// </summary>
 public class SkillCardPopupTooltip : ItemTooltipBase
 {
@@ -31,7 +31,7 @@ public class SkillCardPopupTooltip : ItemTooltipBase
 
     private void refreshCardTime()
     {
-        // card is only set for cardType 0, so other cards never get live updates.
+        // card is only set for cardType CARD_USER, so other cards never get live updates.
         if(card != null)
         {
             int left;
@@ -111,7 +111,7 @@ public class SkillCardPopupTooltip : ItemTooltipBase
             string name = cardData.name;
             BasePlaystyle playstyle = cardData.playstyle;
             BaseStats totalStats = cardData.totalStats;
-            if (cardData.cardType == 0)
+            if (cardData.cardType == SkillCardDetailBase.CARD_USER)
             {
                 card = cardData;
                 refreshCardTime();
@@ -166,7 +166,7 @@ public class SkillCardPopupTooltip : ItemTooltipBase
             BaseStats totalStats = cardData.totalStats;
 
             setTooltip(name, playstyle, totalStats, x, y);
-            if (cardData.cardType == 0)
+            if (cardData.cardType == SkillCardDetailBase.CARD_USER)
             {
                 card = cardData;
                 refreshCardTime();

@@ -58,10 +58,10 @@ public class UtilClub {
 			double totalGames = 0.0;
 			double totalRatings = 0.0;
 			for (int i=0; i<history.Count; i++) {
-				totalGames += history[i].records[0];
-				// Average rating is the sum of records[10] over the sum of records[0], not an
+				totalGames += history[i].records[(int)BaseUser.REC_TYPE.REC_APPS];
+				// Average rating is the sum of REC_SRATINGS over the sum of REC_APPS, not an
 				// average of per-season averages.
-				totalRatings += history[i].records[10];
+				totalRatings += history[i].records[(int)BaseUser.REC_TYPE.REC_SRATINGS];
 			}
 			// With no games, or an empty history, this returns defaultAvgRating rather than
 			// dividing by zero.
