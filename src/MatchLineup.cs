@@ -46,26 +46,15 @@ public class MatchLineup {
 		Vector3[] formationPositionHome = UtilCompetition.GetFormationPosition(data.clubHome.formation);
 		Vector3[] formationPositionAway = UtilCompetition.GetFormationPosition(data.clubAway.formation);
 
-		/* Untuk mengatur list
-		 * 1. Siapkan variable jumlah pemain -> row <int> (disini 16 pemain)
-		 * 2. Siapkan variable <float> vertical padding (Disini 50)
-		 * 3. Siapkan variable asset prefab 
-		 * 4. lakukan pengecekan jika i adalah 0 maka tetap di pakai default, jika i=1 maka Show prefab.
-		 * 5. Posisi Show Prefab, lihat vector 3, atur berapa posisi x = i jumlah row, posisi y = i jumlah padding, posisi z = 0.
-		 * dengan demikian bertahap key prefab di atur posisi vertikalnya
-		 * 6. lakukan pengaturan data ke obyek baris yang sesuai
-		 */
-
 		var memberListBaseStatsObject = viewHome.statsLineupView.gameObject;
 		// 16 entries per side: 11 starters then 5 reserves, each row 50 units below the previous.
 		for (int i = 0; i < 16; ++i) // i from 0 to 15
 		{
-			var containerPosition = new Vector3(0, -50 * i, 0); // ( posisi x = 0 , posisi y = -50 * i , posisi z = 0 )
+			var containerPosition = new Vector3(0, -50 * i, 0);
 			// Home row 0 reuses the template itself; the away side clones all 16 from the home
 			// template.
 			var containerBaseStatsObject = (i == 0) ? memberListBaseStatsObject : 
 				UtilGeneral.ShowPrefab(memberListBaseStatsObject, viewHome.container, containerPosition); 
-				// apabila i=0 maka tampilkan kotak ini , apabila i = 1 maka tampilkan dengan menambah posisi i y
 			
 			containerBaseStatsObject.SetActive(true);
 			
