@@ -1,5 +1,5 @@
 // J24 profiles: another player's profile through UserDataGetter and its cache; and Parts, the
-// helpers of the J21-J31 tests (blank screens and prefabs, the tests' own server answers).
+// helpers several test files share (blank screens and prefabs, the tests' own server answers).
 using System;
 using System.IO;
 using System.Linq;
@@ -59,7 +59,7 @@ public class ProfileTests : GameTest {
     }
 }
 
-/// <summary>What the job tests of J21-J31 build: blank screen objects and prefabs, and server answers.</summary>
+/// <summary>What several test files build: blank screen objects and prefabs, and server answers.</summary>
 public static class Parts {
     /// <summary>A server answer of the test's own: <paramref name="name"/> as "actions/type" or "login/type".</summary>
     public static void Serve(string name, string json) {
