@@ -78,7 +78,7 @@ public class SkillCardMainMenu : MonoBehaviour {
         // While the intro-goal-4 tutorial is running, only the card-list arrow starts visible.
         // guideActivate keeps whatever state it already had, and the later arrows switch on as the
         // steps are done.
-        if (tutorial.isIntroGoals(4)) {
+        if (tutorial.isIntroGoals(UtilTutorial.INTRO_GOALS_USE_SKILL_CARD)) {
             guideCardList.gameObject.SetActive(true);
             guideActiveCards.gameObject.SetActive(false);
         } else {
@@ -459,9 +459,9 @@ public class SkillCardMainMenu : MonoBehaviour {
         }
 
         string itemID = card.itemID;
-        string cardID = card.uidx;
+        string uidx = card.uidx;
 
-        JObject result = action.useSkillCard(itemID, cardID);
+        JObject result = action.useSkillCard(itemID, uidx);
         if ((string)result["error"] == "#0") {
             // Cleared before refresh so that only sprites changed by this activation are recorded.
             // It is cleared again afterwards so later refreshes do not replay them.
