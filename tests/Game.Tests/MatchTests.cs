@@ -108,6 +108,16 @@ public class MatchTests : LoggedInTest {
         return match.popupStart.buttonStartMatch.activeSelf && !match.popupStart.loadingBlock.activeSelf;
     }
 
+    /// <summary>This test's own match file served, opened, started and played until the post-match block shows.</summary>
+    private static MatchController PlayToTheEnd(string name, JObject file) {
+        ServeMatch(name, file);
+        MatchController match = OpenMatch(name);
+        RunUntil(() => Ready(match));
+        match.startMatch();
+        for (int frame = 0; frame < 50 && !match.content.blockPostMatch.activeSelf; frame++) EngineHost.RunFrame(1f);
+        return match;
+    }
+
     [Fact]
     public void PreviewRefusedIsReportedAndShowsNoContent() {
         ReplyFiles.Action("club.getprematchdata", "#7015");
@@ -147,11 +157,7 @@ public class MatchTests : LoggedInTest {
             + "{\"turn\":200,\"events\":[{\"type\":\"substitution\",\"values\":[0,5,13]}]},"
             + "{\"turn\":300,\"events\":[{\"type\":\"goal\",\"values\":[0,5]}]},"
             + "{\"turn\":400,\"text\":\"1012 Report - Full Time\"}]");
-        ServeMatch("match_small", file);
-        MatchController match = OpenMatch("match_small");
-        RunUntil(() => Ready(match));
-        match.startMatch();
-        for (int frame = 0; frame < 50 && !match.content.blockPostMatch.activeSelf; frame++) EngineHost.RunFrame(1f);
+        MatchController match = PlayToTheEnd("match_small", file);
 
         JArray names = (JArray)file["matchNameHome"];
         string[] timeline = match.popupStatistic.matchStatsView.containerStatHome.GetComponentsInChildren<MatchBaseStatsObjectView>()
@@ -167,11 +173,7 @@ public class MatchTests : LoggedInTest {
             + "{\"turn\":10,\"events\":[{\"type\":\"goal\",\"values\":[0,9]}]},"
             + "{\"turn\":15,\"events\":[{\"type\":\"goal\",\"values\":[0,10]}]},"
             + "{\"turn\":20,\"text\":\"1012 Report - Full Time\"}]");
-        ServeMatch("match_last", file);
-        MatchController match = OpenMatch("match_last");
-        RunUntil(() => Ready(match));
-        match.startMatch();
-        for (int frame = 0; frame < 5; frame++) EngineHost.RunFrame(1f);
+        MatchController match = PlayToTheEnd("match_last", file);
         Assert.True(match.content.blockPostMatch.activeSelf);
         Assert.Equal(2, match.popupStatistic.matchStatsView.containerStatHome.GetComponentsInChildren<MatchBaseStatsObjectView>().Length);
     }
