@@ -522,7 +522,7 @@ public class ChatServer
 		messageQueue.Add (Message);
 		if (messageQueue.Count > MAX_MESSAGE)
 		{
-			messageQueue.RemoveRange (0, MAX_MESSAGE);
+			messageQueue.RemoveRange (0, messageQueue.Count - MAX_MESSAGE);
 		}
 		onMessage (Message);
 	}

@@ -57,4 +57,13 @@ public class ChatTests : GameTest {
         Assert.Equal(sent, Received(3).Select(m => (string)m.data[4]));
         chat.destroy();
     }
+
+    [Fact]
+    public void TheHistoryKeepsTheLastFiftyMessages() {
+        ChatServer chat = Connect();
+        for (int i = 1; i <= 51; i++) chat.chatGlobal("Message " + i);
+        Received(51);
+        Assert.Equal(Enumerable.Range(2, 50).Select(i => "Message " + i), chat.getMessageQueue().Select(m => (string)m.data[4]));
+        chat.destroy();
+    }
 }
