@@ -390,6 +390,12 @@ public class ActionRequest {
 
                     yield break;
                 }
+                // An empty body deserializes to null; it is handled as unreadable JSON.
+                if (data == null)
+                {
+                    this.handleError(ERROR_JSON, "#9001");
+                    yield break;
+                }
 
                 // A session-key error falls through handleError's default branch. That branch
                 // clears queued actions and shows the relogin popup.
@@ -656,16 +662,17 @@ public class ActionRequest {
     }
 
     /// <summary>
-    /// Runs from the retry popup. Whatever the state was, the resend is treated as a blocking front
-    /// request with a fresh retry budget.
+    /// Runs from the retry popup. The resend gets a fresh retry budget and is treated as a blocking
+    /// front request, unless side requests wait behind it: then they still go after it, and a
+    /// front request waiting behind them goes last.
     /// </summary>
     private void retry()
     {
         this.isErrorShown = false;
 
-        this.isFront = true;
+        this.state = (this.nextCallback != null) ? STATE_FRONT_SIDE : (this.sideNextData.Count > 0 ? STATE_SIDE : STATE_FRONT);
+        this.isFront = (this.state != STATE_SIDE);
         this.numRetry = ActionRequest.RETRY_COUNT;
-        this.state = STATE_FRONT;
 
         this.retryConnection();
     }
@@ -851,6 +858,8 @@ public class ActionRequest {
 					if (state == STATE_FRONT_BACK) {
 						currentData = nextData;
 						currentCallback = nextCallback;
+						nextData = null;
+						nextCallback = null;
 					}
 					isErrorShown = true;
 

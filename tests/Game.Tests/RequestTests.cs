@@ -30,6 +30,30 @@ public class RequestTests : GameTest {
         }
     }
 
+    [Fact]
+    public void TheRetryOfAFailedSideRequestSendsTheRequestsQueuedBehindIt() {
+        LogIn();
+        ActionRequest request = ActionRequest.GetInstance();
+        List<string> order = new List<string>();
+        ActionRequest.RequestCallback note = (type, data) => order.Add(type);
+        foreach (bool frontWaits in new[] { true, false }) {
+            order.Clear();
+            Parts.Serve("actions/mail.getusermails", "not json");
+            request.requestSideData("mail.getusermails", null, note);
+            request.requestSideData("profile.getusergifts", null, note);
+            if (frontWaits) request.requestData("profile.getdatausers", null, note);
+            RunUntil(() => Scenes.Loader.systemPopup.activeSelf);
+            Assert.Equal(Localization.Get("0000 Error - Loader Retry"), Scenes.Loader.infoLabel.text);
+
+            File.Delete(Path.Combine(GameServer.OverrideDir, "actions", "mail.getusermails.json"));
+            UICamera.Click(Scenes.Loader.tweenClose.gameObject);
+            RunUntil(() => order.Count == (frontWaits ? 3 : 2) && request.isRequestDataReady());
+            Assert.Equal(frontWaits ? new[] { "mail.getusermails", "profile.getusergifts", "profile.getdatausers" }
+                : new[] { "mail.getusermails", "profile.getusergifts" }, order);
+            RunUntil(() => !Scenes.Loader.systemPopup.activeSelf);
+        }
+    }
+
     [Theory]
     [InlineData("profile.registername", "#6001", true)]
     [InlineData("profile.registername", "#7026", false)]
@@ -85,5 +109,33 @@ public class RequestTests : GameTest {
             RunUntil(() => reply != null && request.isRequestDataReady());
             Assert.Equal(new[] { 1, 1, 1 }, new[] { log.Asked("profile.getdatausers"), log.Queued("profile.doreadnews"), log.Queued("quest.changecity") });
         }
+    }
+
+    [Fact]
+    public void AnEmptyReplyAsksForARelogin() {
+        LogIn();
+        RunUntil(() => ActionRequest.GetInstance().isRequestDataReady());
+        // A server (at the settings' IPv6 address) that answers every request with an empty body.
+        TcpListener empty = new TcpListener(IPAddress.IPv6Loopback, GameServer.DEFAULT_PORT);
+        empty.Start();
+        System.Threading.Tasks.Task.Run(() => {
+            using (TcpClient client = empty.AcceptTcpClient()) {
+                NetworkStream stream = client.GetStream();
+                stream.Read(new byte[65536], 0, 65536);
+                byte[] reply = System.Text.Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                stream.Write(reply, 0, reply.Length);
+            }
+        });
+        try {
+            UtilUrlGetter.UseTargetIPv6 = true;
+            ActionRequest.GetInstance().requestData("profile.getdatausers", null, (type, data) => { });
+            RunUntil(() => Scenes.Loader.systemPopup.activeSelf);
+        } finally {
+            UtilUrlGetter.UseTargetIPv6 = false;
+            empty.Stop();
+        }
+        Assert.Equal(string.Format(Localization.Get("0000 Error - Info"), "#9001"), Scenes.Loader.infoLabel.text);
+        Assert.Equal(Localization.Get("0000 Confirmation - Relogin"), Scenes.Loader.buttonLabel.text);
+        Assert.False(Scenes.Loader.frontLoading.activeSelf);
     }
 }
