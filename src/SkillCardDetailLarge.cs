@@ -153,6 +153,18 @@ public class SkillCardDetailLarge : SkillCardDetailBase
 		levelupPreviewCard = null;
 	}
 
+	public override void setCard(BaseUser.UserCardSlotsDetail activeCard)
+	{
+		base.setCard(activeCard);
+		levelupPreviewCard = null;
+	}
+
+	public override void setCard(BaseSystemCard sysCard, int level, BaseStats stats)
+	{
+		base.setCard(sysCard, level, stats);
+		levelupPreviewCard = null;
+	}
+
 	/// <summary>
 	/// Does not redraw; call refresh afterwards.
 	/// </summary>
