@@ -380,7 +380,9 @@ public class ActionRequest {
                 ActionResponseData data = null;
                 try
                 {
-					data = JsonConvert.DeserializeObject<ActionResponseData>(connection.text);
+					// An empty body deserializes to null; it is handled as unreadable JSON.
+					data = JsonConvert.DeserializeObject<ActionResponseData>(connection.text)
+						?? throw new JsonSerializationException("Empty reply");
                 }
                 catch (Exception e)
                 {
@@ -388,12 +390,6 @@ public class ActionRequest {
                     Debug.Log(connection.text);
                     this.handleError(ERROR_JSON, "#9001");
 
-                    yield break;
-                }
-                // An empty body deserializes to null; it is handled as unreadable JSON.
-                if (data == null)
-                {
-                    this.handleError(ERROR_JSON, "#9001");
                     yield break;
                 }
 
